@@ -1,0 +1,10 @@
+using System.Runtime.InteropServices;
+
+namespace CVDISPLAYLib
+{
+    /// <summary>
+    /// Parameterless handler for the AreaDraged event.
+    /// </summary>
+    [ComVisible(false)]
+    public delegate void _DCVdisplayEvents_AreaDragedEventHandler();
+}
