@@ -1856,9 +1856,9 @@ namespace CVDISPLAYLib
 		// IDisposable implementation
 		public void Dispose()
 		{
-			// Calls Finalize directly. SuppressFinalize then keeps the runtime from running the
-			// finalizer again later.
-			this.Finalize();
+			// Runs Finalize through reflection now (C# does not allow calling it directly).
+			// SuppressFinalize then keeps the runtime from running the finalizer again later.
+			this.GetType().GetMethod("Finalize", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(this, null);
 			System.GC.SuppressFinalize(this);
 		}
 	}
