@@ -1,5 +1,3 @@
-using Gecko.CameraSettings;
-using Gecko.IO;
 
 public delegate void CallbackDelegate();
 
@@ -23,7 +21,8 @@ namespace Gecko
     RCS_StartingAcquisition,
     RCS_Acquiring,
     RCS_Interrupted,
-    RCS_Stopped
+    RCS_Stopped,
+    RCS_Disconnected
   }
   
   public enum RECORDINGTYPE

@@ -8,7 +8,6 @@ using System.Management;
 using System.Text.RegularExpressions;
 using Microsoft.Win32;
 using Gecko.Properties;
-using pelleRoCoreNET;
 using LogicNP.CryptoLicensing;
 
 namespace Gecko
@@ -820,7 +819,7 @@ namespace Gecko
                 EventLogger.LogMsg("Configuring recorder " + nChannel.ToString(), EventLogger.EVENTTYPE.INFO);
 
 
-                if ((m_RInfo[nChannel] != null) && (m_RInfo[nChannel].nChannelState != CHANNEL_STATE.CS_NOT_CONNECTED))
+                if ((m_RInfo[nChannel] != null) && (m_RInfo[nChannel].nChannelState != GrabState.RCS_Disconnected))
                 {
                     // < Once-off time setup for recording.
 
@@ -845,7 +844,7 @@ namespace Gecko
                     m_RInfo[nChannel].SetPluginManager(ref pluginHandler);
 
                     // Set the recording mode (select lmr or select avi)
-                    m_RInfo[nChannel].SetRecordingCompressionMode((COMPRESSIONMODE)Properties.Settings.Default.nRecordingFileType);
+                    m_RInfo[nChannel].SetRecordingCompressionMode(Properties.Settings.Default.nRecordingFileType);
                     
                     m_RInfo[nChannel].Recorder.SetJPGQuality(
                         Properties.Settings.Default.nAppSettingJPGQuality,
@@ -930,17 +929,17 @@ namespace Gecko
                 EventLogger.LogMsg("RecordingType:" + Properties.Settings.Default.nRecordingType, EventLogger.EVENTTYPE.INFO);
 
                 // Default
-                if (Properties.Settings.Default.nRecordingType == (int)RECORDINGTYPE.RT_ONE_SHOT)
+                if (Properties.Settings.Default.nRecordingType == (int)RECORDINGTYPE.RECTYPE_MANUAL)
                 {
                     toolStripLabelStatus.Text = "Started recording.";
                 }
 
-                if (Properties.Settings.Default.nRecordingType == (int)RECORDINGTYPE.RT_FIXED_TIME)
+                if (Properties.Settings.Default.nRecordingType == (int)RECORDINGTYPE.RECTYPE_BLOCK)
                 {
                     toolStripLabelStatus.Text = "Started fixed length recording...";
                 }
 
-                if (Properties.Settings.Default.nRecordingType == (int)RECORDINGTYPE.RT_TIMELAPSE)
+                if (Properties.Settings.Default.nRecordingType == (int)RECORDINGTYPE.RECTYPE_TIMELAPSE)
                 {
                     toolStripLabelStatus.Text = "Started timelapse recording...";
                 }

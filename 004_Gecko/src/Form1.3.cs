@@ -625,7 +625,7 @@ namespace Gecko
                     m_RInfo[nChannel].nTimelapseCountdown = Math.Max(0, m_RInfo[nChannel].nTimelapseCountdown);
                     if (nChannel == m_nMainWindowCamera)
                     {
-                        if (m_RInfo[nChannel].nTimelapseCountdown > minWidth)
+                        if (m_RInfo[nChannel].nTimelapseCountdown > 60)
                         {
                             // For example, 125 seconds shows as 2 minutes, because integer
                             // division truncates.

@@ -10,7 +10,6 @@ using AxCVDISPLAYLib;
 using LogicNP.CryptoLicensing;
 using MccDaq;
 using Phidgets;
-using SocketComms;
 
 namespace Gecko
 {

@@ -9,21 +9,16 @@ using System.Linq;
 using LogicNP.CryptoLicensing;
 using Phidgets;
 using Phidgets.Events;
-using Gecko.API;
-using Gecko.API.Structs;
 using Gecko.Properties;
 using Gecko;
 using System.Net.NetworkInformation;
-using vxGeckoCoreNET;
 
 #region IPC : imports function definitions that the outside world expects vxGeckoCore.dll to export.
 
 using System.Text;
-using Logging;
 
 
 using Gecko.PublicInterfaces;
-using Gecko.InternalInterfaces;
 
 
 using System.Security.Permissions;

@@ -8,13 +8,8 @@ using System.Management;
 using System.Threading;
 using System.IO.Ports;
 using LogicNP.CryptoLicensing;
-using iCVCDRIVERLib;
-using iCVGenApiLib;
-using iCVCIMGLib;
-using iCVCUTILLib;
 using System.Security.Principal;
 using System.Security.AccessControl;
-using vxGeckoCoreNET;
 using Gecko.PublicInterfaces;
 using System.Net.Sockets;
 

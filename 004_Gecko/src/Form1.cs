@@ -875,7 +875,7 @@ namespace Gecko
 					{
 						m_DigitalIODevice.SetNode(m_RInfo[0].CamCtrl.GetNode("SyncInLevels"));
 					}
-					if (m_FormSetup.GetCameraType() == CameraType.Basler)
+					if (m_FormSetup.GetCameraType() == CameraType.DALSA)
 					{
 						m_DigitalIODevice.SetNode(m_RInfo[0].CamCtrl.GetNode("LineStatus"));
 					}

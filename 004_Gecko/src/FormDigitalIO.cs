@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
-using vxGeckoCoreNET;
 
 namespace Gecko
 {

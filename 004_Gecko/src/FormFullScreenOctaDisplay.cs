@@ -1,7 +1,6 @@
 #region "Using Directives"
 using System;
 using System.Windows.Forms;
-using Mitotic_iCytometer;
 using Gecko;
 #endregion
 

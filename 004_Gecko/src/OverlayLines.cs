@@ -305,7 +305,7 @@ namespace Gecko
                 case 3:
                     // The code assumes the pixel step equals Bpp, and XIncFrame is not passed on
                     // to the drawing code.
-                    if (!Utilities.GetLinearAccess(Img, 0, out pImgFrame, out XIncFrame, out PitchFrame))
+                    if (!Cvb.Utilities.GetLinearAccess(Img, 0, out pImgFrame, out XIncFrame, out PitchFrame))
                         return false;
                     IntPtr ToDec = pImgFrame;
                     if (Bpp > 1)
@@ -313,7 +313,7 @@ namespace Gecko
                         // For colour images the base pointer is the lower address of plane 0 and
                         // plane 2. Draw then indexes bytes at +0, +1 and +2 from that base,
                         // whatever order the planes have in memory.
-                        if (!Utilities.GetLinearAccess(Img, 2, out pImgAlphaFrame, out XIncFrame, out PitchFrame))
+                        if (!Cvb.Utilities.GetLinearAccess(Img, 2, out pImgAlphaFrame, out XIncFrame, out PitchFrame))
                             return false;
                         if (pImgAlphaFrame.ToInt64() < pImgFrame.ToInt64()) //Work out which is the leftmost pixel
                             ToDec = pImgAlphaFrame;

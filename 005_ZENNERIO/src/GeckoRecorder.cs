@@ -9,7 +9,7 @@ namespace ZENNERIO
   /// released by Destroy or the finalizer, and every instance method that needs it returns false or
   /// does nothing while it is IntPtr.Zero.
   /// </summary>
-  public class GeckoRecorder
+  public partial class GeckoRecorder
   {
     // Public definitions
     public enum RecordState
@@ -81,14 +81,6 @@ namespace ZENNERIO
       /// </summary>
       VXGK_WRITEACCESSDENIED
     }	
-
-    public enum VXGK_DEBAYER_MODE
-    {
-      VXGK_DEBAYER_RG = 0,
-      VXGK_DEBAYER_GR = 1,
-      VXGK_DEBAYER_BG = 2,
-      VXGK_DEBAYER_GB = 3,
-    }
 
     [DllImport("vxGeckoCore.dll", EntryPoint = "vxGeckoGetVersion", SetLastError = false, CharSet = CharSet.Ansi, ExactSpelling = false, CallingConvention = CallingConvention.StdCall)]
     private static extern int _GetVersion();

@@ -21,15 +21,19 @@ namespace ZENNERIO
         
 
         /// <summary>
-        /// These values select the Bayer colour-filter order of the sensor. They are passed
-        /// straight through, so they must match the native numbering.
+        /// RG..GB select the Bayer colour-filter order of the sensor, NEAREST..EDGE the
+        /// interpolation. They are passed straight through, so they must match the native numbering.
         /// </summary>
         public enum VXGK_DEBAYER_MODE: int
         {
 	        VXGK_DEBAYER_RG = 0,
 	        VXGK_DEBAYER_GR = 1,
 	        VXGK_DEBAYER_BG = 2,
-	        VXGK_DEBAYER_GB = 3
+	        VXGK_DEBAYER_GB = 3,
+	        VXGK_DEBAYER_MODE_NEAREST = 4,
+	        VXGK_DEBAYER_MODE_2X2 = 5,
+	        VXGK_DEBAYER_MODE_HS_5X5 = 6,
+	        VXGK_DEBAYER_MODE_EDGE = 7
         };
 
 

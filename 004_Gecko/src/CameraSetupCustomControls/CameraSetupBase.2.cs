@@ -8,7 +8,7 @@ namespace Gecko.CameraSetupCustomControls
     /// <summary>
     /// Tag carries the sort priority passed by the owner form.
     /// </summary>
-    public class CameraSetupBase : Form1.CameraSetupCustomControlBase
+    public partial class CameraSetupBase : Form1.CameraSetupCustomControlBase
     {
         protected BufferManager m_BufferManager;
 

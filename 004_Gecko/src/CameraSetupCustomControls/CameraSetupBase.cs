@@ -8,18 +8,8 @@ namespace Gecko.CameraSetupCustomControls
     /// Base for camera setup panels; the sort priority is kept in Tag so SortableFlowPanel can
     /// order panels without knowing this type.
     /// </summary>
-    public class CameraSetupBase : UserControl
+    public partial class CameraSetupBase
     {
-        protected Form1 OwnerForm1;
-
-        protected CameraSetupBase() : base() { }
-        protected CameraSetupBase(Form1 ownerForm1, int sortPriority)
-            : this()
-        {
-            OwnerForm1 = ownerForm1;
-            Tag = sortPriority;
-        }
-
     }
     /// <summary>
     /// Flow panel whose children are ordered by the int priority kept in their Tag.

@@ -7,7 +7,7 @@ namespace ZENNERIO
     /// <summary>
     /// Managed wrapper for the vxGecko_acq.dll video recorder
     /// </summary>
-    public class GeckoRecorder
+    public partial class GeckoRecorder
     {
 
         #region public enums
@@ -30,7 +30,7 @@ namespace ZENNERIO
         };
 
         /// <summary>
-        /// RecordState() casts the raw native value to this enum. A value with no name here, such
+        /// AcqRecordState() casts the raw native value to this enum. A value with no name here, such
         /// as 2, still comes through, as an unnamed member.
         /// </summary>
         public enum VXGR_REC_STATE
@@ -138,7 +138,7 @@ namespace ZENNERIO
             return (vxGK_SetEXROutputFormat(this.m_Rec, nOutputFormat) == 0);
         }
 
-        public bool SetJPGQuality(int nColour, int nMono)
+        public bool SetAcqJPGQuality(int nColour, int nMono)
         {
             return (vxGK_SetJPGQuality(this.m_Rec, nColour, nMono) == 0);
         }
@@ -285,7 +285,7 @@ namespace ZENNERIO
         /// <summary>
         /// The native return code is ignored here. Only the state value written back is returned.
         /// </summary>
-        public VXGR_REC_STATE RecordState()
+        public VXGR_REC_STATE AcqRecordState()
         {
             uint State = 0;
             vxGK_RecordState(this.m_Rec, out State);

@@ -1,0 +1,54 @@
+using System;
+using System.Diagnostics;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+namespace Gecko
+{
+    /// <summary>
+    /// Window helpers for the recorder and its player (vxGeckoPlayer.exe).
+    /// </summary>
+    public static class Utilities
+    {
+        [DllImport("user32.dll")]
+        static extern bool SetForegroundWindow(IntPtr hWnd);
+
+        /// <summary>
+        /// True if the player is running; its window is raised where the platform allows it.
+        /// </summary>
+        public static bool BringGeckoPlayerToFront()
+        {
+            Process[] players = Process.GetProcessesByName("vxGeckoPlayer");
+            if (players.Length == 0)
+                return false;
+            try
+            {
+                if (players[0].MainWindowHandle != IntPtr.Zero)
+                    SetForegroundWindow(players[0].MainWindowHandle);
+            }
+            catch (Exception ex)
+            {
+                EventLogger.LogMsg("Unable to raise the player window:" + ex.Message, EventLogger.EVENTTYPE.WARN);
+            }
+            return true;
+        }
+
+        /// <summary>
+        /// Shows and activates the recorder's main window.
+        /// </summary>
+        public static bool BringGeckoToFront()
+        {
+            foreach (Form f in Application.OpenForms)
+            {
+                if (f is Form1)
+                {
+                    f.Show();
+                    f.Activate();
+                    f.BringToFront();
+                    return true;
+                }
+            }
+            return false;
+        }
+    }
+}
