@@ -71,7 +71,7 @@ namespace GeckoPlayer
             CloseFile();
 
             m_TotalFrames = 0;
-            if (JPG.MJPGOpenFileForReading(_hJPGLibrary, filename, ref m_TotalFrames) != JPG.RETCODE.SUCCESS)
+            if (JPG.MJPGOpenFileForReading(_hJPGLibrary, filename, ref m_TotalFrames) != JPG.RETCODE.OK)
             {
                 return false;
             }
@@ -170,14 +170,14 @@ namespace GeckoPlayer
 
             if (skip == 1)
             {
-                if (JPG.MJPGSeekNextFrame(_hJPGLibrary) != JPG.RETCODE.SUCCESS)
+                if (JPG.MJPGSeekNextFrame(_hJPGLibrary) != JPG.RETCODE.OK)
                 {
                     return false;
                 }
             }
             else
             {
-                if (JPG.MJPGSeekRelativeFrame(_hJPGLibrary, skip) != JPG.RETCODE.SUCCESS)
+                if (JPG.MJPGSeekRelativeFrame(_hJPGLibrary, skip) != JPG.RETCODE.OK)
                 {
                     return false;
                 }
@@ -195,7 +195,7 @@ namespace GeckoPlayer
 
         private Boolean DoSeekFrame(int frame)
         {
-            return JPG.MJPGSeekAbsoluteFrame(_hJPGLibrary, frame) == JPG.RETCODE.SUCCESS;
+            return JPG.MJPGSeekAbsoluteFrame(_hJPGLibrary, frame) == JPG.RETCODE.OK;
         }
 
         private Boolean GrabAndDisplayCurrentFrame(Boolean FillJPEGData)
@@ -203,7 +203,7 @@ namespace GeckoPlayer
             IntPtr hRawData = IntPtr.Zero;
             int rawDataSize = 0;
 
-            if (JPG.MJPGReadFrame(_hJPGLibrary, ref hRawData, ref rawDataSize) != JPG.RETCODE.SUCCESS)
+            if (JPG.MJPGReadFrame(_hJPGLibrary, ref hRawData, ref rawDataSize) != JPG.RETCODE.OK)
             {
                 return false;
             }
@@ -212,7 +212,7 @@ namespace GeckoPlayer
             String errString = new String(' ', 128);
             Bitmap nxtFrame = null;
 
-            if (JPG.Decompress(_hJPGLibrary, ref nxtFrame, hRawData, rawDataSize, ref errString) != JPG.RETCODE.SUCCESS)
+            if (JPG.Decompress(_hJPGLibrary, ref nxtFrame, hRawData, rawDataSize, ref errString) != JPG.RETCODE.OK)
             {
                 return false;
             }

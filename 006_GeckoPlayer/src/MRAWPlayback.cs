@@ -72,7 +72,7 @@ namespace GeckoPlayer
             CloseFile();
 
             m_TotalFrames = 0;
-            if (MRAW.OpenFileForReading(MRAWHandle, filename, ref m_TotalFrames) != MRAW.RETCODE.SUCCESS)
+            if (MRAW.OpenFileForReading(MRAWHandle, filename, ref m_TotalFrames) != MRAW.RETCODE.OK)
             {
                 return false;
             }
@@ -172,14 +172,14 @@ namespace GeckoPlayer
 
             if (skip == 1)
             {
-                if (MRAW.SeekNextFrame(MRAWHandle) != MRAW.RETCODE.SUCCESS)
+                if (MRAW.SeekNextFrame(MRAWHandle) != MRAW.RETCODE.OK)
                 {
                     return false;
                 }
             }
             else
             {
-                if (MRAW.SeekRelativeFrame(MRAWHandle, skip) != MRAW.RETCODE.SUCCESS)
+                if (MRAW.SeekRelativeFrame(MRAWHandle, skip) != MRAW.RETCODE.OK)
                 {
                     return false;
                 }
@@ -196,7 +196,7 @@ namespace GeckoPlayer
 
         private Boolean DoSeekFrame(int frame)
         {
-            return MRAW.SeekAbsoluteFrame(MRAWHandle, frame) == MRAW.RETCODE.SUCCESS;
+            return MRAW.SeekAbsoluteFrame(MRAWHandle, frame) == MRAW.RETCODE.OK;
         }
 
         /// <summary>
@@ -207,7 +207,7 @@ namespace GeckoPlayer
         {
             Bitmap nxtFrame = null;
             String errString = new String(' ', 128);
-            if (MRAW.ReadFrameToBitmap(MRAWHandle, ref nxtFrame, ref errString) != MRAW.RETCODE.SUCCESS)
+            if (MRAW.ReadFrameToBitmap(MRAWHandle, ref nxtFrame, ref errString) != MRAW.RETCODE.OK)
             {
                 return false;
             }
