@@ -49,6 +49,7 @@ namespace Cvb
             img = default(IMG);
             try
             {
+                file = file.Replace('\\', Path.DirectorySeparatorChar);
                 if (string.Equals(Path.GetExtension(file), ".vin", StringComparison.OrdinalIgnoreCase))
                     return Driver.SimulatedCamera.Open(file, out img);
                 using (var src = new Bitmap(file))
