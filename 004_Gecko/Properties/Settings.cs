@@ -64,5 +64,21 @@ namespace Gecko.Properties
 		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("/tmp")] public string szDefaultFolderPath { get { return (string)this["szDefaultFolderPath"]; } set { this["szDefaultFolderPath"] = value; } }
 		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("")] public string szLogoFile { get { return (string)this["szLogoFile"]; } set { this["szLogoFile"] = value; } }
 		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("xxxxxxxxxxxxxxxx")] public string szMultiCamGroups { get { return (string)this["szMultiCamGroups"]; } set { this["szMultiCamGroups"] = value; } }
+		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("False")] public bool bAutoConnect { get { return (bool)this["bAutoConnect"]; } set { this["bAutoConnect"] = value; } }
+		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("0")] public int nCameraType { get { return (int)this["nCameraType"]; } set { this["nCameraType"] = value; } }
+		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("False")] public bool bOverlayText { get { return (bool)this["bOverlayText"]; } set { this["bOverlayText"] = value; } }
+		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("False")] public bool bOverlayEventText { get { return (bool)this["bOverlayEventText"]; } set { this["bOverlayEventText"] = value; } }
+		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("True")] public bool bOverlayStartTime { get { return (bool)this["bOverlayStartTime"]; } set { this["bOverlayStartTime"] = value; } }
+		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("True")] public bool bOverlayCurrentTime { get { return (bool)this["bOverlayCurrentTime"]; } set { this["bOverlayCurrentTime"] = value; } }
+		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("True")] public bool bOverlayUserString { get { return (bool)this["bOverlayUserString"]; } set { this["bOverlayUserString"] = value; } }
+		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("False")] public bool bOverlayAtBottom { get { return (bool)this["bOverlayAtBottom"]; } set { this["bOverlayAtBottom"] = value; } }
+		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("False")] public bool bOverlayCamTimestamp { get { return (bool)this["bOverlayCamTimestamp"]; } set { this["bOverlayCamTimestamp"] = value; } }
+		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("60")] public int nRestartInterval { get { return (int)this["nRestartInterval"]; } set { this["nRestartInterval"] = value; } }
+		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("2")] public double dEventPreSeconds { get { return (double)this["dEventPreSeconds"]; } set { this["dEventPreSeconds"] = value; } }
+		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("2")] public double dEventPostSeconds { get { return (double)this["dEventPostSeconds"]; } set { this["dEventPostSeconds"] = value; } }
+		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("0")] public int nRingBufferType { get { return (int)this["nRingBufferType"]; } set { this["nRingBufferType"] = value; } }
+		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("")] public string szSchedule { get { return (string)this["szSchedule"]; } set { this["szSchedule"] = value; } }
+		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("127.0.0.1")] public string szSocketCtrlIP { get { return (string)this["szSocketCtrlIP"]; } set { this["szSocketCtrlIP"] = value; } }
+		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("5050")] public int nSocketCtrlPort { get { return (int)this["nSocketCtrlPort"]; } set { this["nSocketCtrlPort"] = value; } }
 	}
 }
