@@ -6,6 +6,7 @@
      -4 VX_GECKO_MJPG : .mjpg (jpgcodec.c);  -5 VX_GECKO_MRAW : .mraw (mrawio.c), MONOCHROME or RGB frames;
      -6 / -7 images   : one BMP / JPG file per frame, "<name less .bmp/.jpg>_000000.bmp" and on;
      -2 MPG2 / -3 H264: not available (SetCodecIndex returns INVALIDPARAM).
+   AddBayerFrame takes GeckoRecorder.VXGK_DEBAYER_MODE (0 HALF, 1 FULL_OPENCV, 2 FULL_RAW, 3 AHD), an RG sensor.
    Video streams and JPG buffers use the buffer quality, single files and JPG images the file quality.
    Handles live in a table, so Destroy accepts NULL and a handle already destroyed. */
 #include <stdlib.h>
@@ -369,7 +370,8 @@ EXPORT int vxGeckoAddBayerFrame(void* h, const CVBIMAGE* img, int mode)
     pthread_mutex_lock(&g->lk);
     if (g->rgb && (g->rgb->width != img->width || g->rgb->height != img->height)) { free(g->rgb->data); free(g->rgb); g->rgb = NULL; }
     if (!g->rgb) g->rgb = cvb_create(img->width, img->height, 3);
-    int r = !g->rgb ? GK_BADALLOC : demosaic(img, g->rgb, mode);
+    static const int ALG[4] = { 4, 0, 6, 7 };   /* HALF nearest, FULL_OPENCV bilinear, FULL_RAW 5x5, AHD edge */
+    int r = !g->rgb ? GK_BADALLOC : demosaic(img, g->rgb, mode >= 0 && mode < 4 ? ALG[mode] : mode);
     if (!r) r = add_image(g, g->rgb);
     pthread_mutex_unlock(&g->lk);
     return r;
