@@ -72,6 +72,8 @@ namespace GeckoPlayer
 
         public void EnterPausedState()
         {
+            // A newly loaded clip starts at frame 0, so a scrub request left from the last clip goes.
+            _scrubFrameRequest = 0;
             if (Settings.Default.EnterQuickPreviewOnLoad)
                 _state = new QuickPreview();
             else

@@ -16,7 +16,7 @@ namespace GeckoPlayer
     public class MainForm : Form
     {
         private readonly string[] _startFiles;
-        private readonly PlayerFrameStore _store = new PlayerFrameStore();
+        internal readonly PlayerFrameStore Store = new PlayerFrameStore();
         private readonly IPlayerUI _ui;
         private readonly LayoutManager _layout = new LayoutManager();
         private readonly GeckoPlayerFactory _factory = new GeckoPlayerFactory();
@@ -40,7 +40,7 @@ namespace GeckoPlayer
         public MainForm(string[] startFiles)
         {
             _startFiles = startFiles;
-            _ui = _store;
+            _ui = Store;
             InitializeComponent();
             for (var i = 0; i < Panes.Length; i++)
             {
@@ -50,7 +50,7 @@ namespace GeckoPlayer
             }
             _ui.NumberOfPanes = 1;
             _layout.UpdateViewCount(1);
-            IPlaybackFrameStore frameStore = _store;
+            IPlaybackFrameStore frameStore = Store;
             Controller = new GeckoPlayerController(ref frameStore);
             _ui.NewFramePosition += OnFrameEvent;
             _ui.NewClipLength += OnFrameEvent;

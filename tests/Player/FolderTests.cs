@@ -1,0 +1,38 @@
+using System.IO;
+using System.Linq;
+using Xunit;
+
+namespace Gecko.Tests.Player
+{
+    public class FolderTests : PlayerFixture
+    {
+        [Fact]
+        public void OpenFolderListsOneItemPerRecordingAndSortsByNameOrDate()
+        {
+            Mjpg("cam_Ch0_16112020_103356", 3);
+            Mraw("cam_Ch1_16112020_103356", 3);
+            Mraw("alpha_Ch0_17112020_090000", 3);
+            File.WriteAllText(Path.Combine(Dir, "notes_Ch0_18112020_090000.txt"), "");
+            Open().OpenFolder(Dir);
+            Assert.Equal(2, Form.GroupList.Items.Count);
+
+            Form.SortBy(0);
+            Assert.Equal("alpha", Form.GroupList.Items[0].Text);
+            Form.SortBy(1);
+            Assert.Equal("cam", Form.GroupList.Items[0].Text);
+            Form.SortBy(1);
+            Assert.Equal("alpha", Form.GroupList.Items[0].Text);
+        }
+
+        [Fact]
+        public void WatchedFolderListFollowsNewAndDeletedRecordings()
+        {
+            Open().OpenFolder(Dir);
+            var path = Mraw("late_Ch0_16112020_120000", 2);
+            WaitFor(() => Form.GroupList.Items.Count == 1);
+            Assert.Equal("late", Form.GroupList.Items.Cast<System.Windows.Forms.ListViewItem>().Single().Text);
+            File.Delete(path);
+            WaitFor(() => Form.GroupList.Items.Count == 0);
+        }
+    }
+}

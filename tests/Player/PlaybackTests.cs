@@ -1,0 +1,110 @@
+using System.Collections.Generic;
+using Xunit;
+
+namespace Gecko.Tests.Player
+{
+    public class PlaybackTests : PlayerFixture
+    {
+        [Fact]
+        public void LoadingARecordingFillsOnePanePerChannel()
+        {
+            Mjpg("cam_Ch0_16112020_103356", 5);
+            Mraw("cam_Ch1_16112020_103356", 5);
+            Open().OpenFolder(Dir);
+            Form.LoadGroup((int)Form.GroupList.Items[0].Tag);
+            WaitFor(() => Form.Panes[0].Image != null && Form.Panes[1].Image != null);
+            Assert.Equal(2, Form.Store.NumberOfPanes);
+            Assert.False(Form.Panes[2].Visible);
+            Assert.Equal(0, ShownFrame(1));
+            WaitFor(() => Form.Counter.Text == "1/5");
+        }
+
+        [Fact]
+        public void PlayRunsToTheLastFrameAndStops()
+        {
+            Open(Mraw("a_Ch0_16112020_103356", 5));
+            Form.Controller.Play();
+            WaitFor(() => Form.Store.FileEndReached && !Form.Controller.IsPlaying());
+            Assert.Equal(4, Form.Store.CurrentFrameIndex);
+            Assert.Equal(4, ShownFrame(0));
+        }
+
+        [Fact]
+        public void PauseHoldsTheCurrentFrame()
+        {
+            Open(Mjpg("a_Ch0_16112020_103356", 12));
+            Form.Controller.Play();
+            WaitFor(() => Form.Store.CurrentFrameIndex >= 2);
+            Form.Controller.Pause();
+            var frame = Form.Store.CurrentFrameIndex;
+            Pump(300);
+            Assert.Equal(frame, Form.Store.CurrentFrameIndex);
+            Assert.False(Form.Controller.IsPlaying());
+        }
+
+        [Fact]
+        public void ScrubShowsTheChosenFrameAndJumpsToTheEnd()
+        {
+            Open(Mjpg("a_Ch0_16112020_103356", 5));
+            Form.Controller.ScrubTo(3);
+            Assert.Equal(3, ShownFrame(0));
+            Assert.Equal("4/5", Form.Counter.Text);
+            Form.Controller.ScrubToLast();
+            Assert.Equal(4, ShownFrame(0));
+            Assert.Equal("5/5", Form.Counter.Text);
+        }
+
+        [Fact]
+        public void FasterSpeedSkipsFrames()
+        {
+            Open(Mraw("a_Ch0_16112020_103356", 10));
+            var shown = new List<int>();
+            GeckoPlayer.FrameHandler record = f => { lock (shown) shown.Add(f); };
+            Form.Store.NewFramePosition += record;
+            Form.Controller.SetPlaybackSpeed(3);
+            Form.Controller.Play();
+            WaitFor(() => !Form.Controller.IsPlaying());
+            Form.Store.NewFramePosition -= record;
+            Assert.Equal(new[] { 3, 6, 9 }, shown);
+        }
+
+        [Fact]
+        public void QuickPreviewOnLoadShowsLastThenFirstFrame()
+        {
+            GeckoPlayer.Properties.Settings.Default.EnterQuickPreviewOnLoad = true;
+            var shown = new List<int>();
+            GeckoPlayer.FrameHandler record = f => { lock (shown) shown.Add(f); };
+            Open(Mraw("a_Ch0_16112020_103356", 5));
+            Form.Store.NewFramePosition += record;
+            WaitFor(() => { lock (shown) return string.Join(",", shown).Contains("4,0"); });
+            Form.Store.NewFramePosition -= record;
+        }
+
+        [Fact]
+        public void OffsetMovesOnePaneOnAcceptAndCancelKeepsIt()
+        {
+            Mraw("a_Ch0_16112020_103356", 10);
+            Mraw("a_Ch1_16112020_103356", 10);
+            Open().OpenFolder(Dir);
+            Form.LoadGroup(0);
+            Form.Controller.ScrubTo(2);
+
+            Form.ChooseOffsetPane(1);
+            Assert.True(Form.Offset.Enabled);
+            Form.Offset.Value = 2;
+            Assert.Equal(4, ShownFrame(1));
+            Assert.Equal(2, ShownFrame(0));
+            Form.Controller.AcceptOffset();
+            Assert.Equal(2, Form.Store.GetOffsetOf(1));
+
+            Form.ChooseOffsetPane(1);
+            Form.Offset.Value = 1;
+            Form.Controller.CancelOffset();
+            Assert.Equal(2, Form.Store.GetOffsetOf(1));
+
+            Form.Controller.Play();
+            Form.ChooseOffsetPane(1);
+            Assert.Equal("Offset needs a paused player and a loaded pane", Form.Status.Text);
+        }
+    }
+}

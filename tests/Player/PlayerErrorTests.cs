@@ -1,0 +1,51 @@
+using System.IO;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Gecko.Tests.Player
+{
+    public class PlayerErrorTests : PlayerFixture
+    {
+        [Fact]
+        public void UnsupportedOrMissingFilesAreNotLoaded()
+        {
+            var avi = Path.Combine(Dir, "a_Ch0_16112020_103356.avi");
+            File.WriteAllText(avi, "");
+            Open(avi, Path.Combine(Dir, "missing_Ch0_16112020_103356.mjpg"));
+            Assert.Equal("No playable recording", Form.Status.Text);
+            Assert.False(Form.Controller.ReadyForAction());
+        }
+
+        [Fact]
+        public void EmptyRecordingAndUnsupportedExportAreReported()
+        {
+            var empty = Path.Combine(Dir, "a_Ch0_16112020_103356.mraw");
+            File.WriteAllText(empty, "");
+            Open(empty);
+            Assert.StartsWith("Cannot load: ", Form.Status.Text);
+
+            Form.LoadFiles(new System.Collections.Generic.List<string> { Mjpg("b_Ch0_16112020_103356", 2) });
+            Assert.Equal(0, Form.ExportPane(0, Path.Combine(Dir, "out.png")));
+            Assert.StartsWith("Export failed: ", Form.Status.Text);
+        }
+
+        [Fact]
+        public void StartupSettingsTakeEffect()
+        {
+            var settings = GeckoPlayer.Properties.Settings.Default;
+            settings.StartMaximised = true;
+            settings.MenuVisibleOnStartup = false;
+            settings.GroupListEnabled = false;
+            settings.BlockFormClosing = true;
+            Form = new GeckoPlayer.MainForm(new string[0]);
+            // Checked before the window shows: with no window manager (Xvfb) X keeps it normal.
+            Assert.Equal(FormWindowState.Maximized, Form.WindowState);
+            Form.Show();
+            Assert.False(Form.MenuBar.Visible);
+            Assert.False(Form.GroupList.Visible);
+            Form.Close();
+            Assert.False(Form.IsDisposed);
+            Assert.True(Form.Visible);
+        }
+    }
+}
