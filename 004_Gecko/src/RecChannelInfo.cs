@@ -290,8 +290,8 @@ namespace Gecko
         }
 
         /// <summary>
-        /// folder[/title]/title_CamN[_time][_frame].ext; bImageFrame adds the frame number for one
-        /// file per frame (image sequences).
+        /// folder[/title]/title_CamN[_time][_frame].ext; bImageFrame adds the number of the next frame,
+        /// naming the file the core writes for it in an image sequence.
         /// </summary>
         public void MakeFilename(DateTime dtTime, bool bImageFrame)
         {
@@ -300,7 +300,7 @@ namespace Gecko
             if (m_bAppendTime)
                 szName += dtTime.ToString("_yyyy-MM-dd_HH-mm-ss");
             if (bImageFrame)
-                szName += "_" + (NumRecordedFrames + 1).ToString("D6");
+                szName += "_" + NumRecordedFrames.ToString("D6");
             int nContainer;
             string szExt;
             CodecIndex(out nContainer, out szExt);
@@ -437,23 +437,21 @@ namespace Gecko
                 }
                 if (m_nCompressionMode >= COMPRESSIONMODES.CM_IMPORTED_START && m_Plugin == null)
                     return true;  // stopped in the meantime
-                if (!WriteFrame(img))
+                if (!WriteFrame(img, false))
                     return false;
                 NumRecordedFrames++;
                 return true;
             }
         }
 
-        private bool WriteFrame(IMG img)
+        /// <summary>To the plug-in, or to the core (which numbers image files base_000000.ext on).</summary>
+        private bool WriteFrame(IMG img, bool bBayer)
         {
             if (m_Plugin != null)
                 return m_Plugin.AddFrame(MakeRawFrame(img)) == 0;
             if (IsImageFileType())
-            {
-                MakeFilename(DateTime.Now, true);
-                return Recorder.WriteFrame(img, szFilename);
-            }
-            return Recorder.AddFrame(img);
+                MakeFilename(dtStartTime, true);
+            return bBayer ? Recorder.AddBayerFrame(img, nBayerMode) : Recorder.AddFrame(img);
         }
 
         /// <summary>Marks the stop time; IsRecording turns false so no more frames are added.</summary>
@@ -652,8 +650,7 @@ namespace Gecko
                             img = (IMG)buf;
                         if (bOverlay)
                             Recorder.InsertOverlayTextEvent(img, szText);
-                        bool bBayer = nBufferMode == RecChannelBufferMode.BUF_BAYER || nBufferMode == RecChannelBufferMode.BUF_CVBRING_BAYER;
-                        bOK = bBayer && m_Plugin == null && !IsImageFileType() ? Recorder.AddBayerFrame(img, nBayerMode) : WriteFrame(img);
+                        bOK = WriteFrame(img, nBufferMode == RecChannelBufferMode.BUF_BAYER || nBufferMode == RecChannelBufferMode.BUF_CVBRING_BAYER);
                     }
                     if (bOK)
                         NumRecordedFrames++;
@@ -669,18 +666,17 @@ namespace Gecko
         {
             if (szOverlay != null)
                 Recorder.InsertOverlayTextEventJPG(ref hJPG, szOverlay);
-            if (m_Plugin == null && m_nCompressionMode == COMPRESSIONMODES.CM_JPG_IMG)
+            if (m_Plugin == null)
             {
-                MakeFilename(DateTime.Now, true);
-                return Recorder.WriteFrameJPGBuffer(hJPG, szFilename);
-            }
-            if (m_Plugin == null && !IsImageFileType())
+                if (IsImageFileType())
+                    MakeFilename(dtStartTime, true);
                 return Recorder.AddFrameJPG(hJPG);
-            // BMP files and plug-ins take the decoded frame.
+            }
+            // Plug-ins take the decoded frame.
             IMG img = 0;
             if (!Recorder.GetFrameJPG(hJPG, ref img))
                 return false;
-            bool bOK = WriteFrame(img);
+            bool bOK = WriteFrame(img, false);
             Cvb.Image.ReleaseObj(img);
             return bOK;
         }
