@@ -281,7 +281,7 @@ namespace Gecko
         private void timerUIFullScreen_Tick(object sender, EventArgs e)
         {
             bool bOn = m_FormFullDisplay != null && !m_FormFullDisplay.IsDisposed && m_FormFullDisplay.Visible;
-            Color c = bOn ? Color.LightGreen : Color.Transparent;
+            Color c = bOn ? Color.LightGreen : Color.Empty;
             if (tssbFullScreen.BackColor != c)
                 tssbFullScreen.BackColor = c;
         }

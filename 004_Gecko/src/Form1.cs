@@ -417,8 +417,12 @@ namespace Gecko
 					Graphics graph = CreateGraphics();
 					EventLogger.LogMsg("Initialising Core recording library.", EventLogger.EVENTTYPE.INFO);
 					// Recorder initialisation needs a device context handle from this form's
-					// Graphics.
-					if (!m_RInfo[lp].Recorder.Init(graph.GetHdc()))
+					// Graphics; it is released again so the Graphics can be disposed.
+					IntPtr hdc = graph.GetHdc();
+					bool bInit = m_RInfo[lp].Recorder.Init(hdc);
+					graph.ReleaseHdc(hdc);
+					graph.Dispose();
+					if (!bInit)
 					{
 
 						MessageBox.Show("Gecko was unable to initialise the encoder library.");

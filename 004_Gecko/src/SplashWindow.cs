@@ -62,7 +62,7 @@ namespace Gecko
             base.OnPaint(e);
             using (Font title = new Font(FontFamily.GenericSansSerif, 28F, FontStyle.Bold))
                 e.Graphics.DrawString("Gecko", title, Brushes.DarkGreen, 24, 40);
-            e.Graphics.DrawString("Recorder " + Application.ProductVersion + " - starting...", Font, Brushes.Black, 28, 110);
+            e.Graphics.DrawString("Recorder starting...", Font, Brushes.Black, 28, 110);
             e.Graphics.DrawRectangle(Pens.DarkGreen, 0, 0, Width - 1, Height - 1);
             if (Customize != null)
                 Customize(new SplashScreenSurface(e.Graphics, ClientRectangle));
