@@ -13,9 +13,9 @@ namespace Gecko
             Items.Clear();
             Items.Add(new ComboBoxImgTxtItem(COMPRESSIONMODES.CM_MJPG_AVI, "MJPG AVI", "Motion JPEG video in an AVI file"));
             Items.Add(new ComboBoxImgTxtItem(COMPRESSIONMODES.CM_MPG2_AVI, "MPEG-2", "MPEG-2 compressed video"));
-            Items.Add(new ComboBoxImgTxtItem(COMPRESSIONMODES.CM_DSHW_AVI, "Codec AVI", "AVI with the codec chosen in Video Codec"));
-            Items.Add(new ComboBoxImgTxtItem(COMPRESSIONMODES.CM_MJPG_SEQ, "MJPG sequence", "JPEG frames in a Gecko sequence file"));
-            Items.Add(new ComboBoxImgTxtItem(COMPRESSIONMODES.CM_RAW_SEQ, "RAW sequence", "Uncompressed frames in a sequence file"));
+            Items.Add(new ComboBoxImgTxtItem(COMPRESSIONMODES.CM_DSHW_AVI, "Codec AVI", "AVI, codec set in Video Codec"));
+            Items.Add(new ComboBoxImgTxtItem(COMPRESSIONMODES.CM_MJPG_SEQ, "MJPG sequence", "JPEG frames in one file"));
+            Items.Add(new ComboBoxImgTxtItem(COMPRESSIONMODES.CM_RAW_SEQ, "RAW sequence", "Uncompressed frames in one file"));
             Items.Add(new ComboBoxImgTxtItem(COMPRESSIONMODES.CM_BMP_IMG, "BMP images", "One BMP file per frame"));
             Items.Add(new ComboBoxImgTxtItem(COMPRESSIONMODES.CM_JPG_IMG, "JPG images", "One JPG file per frame"));
         }

@@ -20,9 +20,9 @@ namespace Gecko
         private int m_nImageHeight = 480;
         private bool m_bSequentialSnap;
 
-        private ToolStrip toolStrip;
-        private ToolStripButton tsbSnapAll, tsbSequence;
-        private ToolStripTextBox tstbTitle;
+        private FlowLayoutPanel toolBar;
+        private CheckBox cbSequence;
+        private TextBox tbTitle;
 
         public FormFullScreenCustomDisplay(AutoSnapThread autoSnap, RecChannelInfo[] rinfo)
             : base(ConnectedCount(rinfo))
@@ -126,9 +126,9 @@ namespace Gecko
         /// </summary>
         private void UpdateDisplayLayout()
         {
-            if (ctrlMaxiDisplays == null || toolStrip == null)
+            if (ctrlMaxiDisplays == null || toolBar == null)
                 return;
-            Rectangle area = new Rectangle(0, toolStrip.Height, ClientSize.Width, ClientSize.Height - toolStrip.Height);
+            Rectangle area = new Rectangle(0, toolBar.Height, ClientSize.Width, ClientSize.Height - toolBar.Height);
             int n = m_nFocusChannel >= 0 ? 1 : ctrlMaxiDisplays.Length;
             int cols = (int)Math.Ceiling(Math.Sqrt(n));
             int rows = (n + cols - 1) / cols;
@@ -153,7 +153,7 @@ namespace Gecko
             }
         }
 
-        private void tsbSnapAll_Click(object sender, EventArgs e)
+        private void btnSnapAll_Click(object sender, EventArgs e)
         {
             if (m_AutoSnap == null)
                 return;
@@ -162,7 +162,7 @@ namespace Gecko
             m_AutoSnap.Mode = AutoSnapThread.AutosnapMode.ONESHOT;
         }
 
-        private void tsbSequence_Click(object sender, EventArgs e)
+        private void cbSequence_Click(object sender, EventArgs e)
         {
             SetSequentialSnap(!m_bSequentialSnap);
         }
@@ -176,12 +176,12 @@ namespace Gecko
             if (bOn || m_bSequentialSnap)
                 m_AutoSnap.Mode = bOn ? AutoSnapThread.AutosnapMode.CONTINUOUS : AutoSnapThread.AutosnapMode.PAUSE;
             m_bSequentialSnap = bOn;
-            tsbSequence.Checked = bOn;
+            cbSequence.Checked = bOn;
         }
 
-        private void tsbSetTitle_Click(object sender, EventArgs e)
+        private void btnSetTitle_Click(object sender, EventArgs e)
         {
-            string title = tstbTitle.Text.Trim();
+            string title = tbTitle.Text.Trim();
             if (title.Length == 0)
                 return;
             if (!RaiseTitleChanged(title))
@@ -191,17 +191,16 @@ namespace Gecko
         private void InitializeComponent()
         {
             SuspendLayout();
-            toolStrip = new ToolStrip { Dock = DockStyle.Top, GripStyle = ToolStripGripStyle.Hidden };
-            tsbSnapAll = new ToolStripButton("Snap all");
-            tsbSnapAll.Click += tsbSnapAll_Click;
-            tsbSequence = new ToolStripButton("Sequential snap") { CheckOnClick = false };
-            tsbSequence.Click += tsbSequence_Click;
-            tstbTitle = new ToolStripTextBox { Size = new Size(200, 25) };
-            ToolStripButton tsbSetTitle = new ToolStripButton("Set title");
-            tsbSetTitle.Click += tsbSetTitle_Click;
-            toolStrip.Items.AddRange(new ToolStripItem[] { tsbSnapAll, tsbSequence, new ToolStripSeparator(),
-                new ToolStripLabel("Video title"), tstbTitle, tsbSetTitle });
-            Controls.Add(toolStrip);
+            toolBar = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 30, BackColor = SystemColors.Control, Padding = new Padding(2) };
+            Button btnSnapAll = new Button { Text = "Snap all", AutoSize = true };
+            btnSnapAll.Click += btnSnapAll_Click;
+            cbSequence = new CheckBox { Text = "Sequential snap", Appearance = Appearance.Button, AutoCheck = false, AutoSize = true };
+            cbSequence.Click += cbSequence_Click;
+            tbTitle = new TextBox { Width = 200, Margin = new Padding(20, 5, 3, 3) };
+            Button btnSetTitle = new Button { Text = "Set video title", AutoSize = true };
+            btnSetTitle.Click += btnSetTitle_Click;
+            toolBar.Controls.AddRange(new Control[] { btnSnapAll, cbSequence, tbTitle, btnSetTitle });
+            Controls.Add(toolBar);
             BackColor = Color.DimGray;
             ClientSize = new Size(1280, 720);
             MinimumSize = new Size(640, 480);

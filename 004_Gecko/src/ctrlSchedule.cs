@@ -191,8 +191,8 @@ namespace Gecko
         {
             GroupBox gb = new GroupBox { Text = "Schedule", Location = new Point(0, 0), Size = new Size(170, 160) };
             lblCameras = new Label { Location = new Point(6, 16), Size = new Size(158, 16) };
-            dtpStart = new DateTimePicker { Location = new Point(40, 34), Width = 124, Format = DateTimePickerFormat.Custom, CustomFormat = "dd/MM HH:mm:ss", ShowCheckBox = true, Checked = false };
-            dtpStop = new DateTimePicker { Location = new Point(40, 62), Width = 124, Format = DateTimePickerFormat.Custom, CustomFormat = "dd/MM HH:mm:ss", ShowCheckBox = true, Checked = false };
+            dtpStart = new DateTimePicker { Location = new Point(36, 34), Width = 128, Format = DateTimePickerFormat.Custom, CustomFormat = "dd/MM HH:mm", ShowCheckBox = true, Checked = false };
+            dtpStop = new DateTimePicker { Location = new Point(36, 62), Width = 128, Format = DateTimePickerFormat.Custom, CustomFormat = "dd/MM HH:mm", ShowCheckBox = true, Checked = false };
             Button btnSet = new Button { Text = "Set", Location = new Point(6, 92), Size = new Size(76, 23) };
             Button btnClear = new Button { Text = "Clear", Location = new Point(88, 92), Size = new Size(76, 23) };
             lblStatus = new Label { Location = new Point(6, 122), Size = new Size(158, 30) };
