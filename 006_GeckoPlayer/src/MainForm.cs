@@ -35,7 +35,7 @@ namespace GeckoPlayer
         private FolderWatcher _watcher;
         private NameComparer _nameComparer;
         private DateComparer _dateComparer;
-        private bool _aspectSet;
+        private bool _aspectSet, _exitChosen;
 
         public MainForm(string[] startFiles)
         {
@@ -94,7 +94,7 @@ namespace GeckoPlayer
             file.DropDownItems.Add(export);
             file.DropDownItems.Add("Save &snapshot...", null, (s, e) => ChooseSnapshot());
             file.DropDownItems.Add("Se&ttings...", null, (s, e) => ShowSettings());
-            file.DropDownItems.Add("E&xit", null, (s, e) => Application.Exit());
+            file.DropDownItems.Add("E&xit", null, (s, e) => { _exitChosen = true; Close(); });
             MenuBar.Items.Add(file);
             ContextMenuStrip = new ContextMenuStrip();
             ContextMenuStrip.Items.Add("Show/hide menu", null, (s, e) => { MenuBar.Visible = !MenuBar.Visible; Relayout(); });
@@ -105,7 +105,7 @@ namespace GeckoPlayer
             GroupList.ColumnClick += (s, e) => SortBy(e.Column);
             GroupList.ItemActivate += (s, e) => LoadGroup((int)GroupList.SelectedItems[0].Tag);
 
-            _bar = new Panel { Dock = DockStyle.Bottom, Height = 96 };
+            _bar = new Panel { Dock = DockStyle.Bottom, Width = ClientSize.Width, Height = 96 };
             Scrub = new TrackBar { Location = new Point(4, 4), Width = 880, AutoSize = false, Height = 30, TickStyle = TickStyle.None, Maximum = 0, Anchor = AnchorStyles.Left | AnchorStyles.Right | AnchorStyles.Top };
             Scrub.Scroll += (s, e) => Controller.ScrubTo(Scrub.Value);
             Counter = new Label { Location = new Point(890, 8), Width = 106, Anchor = AnchorStyles.Right | AnchorStyles.Top };
@@ -154,7 +154,8 @@ namespace GeckoPlayer
             MainMenuStrip = MenuBar;
             Resize += (s, e) => Relayout();
             Load += OnLoad;
-            FormClosing += (s, e) => e.Cancel = Settings.Default.BlockFormClosing && e.CloseReason == CloseReason.UserClosing;
+            // With BlockFormClosing only the menu's Exit closes the window.
+            FormClosing += (s, e) => e.Cancel = Settings.Default.BlockFormClosing && e.CloseReason == CloseReason.UserClosing && !_exitChosen;
             FormClosed += OnFormClosed;
         }
 
