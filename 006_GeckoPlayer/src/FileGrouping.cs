@@ -114,9 +114,10 @@ namespace GeckoPlayer
             int index;
             try
             {
-                // A file whose date matches no group gets -1 here, and the indexer below then
+                // Found by its path: FindMatchingGroup refuses a channel already in the group, which
+                // every listed file is. A file in no group gets -1 here, and the indexer below then
                 // throws ArgumentOutOfRangeException.
-                index = FindMatchingGroup(analyser.Channel, analyser.UserFriendlyName, analyser.RecordDate);
+                index = _fileGroupsList.FindIndex(g => g.pathList.Contains(pathToFile));
             }
             catch (Exception)
             {

@@ -49,7 +49,7 @@ namespace GeckoPlayer
             if (!this.disposed)
             {
                 // Don't wish to hold onto an invalid resource.
-                m_UpdateMyPictureBox(null);
+                m_UpdateMyPictureBox?.Invoke(null);
                 CloseFile();
 
                 try

@@ -28,10 +28,12 @@ namespace Gecko.Tests.Player
         public void WatchedFolderListFollowsNewAndDeletedRecordings()
         {
             Open().OpenFolder(Dir);
-            var path = Mraw("late_Ch0_16112020_120000", 2);
+            var ch0 = Mraw("late_Ch0_16112020_120000", 2);
+            var ch1 = Mjpg("late_Ch1_16112020_120000", 2);
             WaitFor(() => Form.GroupList.Items.Count == 1);
             Assert.Equal("late", Form.GroupList.Items.Cast<System.Windows.Forms.ListViewItem>().Single().Text);
-            File.Delete(path);
+            File.Delete(ch0);
+            File.Delete(ch1);
             WaitFor(() => Form.GroupList.Items.Count == 0);
         }
     }

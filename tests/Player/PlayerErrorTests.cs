@@ -21,8 +21,10 @@ namespace Gecko.Tests.Player
         {
             var empty = Path.Combine(Dir, "a_Ch0_16112020_103356.mraw");
             File.WriteAllText(empty, "");
-            Open(empty);
+            Open(empty, Mraw("a_Ch1_16112020_103356", 2));
             Assert.StartsWith("Cannot load: ", Form.Status.Text);
+            System.GC.Collect();
+            System.GC.WaitForPendingFinalizers();
 
             Form.LoadFiles(new System.Collections.Generic.List<string> { Mjpg("b_Ch0_16112020_103356", 2) });
             Assert.Equal(0, Form.ExportPane(0, Path.Combine(Dir, "out.png")));
