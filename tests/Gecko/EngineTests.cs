@@ -111,7 +111,7 @@ namespace Gecko.Tests
             Assert.Equal(frames, r.NumAcquiredFrames);
         }
 
-        static string RecordFrames(RecChannelInfo r, int nMode, int nFrames)
+        static string RecordFrames(RecChannelInfo r, int nMode, int nFrames, int nDecimation = 1)
         {
             string dir = Path.Combine(Path.GetTempPath(), "gecko-rec-" + Guid.NewGuid().ToString("N"));
             r.SetRecordingCompressionMode(nMode);
@@ -119,6 +119,8 @@ namespace Gecko.Tests
             r.dtStartTime = DateTime.Now;
             r.MakeFilename(r.dtStartTime, false);
             r.ResetStats();
+            r.SetRecordingType(nDecimation > 1 ? RECORDINGTYPE.RECTYPE_TIMELAPSE : RECORDINGTYPE.RECTYPE_MANUAL);
+            r.SetDecimation(nDecimation);
             Assert.True(r.Start(r.CvbImg, r.szFilename, 25));
             Assert.True(r.IsRecording());
             int added = 0;
@@ -132,29 +134,98 @@ namespace Gecko.Tests
             Assert.False(r.IsRecording());
             r.RecorderStop();
             r.GrabStop();
-            Assert.Equal(nFrames, r.NumRecordedFrames);
+            Assert.Equal(nFrames / nDecimation, r.NumRecordedFrames);
             return r.szFilename;
         }
 
-        [Fact]
-        public void RecordsMjpgSequenceThatReadsBackWithTheFrameCount()
+        static RecChannelInfo OpenRecordingChannel()
         {
             RecChannelInfo r = OpenChannel();
             r.Recorder = new GeckoRecorder();
             Assert.True(r.Recorder.Create());
             Assert.True(r.Recorder.Init(IntPtr.Zero));
+            return r;
+        }
+
+        static int MjpgFrames(string file)
+        {
+            IntPtr h = IntPtr.Zero;
+            int n = 0;
+            Assert.Equal(JPG.RETCODE.OK, JPG.Init(ref h));
+            Assert.Equal(JPG.RETCODE.OK, JPG.MJPGOpenFileForReading(h, file, ref n));
+            JPG.MJPGCloseFile(h);
+            JPG.Destroy(h);
+            return n;
+        }
+
+        [Fact]
+        public void RecordsMjpgSequenceThatReadsBackWithTheFrameCount()
+        {
+            RecChannelInfo r = OpenRecordingChannel();
             try
             {
                 string file = RecordFrames(r, COMPRESSIONMODES.CM_MJPG_SEQ, 12);
                 Assert.EndsWith(".mjpg", file);
                 Assert.Contains(Path.DirectorySeparatorChar + "Test" + Path.DirectorySeparatorChar + "Test_Cam4_", file);
+                Assert.Equal(12, MjpgFrames(file));
+            }
+            finally
+            {
+                r.ReleaseCvbImage();
+                r.Recorder.Destroy();
+            }
+        }
+
+        [Fact]
+        public void TimelapseByFramesRecordsEveryNthFrameToMraw()
+        {
+            RecChannelInfo r = OpenRecordingChannel();
+            try
+            {
+                string file = RecordFrames(r, COMPRESSIONMODES.CM_RAW_SEQ, 12, 4);
                 IntPtr h = IntPtr.Zero;
                 int n = 0;
-                Assert.Equal(JPG.RETCODE.OK, JPG.Init(ref h));
-                Assert.Equal(JPG.RETCODE.OK, JPG.MJPGOpenFileForReading(h, file, ref n));
-                JPG.MJPGCloseFile(h);
-                JPG.Destroy(h);
-                Assert.Equal(12, n);
+                Assert.Equal(MRAW.RETCODE.OK, MRAW.Init(ref h));
+                Assert.Equal(MRAW.RETCODE.OK, MRAW.OpenFileForReading(h, file, ref n));
+                MRAW.CloseFile(h);
+                MRAW.Destroy(h);
+                Assert.Equal(3, n);
+            }
+            finally
+            {
+                r.ReleaseCvbImage();
+                r.Recorder.Destroy();
+            }
+        }
+
+        [Fact]
+        public void EventBufferKeepsLastPreFramesAndPostFramesAndDumpsThem()
+        {
+            RecChannelInfo r = OpenRecordingChannel();
+            try
+            {
+                r.nBufferMode = RecChannelBufferMode.BUF_JPG;
+                r.ResetEventBuffer(5, 3);
+                r.EventBuffering = true;
+                r.GrabStart((img, ch, ts) => { if (r.EventBuffering && !r.bDoneEvent) r.AddFrameToBuffer(img, false); }, ch => true, false);
+                Assert.True(SpinWait.SpinUntil(() => r.NumAcquiredFrames >= 9, 5000));
+                lock (r.m_hEventBufferList)
+                    Assert.Equal(5, r.NumPreEventBufsUsed);               // the ring keeps only the newest 5
+                Assert.True(r.TriggerEvent());
+                Assert.False(r.TriggerEvent());                           // one event per arming
+                Assert.True(SpinWait.SpinUntil(() => r.bDoneEvent, 5000));
+                r.GrabStop();
+                Assert.Equal(3, r.NumPostEventBufsUsed);
+
+                r.SetRecordingCompressionMode(COMPRESSIONMODES.CM_MJPG_SEQ);
+                r.ConfigureFilename(Path.GetTempPath(), "Event" + Guid.NewGuid().ToString("N"), false, false);
+                r.MakeFilename(DateTime.Now, false);
+                Assert.True(r.Start(r.CvbImg, r.szFilename, 25));
+                Assert.True(r.DumpBuffersToRecorder(true));
+                r.RecorderPreStop();
+                r.RecorderStop();
+                Assert.Equal(8, MjpgFrames(r.szFilename));
+                Assert.Equal(0, r.m_hEventBufferList.Count);
             }
             finally
             {
