@@ -25,7 +25,8 @@ namespace Gecko.Tests
                 var timer = new System.Windows.Forms.Timer { Interval = 250 };
                 timer.Tick += (s, e) =>
                 {
-                    foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                    // Only forms of this thread: other tests may show their own dialogs meanwhile.
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => !f.InvokeRequired).ToList())
                     {
                         if (f is About) { sawAbout = true; f.Close(); }
                         else if (f is Form1)
