@@ -7,14 +7,12 @@ namespace Gecko
 {
     /// <summary>
     /// Watches the output folders and reports each video file once it has stopped growing (the
-    /// recorder has finished it): logged through EventLogger and raised as VideoFileFinished.
+    /// recorder has finished it) in the event log.
     /// </summary>
     public class VideoFileMonitor
     {
         private static readonly string[] VideoExtensions = { ".avi", ".mpg", ".mjpg", ".mraw" };
         private const int QuietMilliseconds = 2000;
-
-        public event Action<string> VideoFileFinished;
 
         private List<string> m_Folders = new List<string>();
         private readonly List<FileSystemWatcher> m_Watchers = new List<FileSystemWatcher>();
@@ -96,9 +94,6 @@ namespace Gecko
                 if (!File.Exists(szFile))
                     continue;
                 EventLogger.LogMsg("Video file finished: " + szFile + " (" + new FileInfo(szFile).Length + " bytes)", EventLogger.EVENTTYPE.INFO);
-                Action<string> handler = VideoFileFinished;
-                if (handler != null)
-                    handler(szFile);
             }
         }
     }
