@@ -247,13 +247,17 @@ namespace Gecko
             }
         }
 
+        /// <summary>
+        /// Green while start/stop events are enabled, red if an enabled event names no program.
+        /// </summary>
         void UpdateUI_ProcessEventStatus()
         {
-            bool bActive = false;
-            for (int i = 0; i < Constant.MAXIMUM_CAMERAS && m_ProcessHandler != null; i++)
-                bActive |= m_ProcessHandler.StartIsEnabled(i) || m_ProcessHandler.StopIsEnabled(i);
-            tsstatusEvents.Enabled = bActive;
-            tsstatusEvents.BackColor = bActive ? Color.LightGreen : SystemColors.Control;
+            bool bActive = false, bBad = false;
+            for (int i = 0; m_ProcessHandler != null && i < m_ProcessHandler.NumCameras; i++)
+                foreach (ProcessEvent ev in new ProcessEvent[] { m_ProcessHandler.GetStart(i), m_ProcessHandler.GetStop(i) })
+                    if (ev != null && ev.Enabled) { if (string.IsNullOrEmpty(ev.Program)) bBad = true; else bActive = true; }
+            tsstatusEvents.Enabled = bActive || bBad;
+            tsstatusEvents.BackColor = bBad ? Color.Red : (bActive ? Color.LightGreen : SystemColors.Control);
         }
 
         void UpdateUI_GroupMembership()
