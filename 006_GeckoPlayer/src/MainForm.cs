@@ -154,6 +154,8 @@ namespace GeckoPlayer
             MainMenuStrip = MenuBar;
             Resize += (s, e) => Relayout();
             Load += OnLoad;
+            // Child controls report themselves visible only once the window shows.
+            Shown += (s, e) => Relayout();
             // With BlockFormClosing only the menu's Exit closes the window.
             FormClosing += (s, e) => e.Cancel = Settings.Default.BlockFormClosing && e.CloseReason == CloseReason.UserClosing && !_exitChosen;
             FormClosed += OnFormClosed;
@@ -161,7 +163,6 @@ namespace GeckoPlayer
 
         private void OnLoad(object sender, EventArgs e)
         {
-            Relayout();
             if (_startFiles.Length > 0)
                 LoadFiles(_startFiles.ToList());
         }
