@@ -4,4 +4,4 @@ set -euo pipefail
 cd "$(dirname "$0")"
 bash build.sh
 export MONO_IOMAP=all
-xvfb-run -a mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" bin/Gecko.Tests.dll -noshadow "$@"
+xvfb-run -a mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net472/xunit.console.exe" bin/Gecko.Tests.dll -noshadow -parallel none "$@"
