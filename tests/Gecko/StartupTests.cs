@@ -5,6 +5,9 @@ using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
+// Mono's WinForms runs one X event loop per process: GUI tests on parallel threads crash it, and they share Settings.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Gecko.Tests
 {
     public class StartupTests
@@ -19,6 +22,7 @@ namespace Gecko.Tests
             Exception error = null;
             bool sawAbout = false, mainShown = false;
             var others = new List<string>();
+            Properties.Settings.Default.Reset();   // start as on a fresh machine
             var t = new Thread(() =>
             {
                 Application.ThreadException += (s, e) => error = e.Exception;
