@@ -5,9 +5,6 @@ using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
-// Mono's WinForms runs one X event loop per process: GUI tests on parallel threads crash it, and they share Settings.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Gecko.Tests
 {
     public class StartupTests
