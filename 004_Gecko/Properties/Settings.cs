@@ -1,6 +1,6 @@
 namespace Gecko.Properties
 {
-	// User settings (what Visual Studio generates from Settings.settings); defaults repeat app.config.
+	// User settings (what Visual Studio generates from Settings.settings), with their defaults.
 	internal sealed partial class Settings : System.Configuration.ApplicationSettingsBase
 	{
 		private static Settings defaultInstance = (Settings)Synchronized(new Settings());
