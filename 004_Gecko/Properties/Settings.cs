@@ -5,6 +5,8 @@ namespace Gecko.Properties
 	{
 		private static Settings defaultInstance = (Settings)Synchronized(new Settings());
 		public static Settings Default { get { return defaultInstance; } }
+		// Mono saves a setting still at its default as empty (and reads it back so): set each one before saving.
+		public override void Save() { foreach (System.Configuration.SettingsProperty p in Properties) this[p.Name] = this[p.Name]; base.Save(); }
 		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("0")] public int DefaultCodec { get { return (int)this["DefaultCodec"]; } set { this["DefaultCodec"] = value; } }
 		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("GeckoSim.vin")] public string DefaultVIN { get { return (string)this["DefaultVIN"]; } set { this["DefaultVIN"] = value; } }
 		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("")] public string SelectedCustomPlugin { get { return (string)this["SelectedCustomPlugin"]; } set { this["SelectedCustomPlugin"] = value; } }
