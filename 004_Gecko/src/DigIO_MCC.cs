@@ -94,6 +94,9 @@ namespace Gecko
                 m_nHealthOutputChannel = Properties.Settings.Default.nDigIOHealthLine;
 
                 m_nTriggerInputChannel = Properties.Settings.Default.nDigIOInputLine;
+                m_nNameInputChannelStart = Properties.Settings.Default.nDigIONameStartLine;
+                m_nNameInputChannelEnd = Properties.Settings.Default.nDigIONameEndLine;
+                SetNumericNameActive(Properties.Settings.Default.nDigIONameFromIO);
             }
             catch
             {
@@ -150,6 +153,17 @@ namespace Gecko
                 UpdateTriggerState(false);
             }
 
+            // The name lines read as a binary number, the start line being the lowest bit.
+            if (m_bNumericNameActive)
+            {
+                UInt32 nName = 0;
+                for (int nLine = m_nNameInputChannelEnd; nLine >= m_nNameInputChannelStart; nLine--)
+                {
+                    DaqBoard.DBitIn(DigitalPortType.FirstPortA, nLine, out lState);
+                    nName = (nName << 1) | (lState == MccDaq.DigitalLogicState.High ? 1u : 0u);
+                }
+                UpdateNumericName(nName);
+            }
         }
 
         public override void UpdateDO()
