@@ -3,7 +3,7 @@ using System.Configuration;
 namespace GeckoPlayer.Properties
 {
     /// <summary>
-    /// User settings, written by FormSettings and saved per user; defaults as in app.config.
+    /// User settings, written by FormSettings and saved per user, with their defaults.
     /// </summary>
     internal sealed partial class Settings : ApplicationSettingsBase
     {
@@ -12,6 +12,13 @@ namespace GeckoPlayer.Properties
         public static Settings Default
         {
             get { return defaultInstance; }
+        }
+
+        // Mono saves a setting still at its default as empty (and reads it back so): set each one before saving.
+        public override void Save()
+        {
+            foreach (SettingsProperty p in Properties) this[p.Name] = this[p.Name];
+            base.Save();
         }
 
         [UserScopedSetting, DefaultSettingValue("25")]
