@@ -304,12 +304,12 @@ namespace Gecko
                         m_FormFullDisplay.SetDisplayImage(i, m_RInfo[i].CvbImg);
                 }
 
-                // The refresh timer is recomputed now that a full-screen form exists, and again on
-                // close through FullScreenFormClosedHandler.
-                UpdateDisplayRefreshTimer();
-
                 m_FormFullDisplay.Show();
                 m_FormFullDisplay.BringToFront();
+
+                // The refresh timer is recomputed now that the full-screen form shows (its Load
+                // switched refresh on), and again on close through FullScreenFormClosedHandler.
+                UpdateDisplayRefreshTimer();
                 // The close handler is attached after Show on each newly created form, so each
                 // form carries exactly one subscription.
                 m_FormFullDisplay.FormClosed += new System.Windows.Forms.FormClosedEventHandler(FullScreenFormClosedHandler);

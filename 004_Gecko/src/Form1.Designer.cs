@@ -630,7 +630,8 @@ namespace Gecko
             this.tsmiDualFullScreen,
             this.tsmiQuadFullScreen,
             this.tsmiOctaFullScreen,
-            this.tsmiMatrixFullScreen});
+            this.tsmiMatrixFullScreen,
+            this.tsmiCustomFullscreen});
             this.tssbFullScreen.Image = ((System.Drawing.Image)(resources.GetObject("tssbFullScreen.Image")));
             this.tssbFullScreen.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.tssbFullScreen.Name = "tssbFullScreen";

@@ -280,7 +280,7 @@ namespace Gecko
         }
 
         /// <summary>
-        /// Marks the Full Screen button while a full-screen window is open.
+        /// Marks the Full Screen button while a full-screen window is open, and shows each camera's recording state in it.
         /// </summary>
         private void timerUIFullScreen_Tick(object sender, EventArgs e)
         {
@@ -288,6 +288,8 @@ namespace Gecko
             Color c = bOn ? Color.LightGreen : Color.Empty;
             if (tssbFullScreen.BackColor != c)
                 tssbFullScreen.BackColor = c;
+            for (int i = 0; bOn && i < m_FormFullDisplay.DisplayCount && i < m_nConnectedCameras; i++)
+                m_FormFullDisplay.SetRecordingState(i, IsRecording(i));
         }
         #endregion
     }

@@ -51,10 +51,10 @@ namespace Gecko
 
         private void ctrlMaxiDisplay_Load(object sender, EventArgs e)
         {
-            // Runs when the control first loads, so it replaces any title set earlier through
-            // SetTitle.
+            // Runs when the control first loads; a title set earlier through SetTitle is kept.
             int n = CameraIndex + 1;
-            lblMaxiDispTitle.Text = "Camera " + n.ToString();
+            if (lblMaxiDispTitle.Text == "Camera ")
+                lblMaxiDispTitle.Text = "Camera " + n.ToString();
         }
 
         public void SetImage(Cvb.Image.IMG Img)
