@@ -718,9 +718,10 @@ namespace Gecko
 
             // A logo path of 4 characters or fewer is treated as no logo. Any logo already loaded
             // is released before it is reloaded.
+            if (bGrab)
+                m_LogoActive = false;
             if (bGrab && Properties.Settings.Default.szLogoFile.Length > 4)
             {
-                m_LogoActive = false;
                 if (Cvb.Image.IsImage((Cvb.Image.OBJ)m_ImgLogo))
                 {
                     Cvb.Image.ReleaseObj((Cvb.Image.OBJ)m_ImgLogo);

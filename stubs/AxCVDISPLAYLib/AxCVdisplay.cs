@@ -33,8 +33,8 @@ namespace AxCVDISPLAYLib
             BackColor = Color.Black;
         }
 
-        /// <summary>Cvb image handle shown (0 = none); resolved at paint time, so a freed handle draws blank.</summary>
-        public long Image { get { lock (sync) return image; } set { lock (sync) image = value; Refresh(); } }
+        /// <summary>Cvb image handle shown (0 = none); like the CVB display it holds a reference to the image until replaced.</summary>
+        public long Image { get { lock (sync) return image; } set { lock (sync) { Cvb.Img.AddRef(new IntPtr(value)); Cvb.Img.Release(new IntPtr(image)); image = value; } Refresh(); } }
         public CVDISPLAYLib.LeftButtonMode LeftButtonMode { get; set; }
         public bool StatusImageSize { get { return statusImageSize; } set { statusImageSize = value; Refresh(); } }
         public bool DirectDrawEnabled { get; set; }
@@ -104,7 +104,7 @@ namespace AxCVDISPLAYLib
 
         protected override void Dispose(bool disposing)
         {
-            if (disposing) cache?.Dispose();
+            if (disposing) { cache?.Dispose(); lock (sync) { Cvb.Img.Release(new IntPtr(image)); image = 0; } }
             base.Dispose(disposing);
         }
     }

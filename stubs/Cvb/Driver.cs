@@ -107,11 +107,11 @@ namespace Cvb
                 lock (Img.Sync) p.Lines = level ? p.Lines | (1u << line) : p.Lines & ~(1u << line);
             }
 
-            /// <summary>Reads "Key=Value" lines (Ports, Width, Height) and returns the source image on port 0.</summary>
+            /// <summary>Reads "Key=Value" lines (Ports, Width, Height, Bayer) and returns the source image on port 0.</summary>
             internal static bool Open(string file, out IMG img)
             {
                 img = default(IMG);
-                var cfg = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase) { ["Ports"] = 4, ["Width"] = 640, ["Height"] = 480 };
+                var cfg = new Dictionary<string, int>(StringComparer.OrdinalIgnoreCase) { ["Ports"] = 4, ["Width"] = 640, ["Height"] = 480, ["Bayer"] = 0 };
                 foreach (var line in File.ReadAllLines(file))
                 {
                     var kv = line.Split('=');
@@ -122,6 +122,7 @@ namespace Cvb
                     {
                         var p = GetPort(i);
                         p.NumPorts = cfg["Ports"];
+                        p.Bayer = cfg["Bayer"] != 0;
                         if (p.Handles.Count == 0) { p.W = cfg["Width"]; p.H = cfg["Height"]; }
                     }
                 img = IMG.Of(GetPort(0).Attach());
@@ -133,7 +134,7 @@ namespace Cvb
         {
             internal readonly int Index;
             internal int W = 640, H = 480, NumPorts = 1;
-            internal bool Connected = true, Grabbing;
+            internal bool Connected = true, Grabbing, Bayer;
             internal uint Lines;
             internal IntPtr[] Ring = new IntPtr[0];
             double[] slotTime = new double[0];
@@ -237,12 +238,13 @@ namespace Cvb
                 while (true)
                 {
                     double fps, scale;
+                    bool bayer;
                     int w, h;
                     long frame;
                     lock (Img.Sync)
                     {
                         if (!Grabbing || gen != Thread.CurrentThread) return;
-                        fps = Fps; w = W; h = H; frame = Produced + 1;
+                        fps = Fps; w = W; h = H; frame = Produced + 1; bayer = Bayer;
                         scale = Value("ExposureTime") / 10000.0 * Math.Pow(10, Value("Gain") / 20);
                         due += 1000 / fps;
                         if (due < clock.Elapsed.TotalMilliseconds - 1000 / fps) due = clock.Elapsed.TotalMilliseconds;
@@ -254,7 +256,7 @@ namespace Cvb
                         if (!Connected) continue;
                     }
                     if (buf == null || buf.Length != Pitch * h) buf = new byte[Pitch * h];
-                    Render(buf, w, h, Pitch, frame, scale);
+                    Render(buf, w, h, Pitch, frame, scale, bayer);
                     lock (Img.Sync)
                     {
                         if (!Grabbing || Ring.Length == 0 || w != W || h != H) continue;
@@ -270,13 +272,14 @@ namespace Cvb
             static readonly string[] digits = { "111101101101111", "010110010010111", "111001111100111", "111001111001111", "101101111001001",
                                                 "111100111001111", "111100111101111", "111001010010010", "111101111101111", "111101111001111" };
 
-            /// <summary>Moving diagonal gradient scaled by exposure and gain, with the frame number drawn top left.</summary>
-            static void Render(byte[] buf, int w, int h, int pitch, long frame, double scale)
+            /// <summary>Moving diagonal gradient scaled by exposure and gain, with the frame number drawn top left.
+            /// Bayer: an RG mosaic of the gradient with red, green and blue shifted by a third of the ramp each.</summary>
+            static void Render(byte[] buf, int w, int h, int pitch, long frame, double scale, bool bayer)
             {
                 var lut = new byte[256];
                 for (int i = 0; i < 256; i++) lut[i] = (byte)Math.Min(255, i * scale);
                 for (int y = 0; y < h; y++)
-                    for (int x = 0, o = y * pitch, s = (int)(y / 2 + frame * 6); x < w; x++) buf[o + x] = lut[(x + s) & 255];
+                    for (int x = 0, o = y * pitch, s = (int)(y / 2 + frame * 6); x < w; x++) buf[o + x] = lut[(x + s + (bayer ? ((x & 1) + (y & 1)) * 85 : 0)) & 255];
                 string text = frame.ToString(CultureInfo.InvariantCulture);
                 const int k = 6;
                 for (int y = 0; y < 7 * k && y < h; y++)

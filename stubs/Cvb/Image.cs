@@ -202,6 +202,8 @@ namespace Cvb
             lock (Sync) if (!live.ContainsKey(p) && Marshal.ReadInt32(p) == Magic) live[p] = null;
         }
 
+        internal static void AddRef(IntPtr h) { lock (Sync) if (IsLive(h)) Marshal.WriteInt32(h, 4, Marshal.ReadInt32(h, 4) + 1); }
+
         internal static bool Release(IntPtr h)
         {
             Driver.SimPort port;

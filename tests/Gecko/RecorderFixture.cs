@@ -18,6 +18,8 @@ namespace Gecko.Tests
         public Form1 Form { get; private set; }
         public int DialogsClosed;
         public string LastDialog;
+        /// <summary>Set by a test to answer a dialog itself (returns true) instead of having it closed.</summary>
+        public Func<Form, bool> Answer;
         readonly Thread _thread;
         readonly ManualResetEventSlim _ready = new ManualResetEventSlim();
 
@@ -31,6 +33,7 @@ namespace Gecko.Tests
                 {
                     foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal && !f.InvokeRequired).ToList())
                     {
+                        if (Answer != null && Answer(f)) continue;
                         DialogsClosed++;
                         LastDialog = f.GetType().Name + ":" + f.Text;
                         f.Close();
