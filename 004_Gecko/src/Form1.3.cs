@@ -501,7 +501,7 @@ namespace Gecko
 
         private void timerTimelapse_Tick(object sender, EventArgs e)
         {
-            if (Properties.Settings.Default.nRecordingType == 3 && Properties.Settings.Default.nTimeLapseUnit == 2 && m_RInfo[m_nMainWindowCamera] != null)
+            if (Properties.Settings.Default.nRecordingType == 3 && Properties.Settings.Default.nTimeLapseUnit == 2 && m_RInfo[m_nMainWindowCamera] != null && IsRecordingAny())
             {
                 int nFramesToNext = m_RInfo[m_nMainWindowCamera].nRecordDecimate_Counter;
                 toolStripLabelStatus.Text = "Timelapse recording.  Next frame in " + nFramesToNext.ToString() + " frames";

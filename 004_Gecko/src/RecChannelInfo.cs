@@ -185,6 +185,9 @@ namespace Gecko
             IGrab2.G2GetGrabStatus(img, IGrab2.TGrabInfoCMD.GRAB_INFO_NUMBER_IMAGES_LOST, out dLost);
             NumAcquiredFrames++;
             NumDroppedFrames = Math.Max(0, (long)dLost - m_nLostBase);
+            // Timelapse by frames: every frame goes on to AddFrame, which keeps every Nth.
+            if (m_RecType == RECORDINGTYPE.RECTYPE_TIMELAPSE && m_nDecimation > 0)
+                bRecordThisFrame = true;
             if (callback != null)
                 callback(img, nChannelNumber, dTimestamp);
         }
