@@ -44,7 +44,7 @@ namespace Gecko
         public static bool RefreshLicInfo()
         {
             // Create the CryptoLicense component and set its properties.
-            CryptoLicense cryptoLicense = new CryptoLicense();
+            CryptoLicense cryptoLicense = new GeckoCryptoLicense();
             cryptoLicense.ValidationKey = GeckoValidationKey;
             cryptoLicense.StorageMode = LicenseStorageMode.StoreOnRegistry;
 
@@ -172,7 +172,7 @@ namespace Gecko
             string szMachineCode = "No code";
 
             // Create the CryptoLicense component and set its properties.
-            CryptoLicense cryptoLicense = new CryptoLicense();
+            CryptoLicense cryptoLicense = new GeckoCryptoLicense();
             cryptoLicense.ValidationKey = GeckoValidationKey;
             cryptoLicense.StorageMode = LicenseStorageMode.StoreOnRegistry;
 
@@ -198,7 +198,7 @@ namespace Gecko
         public static bool LoadLic(string szFilename)
         {
             // Create the CryptoLicense component and set its properties.
-            CryptoLicense cryptoLicense = new CryptoLicense();
+            CryptoLicense cryptoLicense = new GeckoCryptoLicense();
             cryptoLicense.ValidationKey = GeckoValidationKey;
             cryptoLicense.StorageMode = LicenseStorageMode.StoreOnFile;
             cryptoLicense.FileStoragePath = szFilename;

@@ -19,6 +19,9 @@ namespace Gecko
         public static bool BringGeckoPlayerToFront()
         {
             Process[] players = Process.GetProcessesByName("vxGeckoPlayer");
+            // Under Mono the player's process has the runtime's name; it is known by the vxGeckoPlayer.exe it has loaded.
+            if (players.Length == 0)
+                players = Array.FindAll(Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName), RunsPlayer);
             if (players.Length == 0)
                 return false;
             try
@@ -31,6 +34,18 @@ namespace Gecko
                 EventLogger.LogMsg("Unable to raise the player window:" + ex.Message, EventLogger.EVENTTYPE.WARN);
             }
             return true;
+        }
+
+        static bool RunsPlayer(Process p)
+        {
+            try
+            {
+                foreach (ProcessModule m in p.Modules)
+                    if (string.Equals(m.ModuleName, "vxGeckoPlayer.exe", StringComparison.OrdinalIgnoreCase))
+                        return true;
+            }
+            catch (Exception) { }
+            return false;
         }
 
         /// <summary>
