@@ -93,7 +93,8 @@ namespace Gecko
                 if (exp > nMaxExp)
                 {
                     // Read back current framerate and set max exposure to be 1000000/Framerate;
-                    ExposureControl.SetValue(nMaxExp - 10);
+                    ExposureControl.SetValue((long)(nMaxExp - 10));
+                    SetExposure(m_nMainWindowCamera, nMaxExp - 10);
                 }
                 // The maximum is set after the value is clamped, so the control never holds a
                 // value above its new limit.

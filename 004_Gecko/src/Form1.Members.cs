@@ -122,7 +122,8 @@ namespace Gecko
 
         public bool IsRecordingInGroup(int group)
         {
-            for (int i = 0; i < m_nConnectedCameras; i++)
+            // -1 is no group (ToggleRecordingGroup ignores it), so ungrouped cameras never count.
+            for (int i = 0; i < m_nConnectedCameras && group != -1; i++)
                 if (m_RInfo[i] != null && m_RInfo[i].CameraGroup == group && IsRecording(i)) return true;
             return false;
         }
@@ -165,6 +166,7 @@ namespace Gecko
 
             UpdateUI_RecordButton();
             UpdateFilenameDisplay();
+            UpdateUI_GroupMembership();
             if (bConnected && m_RInfo[m_nMainWindowCamera] != null)
             {
                 try
