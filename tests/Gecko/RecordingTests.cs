@@ -271,6 +271,7 @@ namespace Gecko.Tests
             Assert.False(_rec.Ui(f => Mini(0).RecordingOn()));
 
             Click("itemRecordGroup_Click");
+            Assert.Equal("Record", _rec.Ui(f => button.Text));   // ungrouped cameras are no group
             Ch(0).CameraGroup = Ch(1).CameraGroup = 0;
             Click("btnRecord_Click");   // camera 1 is in the main camera's group
             Assert.False(Ch(1).IsRecording());
