@@ -186,7 +186,7 @@ namespace Gecko
 
                             if (!Directory.Exists(String.Copy(FolderSettings.szPaths[i])))
                             {
-                                MessageBox.Show(string.Format("The output video folder for Camera{0} does not exist.  Please change settings and try again.", i), "Output Folder Problem", MessageBoxButtons.OK);
+                                MessageBox.Show(string.Format("The output video folder for Camera{0} does not exist.  Please change settings and try again.", i + 1), "Output Folder Problem", MessageBoxButtons.OK);
                                 return false;
                             }
 
