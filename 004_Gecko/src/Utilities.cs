@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.IO;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
@@ -19,9 +20,10 @@ namespace Gecko
         public static bool BringGeckoPlayerToFront()
         {
             Process[] players = Process.GetProcessesByName("vxGeckoPlayer");
-            // Under Mono the player's process has the runtime's name; it is known by the vxGeckoPlayer.exe it has loaded.
+            // Under Mono the player's process bears the runtime's name (this process's main module file); it is known
+            // by vxGeckoPlayer.exe on its command line.
             if (players.Length == 0)
-                players = Array.FindAll(Process.GetProcessesByName(Process.GetCurrentProcess().ProcessName), RunsPlayer);
+                players = Array.FindAll(Process.GetProcessesByName(Path.GetFileNameWithoutExtension(Process.GetCurrentProcess().MainModule.FileName)), RunsPlayer);
             if (players.Length == 0)
                 return false;
             try
@@ -40,12 +42,12 @@ namespace Gecko
         {
             try
             {
-                foreach (ProcessModule m in p.Modules)
-                    if (string.Equals(m.ModuleName, "vxGeckoPlayer.exe", StringComparison.OrdinalIgnoreCase))
-                        return true;
+                return File.ReadAllText("/proc/" + p.Id + "/cmdline").Contains("vxGeckoPlayer.exe");
             }
-            catch (Exception) { }
-            return false;
+            catch (Exception)
+            {
+                return false;
+            }
         }
 
         /// <summary>
