@@ -36,13 +36,13 @@ typedef struct {
     CVBIMAGE* rgb;
 } GK;
 
-static GK* tab[64];
+static GK* tab[1024];   /* every Form1 creates one core per camera slot (16); tests run several in one process */
 static pthread_mutex_t tlk = PTHREAD_MUTEX_INITIALIZER;
 static GK* find(void* h)
 {
     GK* g = NULL;
     pthread_mutex_lock(&tlk);
-    for (int i = 0; h && i < 64; i++) if (tab[i] == h) g = h;
+    for (int i = 0; h && i < 1024; i++) if (tab[i] == h) g = h;
     pthread_mutex_unlock(&tlk);
     return g;
 }
@@ -276,10 +276,10 @@ EXPORT int vxGeckoCreate(void** ph)
     g->codec = C_GMJPG; g->qBuf = g->qFile = 80; g->threads = 1; g->tStart = time(NULL);
     pthread_mutex_lock(&tlk);
     int i = 0;
-    while (i < 64 && tab[i]) i++;
-    if (i < 64) tab[i] = g;
+    while (i < 1024 && tab[i]) i++;
+    if (i < 1024) tab[i] = g;
     pthread_mutex_unlock(&tlk);
-    if (i == 64) { free(g); return GK_BADALLOC; }
+    if (i == 1024) { free(g); return GK_BADALLOC; }
     *ph = g;
     return GK_OK;
 }
@@ -288,7 +288,7 @@ EXPORT void vxGeckoDestroy(void* h)
 {
     GK* g = NULL;
     pthread_mutex_lock(&tlk);
-    for (int i = 0; h && i < 64; i++) if (tab[i] == h) { g = h; tab[i] = NULL; }
+    for (int i = 0; h && i < 1024; i++) if (tab[i] == h) { g = h; tab[i] = NULL; }
     pthread_mutex_unlock(&tlk);
     if (!g) return;
     pthread_mutex_lock(&g->lk); stop(g); pthread_mutex_unlock(&g->lk);

@@ -62,6 +62,7 @@ namespace Gecko.Tests
         {
             string dir = Path.Combine(Path.GetTempPath(), "gecko-snap-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
+            string old = Settings.Default.szDefaultFolderPath;
             try
             {
                 Settings.Default.szDefaultFolderPath = dir;
@@ -71,7 +72,7 @@ namespace Gecko.Tests
                 using (var bmp = new Bitmap(Path.Combine(dir, "GeckoImage.bmp")))
                     Assert.Equal(new Size(640, 480), bmp.Size);
             }
-            finally { _rec.Answer = null; Settings.Default.szDefaultFolderPath = ""; Directory.Delete(dir, true); }
+            finally { _rec.Answer = null; Settings.Default.szDefaultFolderPath = old; Directory.Delete(dir, true); }
         }
 
         static bool Click(Control c, string text)
