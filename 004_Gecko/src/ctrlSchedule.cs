@@ -30,13 +30,14 @@ namespace Gecko
         {
             InitializeComponent();
             Tag = 50;
-            LoadSettings();
         }
 
         public void Init(ScheduleEvent startCallback, ScheduleEvent stopCallback)
         {
             m_StartCallback = startCallback;
             m_StopCallback = stopCallback;
+            // Loaded here, not at construction, so Form1's load does not warn of a schedule before it is set up.
+            LoadSettings();
             timerSchedule.Start();
             RefreshUI();
         }

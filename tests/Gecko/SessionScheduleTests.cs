@@ -75,8 +75,8 @@ namespace Gecko.Tests
                 var stopped = new List<Tuple<int, DateTime>>();
                 using (var sched = new ctrlSchedule())
                 {
-                    Assert.True(sched.IsAnythingScheduledToStart());
                     sched.Init(n => started.Add(Tuple.Create(n, DateTime.Now)), n => stopped.Add(Tuple.Create(n, DateTime.Now)));
+                    Assert.True(sched.IsAnythingScheduledToStart());
                     Pump(() => stopped.Count == 2, 5000);
                     Assert.Equal(new[] { 1, 2 }, started.Select(t => t.Item1));
                     Assert.Equal(new[] { 1, 2 }, stopped.Select(t => t.Item1));
