@@ -87,22 +87,14 @@ namespace Gecko.Tests
                 }
                 case ".mraw":
                 {
-                    IntPtr h = IntPtr.Zero;
-                    int n = 0;
-                    var frame = new Gecko.RawImages.RAWFRAME();
-                    MRAW.Init(ref h);
-                    Assert.Equal(MRAW.RETCODE.OK, MRAW.OpenFileForReading(h, file, ref n));
-                    Assert.Equal(MRAW.RETCODE.OK, MRAW.ReadFrame(h, ref frame));
-                    var size = new Size(frame.Width, frame.Height);
-                    MRAW.DestroyFrame(ref frame);
-                    MRAW.CloseFile(h);
-                    MRAW.Destroy(h);
-                    return Tuple.Create(n, size);
+                    Size size;
+                    byte[] top;
+                    return Tuple.Create(ReadMraw(file, out size, out top), size);
                 }
                 case ".avi":
                 {
                     byte[] b = File.ReadAllBytes(file);
-                    int avih = FindChunk(b, "avih") + 8;   // MainAVIHeader: TotalFrames at +16, Width at +32, Height at +36
+                    int avih = System.Text.Encoding.ASCII.GetString(b).IndexOf("avih") + 8;   // MainAVIHeader: TotalFrames at +16, Width at +32, Height at +36
                     return Tuple.Create(BitConverter.ToInt32(b, avih + 16), new Size(BitConverter.ToInt32(b, avih + 32), BitConverter.ToInt32(b, avih + 36)));
                 }
                 default:   // an image sequence: one file per frame beside the last one
@@ -121,12 +113,22 @@ namespace Gecko.Tests
             RecorderFixture.WaitFor(() => Ch(0).fCurrentFPS < 10 && Ch(1).fCurrentFPS < 10, 5000);
         }
 
-        static int FindChunk(byte[] b, string fcc)
+        /// <summary>Frame count and first frame's size and top 9 lines of an .mraw file.</summary>
+        static int ReadMraw(string file, out Size size, out byte[] top)
         {
-            for (int i = 0; i + 4 <= b.Length; i++)
-                if (b[i] == fcc[0] && b[i + 1] == fcc[1] && b[i + 2] == fcc[2] && b[i + 3] == fcc[3])
-                    return i;
-            return -1;
+            IntPtr h = IntPtr.Zero;
+            int n = 0;
+            var frame = new Gecko.RawImages.RAWFRAME();
+            MRAW.Init(ref h);
+            Assert.Equal(MRAW.RETCODE.OK, MRAW.OpenFileForReading(h, file, ref n));
+            Assert.Equal(MRAW.RETCODE.OK, MRAW.ReadFrame(h, ref frame));
+            size = new Size(frame.Width, frame.Height);
+            top = new byte[frame.Pitch * 9];
+            System.Runtime.InteropServices.Marshal.Copy(frame.pData, top, 0, top.Length);
+            MRAW.DestroyFrame(ref frame);
+            MRAW.CloseFile(h);
+            MRAW.Destroy(h);
+            return n;
         }
 
         [Theory]
@@ -233,21 +235,13 @@ namespace Gecko.Tests
             Assert.True(TopBandIsText(Record(2, 0)[0]));
         }
 
-        /// <summary>True when the first frame's top 9 lines over the left half hold only black and white, both present.</summary>
+        /// <summary>True when the first frame's top 9 lines over the left 300 pixels hold only black and white, both present.</summary>
         static bool TopBandIsText(string file)
         {
-            IntPtr h = IntPtr.Zero;
-            int n = 0;
-            var frame = new Gecko.RawImages.RAWFRAME();
-            MRAW.Init(ref h);
-            MRAW.OpenFileForReading(h, file, ref n);
-            MRAW.ReadFrame(h, ref frame);
-            var band = new byte[frame.Pitch * 9];
-            System.Runtime.InteropServices.Marshal.Copy(frame.pData, band, 0, band.Length);
-            MRAW.DestroyFrame(ref frame);
-            MRAW.CloseFile(h);
-            MRAW.Destroy(h);
-            var left = Enumerable.Range(0, 9).SelectMany(y => Enumerable.Range(0, 300).Select(x => band[y * frame.Pitch + x])).ToList();
+            Size size;
+            byte[] top;
+            ReadMraw(file, out size, out top);
+            var left = Enumerable.Range(0, 9).SelectMany(y => top.Skip(y * top.Length / 9).Take(300)).ToList();
             return left.All(v => v == 0 || v == 255) && left.Contains(255) && left.Contains(0);
         }
 
