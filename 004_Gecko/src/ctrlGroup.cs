@@ -46,16 +46,16 @@ namespace Gecko
             switch (CameraGroup)
             {
                 case -1:                    
-                    rbNoGroup.Select();
+                    rbNoGroup.Checked = true;
                     break;
                 case 0:
-                    rbGroupA.Select();
+                    rbGroupA.Checked = true;
                     break;
                 case 1:
-                    rbGroupB.Select();
+                    rbGroupB.Checked = true;
                     break;
                 case 2:
-                    rbGroupC.Select();
+                    rbGroupC.Checked = true;
                     break;
             }
             _UpdateUI = false;

@@ -159,6 +159,7 @@ namespace Gecko.Tests
             {
                 _rec.Ui(f => Find<RadioButton>(group, "rbGroupA").Checked = true);
                 _rec.Call("AssignMiniImageToMainDisplay", 1);
+                Assert.True(Find<RadioButton>(group, "rbNoGroup").Checked);
                 _rec.Ui(f => Find<RadioButton>(group, "rbGroupB").Checked = true);
                 Assert.Equal("(A)", Find<Label>(_rec.Field<ctrlMiniDisplay[]>("m_MiniDisp")[0], "lblGroup").Text);
                 _rec.Call("SaveGroupSettings");
