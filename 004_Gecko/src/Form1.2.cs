@@ -348,7 +348,7 @@ namespace Gecko
                 }
 
                 // Update timestamp from camera as milliseconds.
-                if(m_OverlayTextDesc[nChannel].fTimestampMilli == 1) m_OverlayTextDesc[nChannel].fTimestampMilli = (float)dTimestamp;
+                if(m_OverlayTextDesc[nChannel].fTimestampMilli != 0) m_OverlayTextDesc[nChannel].fTimestampMilli = (float)dTimestamp;
                 
                 // Copy the Video title in to a separate string to overlay since we are going to modify them.
                 string szUsertext = string.Copy(tbVideoTitle.Text);

@@ -233,6 +233,14 @@ namespace Gecko.Tests
             Assert.False(TopBandIsText(Record(2, 0)[0]));
             S.bOverlayText = true;
             Assert.True(TopBandIsText(Record(2, 0)[0]));
+
+            // The camera's timestamp goes into every frame's overlay, not only the first one's.
+            S.bOverlayCamTimestamp = true;
+            Click("tsbSession_Click");   // the session dialog (closed here) reloads the overlay settings
+            Func<float> stamp = () => _rec.Field<GeckoRecorder.OVERLAYTEXTDESC[]>("m_OverlayTextDesc")[0].fTimestampMilli;
+            RecorderFixture.WaitFor(() => stamp() > 1, 2000);
+            float first = stamp();
+            RecorderFixture.WaitFor(() => stamp() > first, 2000);
         }
 
         /// <summary>True when the first frame's top 9 lines over the left 300 pixels hold only black and white, both present.</summary>
