@@ -811,6 +811,7 @@ namespace Gecko
                 {
                     EventLogger.LogMsg(string.Format("Verify folder failed for camera {0}.", (nChannel + 1)), EventLogger.EVENTTYPE.WARN);
                     toolStripLabelStatus.Text = string.Format("Verify folder failed for camera {0}.", (nChannel + 1));
+                    m_RInfo[nChannel].szFilename = "";  // not the last recording's name, which it would overwrite
                     continue;
                 }
               

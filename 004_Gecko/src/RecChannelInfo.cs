@@ -351,6 +351,8 @@ namespace Gecko
         {
             lock (m_RecLock)
             {
+                if (szFile.Length == 0)
+                    return false;
                 nRecordDecimate_Counter = m_nDecimation;
                 try
                 {

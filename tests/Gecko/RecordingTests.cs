@@ -224,6 +224,14 @@ namespace Gecko.Tests
             string camDir = Directory.CreateDirectory(Path.Combine(_dir, "second")).FullName;
             _rec.Field<SettingsOutputFolders>("m_SettingsOutputFolders").SetPath(1, camDir);
             Assert.Equal(Path.Combine(camDir, "Run_Cam2.mjpg"), Record(2, 1)[0]);
+
+            // A camera whose folder has gone records nothing, rather than over its last file.
+            Directory.Delete(camDir, true);
+            int dialogs = _rec.DialogsClosed;
+            _rec.Call("PrepareAndStartRecordingList", new List<int> { 1 });
+            Assert.Equal(dialogs + 1, _rec.DialogsClosed);
+            Assert.False(Ch(1).IsRecording());
+            Assert.False(Directory.Exists(camDir));
         }
 
         [Fact]
