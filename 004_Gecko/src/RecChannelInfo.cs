@@ -186,7 +186,7 @@ namespace Gecko
             NumAcquiredFrames++;
             NumDroppedFrames = Math.Max(0, (long)dLost - m_nLostBase);
             // Timelapse by frames: every frame goes on to AddFrame, which keeps every Nth.
-            if (m_RecType == RECORDINGTYPE.RECTYPE_TIMELAPSE && m_nDecimation > 0)
+            if (m_RecType == RECORDINGTYPE.RECTYPE_TIMELAPSE && m_nDecimation > 0 && IsRecording())
                 bRecordThisFrame = true;
             if (callback != null)
                 callback(img, nChannelNumber, dTimestamp);
