@@ -526,6 +526,16 @@ namespace Gecko
 		private void Form1_FormClosing(object sender, FormClosingEventArgs e)
 		{
 			EventLogger.LogMsg("Form Closing...", EventLogger.EVENTTYPE.INFO);
+			//make sure the user really wants to leave the program, before anything is stopped..
+			if (ctrlSchedule1.IsAnythingScheduledToStart())
+			{
+				if (MessageBox.Show("There are Scheduled recordings, exiting now will miss these recordings.", "Are you sure?", System.Windows.Forms.MessageBoxButtons.OKCancel) == DialogResult.Cancel)
+				{
+					e.Cancel = true;
+					return;
+				}
+			}
+
 			if (_AutoSnapThread != null)
 			{
 				_AutoSnapThread.RequestStop();
@@ -551,16 +561,6 @@ namespace Gecko
 
 			timerHealthCheck.Enabled = false;
 			SetHealthyStatus(false);
-
-			//make sure the user really wants to leave the program..
-			if (ctrlSchedule1.IsAnythingScheduledToStart())
-			{
-				if (MessageBox.Show("There are Scheduled recordings, exiting now will miss these recordings.", "Are you sure?", System.Windows.Forms.MessageBoxButtons.OKCancel) == DialogResult.Cancel)
-				{
-					e.Cancel = true;
-					return;
-				}
-			}
 
 			SaveGroupSettings();					//Write to registry
 

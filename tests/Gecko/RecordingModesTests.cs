@@ -123,7 +123,7 @@ namespace Gecko.Tests
         }
 
         [Fact]
-        public void ScheduleStartsAndStopsTheCamerasOfAGroupOnTime()
+        public void ScheduleStartsAndStopsTheCamerasOfAGroupOnTimeAndClosingWarnsOfIt()
         {
             Mode(0);
             S.bShowScheduleControl = true;
@@ -132,14 +132,15 @@ namespace Gecko.Tests
             Assert.True(_rec.Ui(f => sched.Visible));
             _rec.Call("SetMultiMode", MULTIRECORDINGMODE.GROUP_CAMERAS);
             _rec.Call("GroupAssignmentChange", 0, 0);                        // camera 1 in group A: the panel edits its schedule
-            DateTime start = DateTime.Now.AddSeconds(1), stop = start.AddSeconds(2);
-            _rec.Ui(f =>
+            Action<DateTime, DateTime> set = (from, to) => _rec.Ui(f =>
             {
                 var pickers = sched.Controls[0].Controls.OfType<DateTimePicker>().ToArray();
-                pickers[0].Value = start; pickers[0].Checked = true;
-                pickers[1].Value = stop; pickers[1].Checked = true;
+                pickers[0].Value = from; pickers[0].Checked = true;
+                pickers[1].Value = to; pickers[1].Checked = true;
                 sched.Controls[0].Controls.OfType<Button>().First(b => b.Text == "Set").PerformClick();
             });
+            DateTime start = DateTime.Now.AddSeconds(1), stop = start.AddSeconds(2);
+            set(start, stop);
             _rec.Call("GroupAssignmentChange", 1, 0);                        // camera 2 joins group A and takes its schedule
             try
             {
@@ -149,9 +150,17 @@ namespace Gecko.Tests
                 Assert.True(DateTime.Now >= stop);
                 Assert.Equal(2, Directory.GetFiles(_dir, "*.mjpg").Length);
                 Assert.False(sched.IsAnythingScheduledToStart());
+
+                // Closing with a recording still to start asks first; Cancel keeps the program open.
+                set(DateTime.Now.AddHours(1), DateTime.Now.AddHours(2));
+                var closing = new FormClosingEventArgs(CloseReason.UserClosing, false);
+                _rec.Call("Form1_FormClosing", null, closing);
+                Assert.True(closing.Cancel);
+                Assert.EndsWith("Are you sure?", _rec.LastDialog);
             }
             finally
             {
+                _rec.Ui(f => sched.Controls[0].Controls.OfType<Button>().First(b => b.Text == "Clear").PerformClick());
                 _rec.Call("GroupAssignmentRemove", 0);
                 _rec.Call("GroupAssignmentRemove", 1);
                 _rec.Call("SetMultiMode", MULTIRECORDINGMODE.ALL_CAMERAS);
