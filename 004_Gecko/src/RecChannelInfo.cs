@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.IO;
 using System.Runtime.InteropServices;
@@ -293,15 +294,16 @@ namespace Gecko
         }
 
         /// <summary>
-        /// folder[/title]/title_CamN[_time][_frame].ext; bImageFrame adds the number of the next frame,
-        /// naming the file the core writes for it in an image sequence.
+        /// folder[/title]/title_ChN[_ddMMyyyy_HHmmss][_frame].ext (N from 0; the player groups the channels of one
+        /// recording by this name); bImageFrame adds the number of the next frame, naming the file the core
+        /// writes for it in an image sequence.
         /// </summary>
         public void MakeFilename(DateTime dtTime, bool bImageFrame)
         {
             string szFolder = m_bAppendTitleToPath ? Path.Combine(m_szFolder, m_szTitle) : m_szFolder;
-            string szName = m_szTitle + "_Cam" + (nChannelNumber + 1);
+            string szName = m_szTitle + "_Ch" + nChannelNumber;
             if (m_bAppendTime)
-                szName += dtTime.ToString("_yyyy-MM-dd_HH-mm-ss");
+                szName += dtTime.ToString("_ddMMyyyy_HHmmss", CultureInfo.InvariantCulture);
             if (bImageFrame)
                 szName += "_" + NumRecordedFrames.ToString("D6");
             int nContainer;

@@ -166,7 +166,7 @@ namespace Gecko.Tests
             {
                 string file = RecordFrames(r, COMPRESSIONMODES.CM_MJPG_SEQ, 12);
                 Assert.EndsWith(".mjpg", file);
-                Assert.Contains(Path.DirectorySeparatorChar + "Test" + Path.DirectorySeparatorChar + "Test_Cam4_", file);
+                Assert.Contains(Path.DirectorySeparatorChar + "Test" + Path.DirectorySeparatorChar + "Test_Ch3_", file);
                 Assert.Equal(12, MjpgFrames(file));
             }
             finally

@@ -214,16 +214,22 @@ namespace Gecko.Tests
             S.bAppendTimeToFilename = true;
             S.bAppendTitleToPath = true;
             _rec.Ui(f => _rec.Field<TextBox>("tbVideoTitle").Text = " Run ");
-            string file = Record(2, 1)[0];
-            Assert.True(File.Exists(file));
-            Assert.Matches("^" + System.Text.RegularExpressions.Regex.Escape(Path.Combine(_dir, "Run", "Run_Cam2_")) + @"\d{4}-\d\d-\d\d_\d\d-\d\d-\d\d\.mjpg$", file);
+            string[] files = Record(2, 0, 1);
+            Assert.True(File.Exists(files[1]));
+            Assert.Matches("^" + System.Text.RegularExpressions.Regex.Escape(Path.Combine(_dir, "Run", "Run_Ch1_")) + @"\d{8}_\d{6}\.mjpg$", files[1]);
+            // The player takes the two channels for one recording.
+            var grouping = new GeckoPlayer.FileGrouping();
+            grouping.NewGroupCreated += (g, i) => { };
+            foreach (string f in files) grouping.AddNewFile(f);
+            Assert.Equal(files, grouping.GetGroup(0).pathList);
+            Assert.Equal("Run", grouping.GetGroup(0).UserFacingName);
 
             S.bAppendTimeToFilename = false;
             S.bAppendTitleToPath = false;
             S.nOutputFolderMode = 1;
             string camDir = Directory.CreateDirectory(Path.Combine(_dir, "second")).FullName;
             _rec.Field<SettingsOutputFolders>("m_SettingsOutputFolders").SetPath(1, camDir);
-            Assert.Equal(Path.Combine(camDir, "Run_Cam2.mjpg"), Record(2, 1)[0]);
+            Assert.Equal(Path.Combine(camDir, "Run_Ch1.mjpg"), Record(2, 1)[0]);
 
             // A camera whose folder has gone records nothing, rather than over its last file.
             Directory.Delete(camDir, true);
