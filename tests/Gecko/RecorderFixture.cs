@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -79,6 +80,24 @@ namespace Gecko.Tests
                 int ch = i;
                 WaitFor(() => Form.m_RInfo[ch].NumAcquiredFrames > 2, 10000);
             }
+        }
+
+        /// <summary>
+        /// Every setting's value, to put back with RestoreSettings: a Reset while the grab threads read
+        /// the settings races under Mono.
+        /// </summary>
+        public static Dictionary<string, object> SaveSettings()
+        {
+            var saved = new Dictionary<string, object>();
+            foreach (System.Configuration.SettingsProperty p in Properties.Settings.Default.Properties)
+                saved[p.Name] = Properties.Settings.Default[p.Name];
+            return saved;
+        }
+
+        public static void RestoreSettings(Dictionary<string, object> saved)
+        {
+            foreach (var kv in saved)
+                Properties.Settings.Default[kv.Key] = kv.Value;
         }
 
         public static void WaitFor(Func<bool> condition, int ms)

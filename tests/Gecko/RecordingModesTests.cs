@@ -15,7 +15,7 @@ namespace Gecko.Tests
     {
         readonly RecorderFixture _rec;
         readonly string _dir = Path.Combine(Path.GetTempPath(), "gecko-modes-" + Guid.NewGuid().ToString("N"));
-        readonly Dictionary<string, object> _saved = new Dictionary<string, object>();
+        readonly Dictionary<string, object> _saved = RecorderFixture.SaveSettings();
         static Settings S { get { return Settings.Default; } }
         static readonly List<int> Cam1 = new List<int> { 0 }, Both = new List<int> { 0, 1 };
 
@@ -23,8 +23,6 @@ namespace Gecko.Tests
         {
             _rec = rec;
             Directory.CreateDirectory(_dir);
-            foreach (System.Configuration.SettingsProperty p in S.Properties)
-                _saved[p.Name] = S[p.Name];
             if (_rec.Field<int>("m_nConnectedCameras") != 2)
                 _rec.Connect(2);
             S.szDefaultFolderPath = _dir;
@@ -33,8 +31,7 @@ namespace Gecko.Tests
         public void Dispose()
         {
             _rec.Call("RecordingStopAllCommandHandler");   // also leaves event mode
-            foreach (var kv in _saved)
-                S[kv.Key] = kv.Value;
+            RecorderFixture.RestoreSettings(_saved);
             Mode(S.nRecordingType);
             Directory.Delete(_dir, true);
         }

@@ -15,16 +15,13 @@ namespace Gecko.Tests
     {
         readonly RecorderFixture _rec;
         readonly string _dir = Path.Combine(Path.GetTempPath(), "gecko-rec-" + Guid.NewGuid().ToString("N"));
-        readonly Dictionary<string, object> _saved = new Dictionary<string, object>();
+        readonly Dictionary<string, object> _saved = RecorderFixture.SaveSettings();
         static Settings S { get { return Settings.Default; } }
 
         public RecordingTests(RecorderFixture rec)
         {
             _rec = rec;
             Directory.CreateDirectory(_dir);
-            // Settings are put back value by value: a Reset while the grab threads read them races under Mono.
-            foreach (System.Configuration.SettingsProperty p in S.Properties)
-                _saved[p.Name] = S[p.Name];
             if (_rec.Field<int>("m_nConnectedCameras") != 2)
                 _rec.Connect(2);
             S.szDefaultFolderPath = _dir;
@@ -38,8 +35,7 @@ namespace Gecko.Tests
             _rec.Call("SetMultiMode", MULTIRECORDINGMODE.ALL_CAMERAS);
             for (int ch = 0; ch < 2; ch++)
                 Ch(ch).CamCtrl.SetFrameRate(25);
-            foreach (var kv in _saved)
-                S[kv.Key] = kv.Value;
+            RecorderFixture.RestoreSettings(_saved);
             SelectOutputType(S.nRecordingFileType);
             Directory.Delete(_dir, true);
         }

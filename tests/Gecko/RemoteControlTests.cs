@@ -21,15 +21,13 @@ namespace Gecko.Tests
         const BindingFlags Any = BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public;
         readonly RecorderFixture _rec;
         readonly string _dir = Path.Combine(Path.GetTempPath(), "gecko-remote-" + Guid.NewGuid().ToString("N"));
-        readonly Dictionary<string, object> _saved = new Dictionary<string, object>();
+        readonly Dictionary<string, object> _saved = RecorderFixture.SaveSettings();
         static Settings S { get { return Settings.Default; } }
 
         public RemoteControlTests(RecorderFixture rec)
         {
             _rec = rec;
             Directory.CreateDirectory(_dir);
-            foreach (System.Configuration.SettingsProperty p in S.Properties)
-                _saved[p.Name] = S[p.Name];
             if (_rec.Field<int>("m_nConnectedCameras") != 1)
                 _rec.Connect(1);
             S.szDefaultFolderPath = _dir;
@@ -47,8 +45,7 @@ namespace Gecko.Tests
                 MccBoard.SimulateInput(line, false);
                 Cvb.Driver.SimulatedCamera.SetInputLine(0, line, false);
             }
-            foreach (var kv in _saved)
-                S[kv.Key] = kv.Value;
+            RecorderFixture.RestoreSettings(_saved);
             Directory.Delete(_dir, true);
         }
 
