@@ -147,17 +147,6 @@ namespace Gecko.Tests
             return r;
         }
 
-        static int MjpgFrames(string file)
-        {
-            IntPtr h = IntPtr.Zero;
-            int n = 0;
-            Assert.Equal(JPG.RETCODE.OK, JPG.Init(ref h));
-            Assert.Equal(JPG.RETCODE.OK, JPG.MJPGOpenFileForReading(h, file, ref n));
-            JPG.MJPGCloseFile(h);
-            JPG.Destroy(h);
-            return n;
-        }
-
         [Fact]
         public void RecordsMjpgSequenceThatReadsBackWithTheFrameCount()
         {
@@ -167,7 +156,7 @@ namespace Gecko.Tests
                 string file = RecordFrames(r, COMPRESSIONMODES.CM_MJPG_SEQ, 12);
                 Assert.EndsWith(".mjpg", file);
                 Assert.Contains(Path.DirectorySeparatorChar + "Test" + Path.DirectorySeparatorChar + "Test_Ch3_", file);
-                Assert.Equal(12, MjpgFrames(file));
+                Assert.Equal(12, RecorderFixture.MjpgFrames(file));
             }
             finally
             {
@@ -224,7 +213,7 @@ namespace Gecko.Tests
                 Assert.True(r.DumpBuffersToRecorder(true));
                 r.RecorderPreStop();
                 r.RecorderStop();
-                Assert.Equal(8, MjpgFrames(r.szFilename));
+                Assert.Equal(8, RecorderFixture.MjpgFrames(r.szFilename));
                 Assert.Equal(0, r.m_hEventBufferList.Count);
             }
             finally

@@ -100,6 +100,18 @@ namespace Gecko.Tests
                 Properties.Settings.Default[kv.Key] = kv.Value;
         }
 
+        /// <summary>Frame count of an .mjpg recording, read with the player's reader.</summary>
+        public static int MjpgFrames(string file)
+        {
+            IntPtr h = IntPtr.Zero;
+            int n = 0;
+            Assert.Equal(ZENNERIO.JPG.RETCODE.OK, ZENNERIO.JPG.Init(ref h));
+            Assert.Equal(ZENNERIO.JPG.RETCODE.OK, ZENNERIO.JPG.MJPGOpenFileForReading(h, file, ref n));
+            ZENNERIO.JPG.MJPGCloseFile(h);
+            ZENNERIO.JPG.Destroy(h);
+            return n;
+        }
+
         public static void WaitFor(Func<bool> condition, int ms)
         {
             var until = DateTime.Now.AddMilliseconds(ms);

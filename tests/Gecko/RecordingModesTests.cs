@@ -42,17 +42,6 @@ namespace Gecko.Tests
         /// <summary>Picks the mode in the Recording Mode combo, as the user does.</summary>
         void Mode(int n) { _rec.Ui(f => _rec.Field<ComboBox>("comboBoxRecordingType").SelectedIndex = n); }
 
-        static int Frames(string file)
-        {
-            IntPtr h = IntPtr.Zero;
-            int n = 0;
-            JPG.Init(ref h);
-            Assert.Equal(JPG.RETCODE.OK, JPG.MJPGOpenFileForReading(h, file, ref n));
-            JPG.MJPGCloseFile(h);
-            JPG.Destroy(h);
-            return n;
-        }
-
         [Fact]
         public void FixedLengthStopsAfterTheSetTimeAndRestartsTheSetNumberOfCycles()
         {
@@ -67,7 +56,7 @@ namespace Gecko.Tests
             Assert.InRange((DateTime.Now - t0).TotalSeconds, 3, 7);
             string[] files = Directory.GetFiles(_dir, "*.mjpg");
             Assert.Equal(3, files.Length);                                  // the first file and two restarts
-            Assert.All(files, f => Assert.InRange(Frames(f), 10, 60));     // about a second each at 25 fps
+            Assert.All(files, f => Assert.InRange(RecorderFixture.MjpgFrames(f), 10, 60));     // about a second each at 25 fps
         }
 
         [Fact]
@@ -89,7 +78,7 @@ namespace Gecko.Tests
             _rec.Ui(f => f.FireTrigger());
             // Written, then re-armed: buffering again on every camera.
             RecorderFixture.WaitFor(() => _rec.Ui(f => Directory.GetFiles(_dir).Length == 2 && Ch(0).EventBuffering && Ch(1).EventBuffering), 10000);
-            Assert.All(Directory.GetFiles(_dir, "*.mjpg"), file => Assert.Equal(15, Frames(file)));
+            Assert.All(Directory.GetFiles(_dir, "*.mjpg"), file => Assert.Equal(15, RecorderFixture.MjpgFrames(file)));
             Assert.True(Armed);
             _rec.Call("PrepareAndStartRecordingList", Both);                // Disarm
             Assert.False(Armed);
@@ -105,7 +94,7 @@ namespace Gecko.Tests
             _rec.Call("PrepareAndStartRecordingList", Cam1);
             Thread.Sleep(3500);
             _rec.Call("StopRecordingList", Cam1, false);
-            Assert.InRange(Frames(Ch(0).szFilename), 3, 4);                // one a second, at 25 fps
+            Assert.InRange(RecorderFixture.MjpgFrames(Ch(0).szFilename), 3, 4);                // one a second, at 25 fps
 
             S.nTimeLapseUnit = (int)TIMELAPSEUNIT.TLUNIT_FRAME;
             S.nTimeLapseDuration = 5;
@@ -115,7 +104,7 @@ namespace Gecko.Tests
             _rec.Call("StopRecordingList", Cam1, false);
             acquired = Ch(0).NumAcquiredFrames - acquired;
             long recorded = Ch(0).NumRecordedFrames;
-            Assert.Equal(recorded, Frames(Ch(0).szFilename));
+            Assert.Equal(recorded, RecorderFixture.MjpgFrames(Ch(0).szFilename));
             Assert.InRange(acquired, 5 * recorded - 1, 5 * recorded + 12); // every 5th frame
         }
 
