@@ -284,7 +284,10 @@ namespace GeckoPlayer
             var files = Directory.GetFiles(folder);
             Array.Sort(files, StringComparer.Ordinal);
             foreach (var path in files)
-                AddRecordingFile(path);
+            {
+                // A name with an impossible date (31 February) is left out; the rest are listed.
+                try { AddRecordingFile(path); } catch (FormatException) { }
+            }
             Text = "Gecko Player - " + folder;
         }
 

@@ -206,12 +206,16 @@ namespace GeckoPlayer
             
             if (newDecoder.TotalFrameCount <= 0)
             {
+                // Unhooked first, so its Dispose sends no empty image to the pane.
+                newDecoder.SetBitmapCallback(null);
                 newDecoder.Dispose();
                 throw new ArgumentOutOfRangeException("No frames in file");
             }
 
             // The old decoder is freed only after the new file opened with frames, so a bad file
-            // leaves the pane as it was.
+            // leaves the pane as it was. It is unhooked first, so its Dispose does not blank the
+            // new file's first frame.
+            _decoderList[pane]?.SetBitmapCallback(null);
             Remove(pane);
             // swap it in
             lock (_decoderList)

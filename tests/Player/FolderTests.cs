@@ -25,6 +25,16 @@ namespace Gecko.Tests.Player
         }
 
         [Fact]
+        public void FileWithAnImpossibleDateIsLeftOutAndTheGoodRecordingsListed()
+        {
+            Mjpg("echo_Ch0_31022024_100000", 2);
+            Mjpg("good_Ch0_16112020_103356", 2);
+            Open().OpenFolder(Dir);
+            Assert.Equal("good", Form.GroupList.Items.Cast<System.Windows.Forms.ListViewItem>().Single().Text);
+            Assert.True(Form.Visible);
+        }
+
+        [Fact]
         public void WatchedFolderListFollowsNewAndDeletedRecordings()
         {
             Open().OpenFolder(Dir);

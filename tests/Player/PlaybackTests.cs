@@ -20,6 +20,28 @@ namespace Gecko.Tests.Player
         }
 
         [Fact]
+        public void AnotherRecordingShowsItsFirstFrameAndAFailedLoadKeepsThePane()
+        {
+            Mjpg("a_Ch0_16112020_103356", 5);
+            Mraw("a_Ch1_16112020_103356", 5);
+            Mraw("b_Ch0_17112020_103356", 3);
+            Mjpg("b_Ch1_17112020_103356", 3);
+            Open().OpenFolder(Dir);
+            Form.LoadGroup(0);
+            Form.Controller.ScrubTo(3);
+            Form.LoadGroup(1);
+            Pump(300);
+            Assert.Equal(new[] { 0, 0 }, new[] { ShownFrame(0), ShownFrame(1) });
+
+            var empty = System.IO.Path.Combine(Dir, "c_Ch0_18112020_103356.mraw");
+            System.IO.File.WriteAllText(empty, "");
+            Form.LoadFiles(new List<string> { empty });
+            Pump(300);
+            Assert.StartsWith("Cannot load: ", Form.Status.Text);
+            Assert.Equal(0, ShownFrame(0));
+        }
+
+        [Fact]
         public void PlayRunsToTheLastFrameAndStops()
         {
             Open(Mraw("a_Ch0_16112020_103356", 5));
