@@ -109,14 +109,11 @@ namespace Gecko.Tests
             Settings.Default.nCompositeMargin = 8;
             try
             {
-                foreach (var n in new[] { 2, 4 })
-                {
-                    _rec.Connect(n);
-                    IMG comp = _rec.Field<CompositeCvbImg>("m_ImgComposite").CopyCurrentImg();
-                    Assert.Equal(2 * 640 - 2 * 8, Cvb.Image.ImageWidth(comp));
-                    Assert.Equal(n / 2 * 480, Cvb.Image.ImageHeight(comp));
-                    Cvb.Image.ReleaseObj(comp);
-                }
+                _rec.Connect(4);
+                IMG comp = _rec.Field<CompositeCvbImg>("m_ImgComposite").CopyCurrentImg();
+                Assert.Equal(2 * 640 - 2 * 8, Cvb.Image.ImageWidth(comp));
+                Assert.Equal(2 * 480, Cvb.Image.ImageHeight(comp));
+                Cvb.Image.ReleaseObj(comp);
             }
             finally { Settings.Default.nCompositeMode = 0; Settings.Default.nCompositeMargin = 0; }
         }

@@ -5,11 +5,26 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Gecko.Properties;
+using Gecko.PublicInterfaces;
+using Gecko.RawImages;
 using Xunit;
 using ZENNERIO;
 
 namespace Gecko.Tests
 {
+    /// <summary>An encoder plug-in as a customer would supply it; counts what the recorder hands it.</summary>
+    public class CountingEncoder : IEncoderCodec
+    {
+        public static int Starts, Frames, Stops;
+        public static string File;
+        public int Init() { return 0; }
+        public int Destroy() { return 0; }
+        public int Start(string outputFileName, RAWFRAME exampleImage) { Starts++; File = outputFileName; return 0; }
+        public int AddFrame(RAWFRAME newFrame) { if (newFrame.pData != IntPtr.Zero) Frames++; return 0; }
+        public int Stop() { Stops++; return 0; }
+        public CodecInformation GetCodecInformation() { return new CodecInformation { CodecName = "Counting", CodecShortDescription = "test" }; }
+    }
+
     /// <summary>Recording through Form1's start path (the one the licence check guards) on two simulated cameras.</summary>
     public class RecordingTests : IClassFixture<RecorderFixture>, IDisposable
     {

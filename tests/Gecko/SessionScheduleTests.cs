@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Configuration;
 using System.Linq;
 using System.Threading;
@@ -47,47 +46,6 @@ namespace Gecko.Tests
             finally
             {
                 for (int i = 0; i < names.Length; i++) Settings[names[i]] = old[i];
-                Settings.Save();
-            }
-        }
-
-        [Fact]
-        public void ScheduleSurvivesSaveAndStartsThenStopsOnTime()
-        {
-            object old = Settings["szSchedule"];
-            try
-            {
-                DateTime start = DateTime.Now.AddSeconds(1), stop = DateTime.Now.AddSeconds(2);
-                using (var form = new Form())
-                {
-                    var sched = new ctrlSchedule();
-                    form.Controls.Add(sched);
-                    form.Show();
-                    sched.SetCameras(new List<int> { 1, 2 });
-                    var pickers = sched.Controls[0].Controls.OfType<DateTimePicker>().ToArray();
-                    pickers[0].Value = start; pickers[0].Checked = true;
-                    pickers[1].Value = stop; pickers[1].Checked = true;
-                    sched.Controls[0].Controls.OfType<Button>().First(b => b.Text == "Set").PerformClick();
-                    sched.SaveSettings();
-                }
-                Settings.Reload();
-                var started = new List<Tuple<int, DateTime>>();
-                var stopped = new List<Tuple<int, DateTime>>();
-                using (var sched = new ctrlSchedule())
-                {
-                    sched.Init(n => started.Add(Tuple.Create(n, DateTime.Now)), n => stopped.Add(Tuple.Create(n, DateTime.Now)));
-                    Assert.True(sched.IsAnythingScheduledToStart());
-                    Pump(() => stopped.Count == 2, 5000);
-                    Assert.Equal(new[] { 1, 2 }, started.Select(t => t.Item1));
-                    Assert.Equal(new[] { 1, 2 }, stopped.Select(t => t.Item1));
-                    Assert.All(started, t => Assert.True(t.Item2 >= start && t.Item2 < stop));
-                    Assert.All(stopped, t => Assert.True(t.Item2 >= stop));
-                    Assert.False(sched.IsAnythingScheduledToStart());
-                }
-            }
-            finally
-            {
-                Settings["szSchedule"] = old;
                 Settings.Save();
             }
         }

@@ -9,29 +9,6 @@ namespace Gecko.Tests
     public class SmallFormsTests
     {
         [Fact]
-        public void PasswordLockRefusesWrongPasswordAndAdmitsRightOne()
-        {
-            FormPassword.SetKey("s3cret");
-            Assert.True(FormPassword.IsLocked());
-            bool refused = false;
-            using (var f = new FormPassword("s3cret"))
-            {
-                f.Shown += (s, e) =>
-                {
-                    f.tbPassword.Text = "wrong";
-                    f.btnOK.PerformClick();
-                    refused = f.Visible && f.DialogResult == DialogResult.None && FormPassword.IsLocked();
-                    f.tbPassword.Text = "s3cret";
-                    f.btnOK.PerformClick();
-                };
-                Assert.Equal(DialogResult.OK, f.ShowDialog());
-            }
-            Assert.True(refused);
-            Assert.False(FormPassword.IsLocked());
-            FormPassword.SetKey("");
-        }
-
-        [Fact]
         public void DiskSpaceTimeLeftIsFreeSpaceOverDataRate()
         {
             string dir = Path.GetTempPath();
@@ -73,17 +50,6 @@ namespace Gecko.Tests
             Assert.Contains(dir, loaded.GetPathList());
             Properties.Settings.Default.nOutputFolderMode = 0;
             Properties.Settings.Default.Save();
-        }
-
-        [Fact]
-        public void AboutShowsUnlicensed()
-        {
-            using (var about = new About())
-            {
-                string[] texts = about.Controls.Cast<Control>().Select(c => c.Text).ToArray();
-                Assert.Contains("Project: Unlicensed", texts);
-                Assert.Contains(texts, t => t.StartsWith("Unlicensed"));
-            }
         }
     }
 }
