@@ -1,7 +1,6 @@
 /* Stand-in for vxPhotex.dll, written for this project from the P/Invokes in 005_ZENNERIO/src/Photex.cs
-   (Cvb images, cvbimage.h) and 008_ZENNERIO/src/Photex.cs (RAWFRAME): Bayer to RGB (modes: demosaic.c),
+   (Cvb images, cvbimage.h): Bayer to RGB (modes: demosaic.c),
    logo overlay and histogram statistics. Return codes: VXGK_RETCODE (OK 0, ERR 1, INVALIDIMG 4, INVALIDPARAM 5). */
-#include <stdlib.h>
 #include <string.h>
 #include "vxshared.h"
 
@@ -11,27 +10,6 @@ EXPORT int vxPtxCvbConvert_Bayer_To_RGB(CVBIMAGE* img, CVBIMAGE** rgb, int mode)
     if (!rgb) return 5;
     if (!*rgb && !(*rgb = cvb_create(img->width, img->height, 3))) return 1;
     return demosaic(img, *rgb, mode);
-}
-
-EXPORT int vxPtxConvert_Bayer_To_RGB(RAWFRAME* raw, RAWFRAME* rgb, int mode)
-{
-    if (!raw || !rgb || !raw->pData || raw->Width < 2 || raw->Height < 2) return 5;
-    CVBIMAGE s = { CVBIMG_MAGIC, 1, raw->Width, raw->Height, 1, raw->Pitch, raw->pData, 0, 0 };
-    CVBIMAGE* d = cvb_create(raw->Width, raw->Height, 3);
-    if (!d) return 1;
-    int r = demosaic(&s, d, mode);
-    if (!r && !rgb->pData && !(rgb->pData = malloc((size_t)raw->Width * 3 * raw->Height))) r = 1;
-    if (!r) {
-        rgb->Width = raw->Width; rgb->Height = raw->Height; rgb->Pitch = raw->Width * 3; rgb->Channels = 3; rgb->CT = RGB;
-        for (int y = 0; y < d->height; y++)
-            for (int x = 0; x < d->width; x++) {   /* B,G,R -> R,G,B */
-                const uint8_t* i = d->data + (size_t)y * d->pitch + x * 3;
-                uint8_t* o = (uint8_t*)rgb->pData + (size_t)y * rgb->Pitch + x * 3;
-                o[0] = i[2]; o[1] = i[1]; o[2] = i[0];
-            }
-    }
-    free(d->data); free(d);
-    return r;
 }
 
 EXPORT int vxPtxCvbOverlayImage(CVBIMAGE* bg, int px, int py, const CVBIMAGE* ov)
