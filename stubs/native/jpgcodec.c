@@ -105,7 +105,7 @@ int mjpg_open_write(MJPGFILE* m, const char* path, int capRate, int playRate)
     mjpg_close(m);
     if (!path || !(m->f = fopen(path, "wb"))) return RC_FILEERROR;
     memcpy(hd, "MJPG", 4);
-    m->writing = 1; m->capRate = capRate; m->playRate = playRate;
+    m->writing = 1;
     return fwrite(hd, 4, 4, m->f) == 4 ? RC_OK : RC_FILEERROR;
 }
 
@@ -125,7 +125,6 @@ int mjpg_open_read(MJPGFILE* m, const char* path)
     mjpg_close(m);
     if (!path || !(m->f = fopen(path, "rb"))) return RC_FILEERROR;
     if (fstat(fileno(m->f), &st) || fread(hd, 4, 4, m->f) != 4 || memcmp(hd, "MJPG", 4)) { mjpg_close(m); return RC_INVALIDFILE; }
-    m->capRate = hd[2]; m->playRate = hd[3];
     while (fseek(m->f, pos, SEEK_SET) == 0 && fread(&len, 4, 1, m->f) == 1 && len > 0 && pos + 4 + (long)len <= st.st_size) {
         if (m->count == m->cap) {
             m->cap = m->cap ? m->cap * 2 : 256;

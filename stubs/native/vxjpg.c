@@ -10,7 +10,6 @@ typedef struct { int magic; MJPGFILE mf; } JH;
 #define CHECK(h) if (!(h) || ((JH*)(h))->magic != JPG_MAGIC) return RC_INVALIDHANDLE
 #define MF(h) (&((JH*)(h))->mf)
 
-EXPORT int vxJPGGetVersion(void) { return 100; }
 EXPORT int vxJPGInit(void** ph)
 {
     if (!ph) return RC_INVALIDPARAM;
@@ -24,7 +23,6 @@ EXPORT void vxJPGDestroy(void* h)
     if (!h || ((JH*)h)->magic != JPG_MAGIC) return;
     mjpg_close(MF(h)); ((JH*)h)->magic = 0; free(h);
 }
-EXPORT void vxJPGFinish_Async(void* h) { (void)h; }
 EXPORT void vxJPGDestroyBuffer(void* buf) { free(buf); }
 
 static int conv(void* h, const void* in, int w, int p, int ht, void** out, int* n, int q, const char* a, int na, int ct)
@@ -35,16 +33,8 @@ static int conv(void* h, const void* in, int w, int p, int ht, void** out, int* 
 }
 EXPORT int vxJPGConvertY8ToJPG(void* h, const void* in, int w, int p, int ht, void** out, int* n, int q, const char* a, int na)
 { return conv(h, in, w, p, ht, out, n, q, a, na, JCT_Y8); }
-EXPORT int vxJPGConvertRGBToJPG(void* h, const void* in, int w, int p, int ht, void** out, int* n, int q, const char* a, int na)
-{ return conv(h, in, w, p, ht, out, n, q, a, na, JCT_RGB24); }
 EXPORT int vxJPGConvertBGRToJPG(void* h, const void* in, int w, int p, int ht, void** out, int* n, int q, const char* a, int na)
 { return conv(h, in, w, p, ht, out, n, q, a, na, JCT_BGR24); }
-EXPORT int vxJPGConvertY8ToJPG_Async(void* h, const void* in, int w, int p, int ht, void** out, int* n, int q)
-{ return conv(h, in, w, p, ht, out, n, q, NULL, 0, JCT_Y8); }
-EXPORT int vxJPGConvertRGBToJPG_Async(void* h, const void* in, int w, int p, int ht, void** out, int* n, int q)
-{ return conv(h, in, w, p, ht, out, n, q, NULL, 0, JCT_RGB24); }
-EXPORT int vxJPGConvertBGRToJPG_Async(void* h, const void* in, int w, int p, int ht, void** out, int* n, int q)
-{ return conv(h, in, w, p, ht, out, n, q, NULL, 0, JCT_BGR24); }
 
 EXPORT int vxJPGDecompressInfo(void* h, const void* jpg, int n, int* w, int* p, int* ht, int* ct, int* napp1)
 {
@@ -78,14 +68,6 @@ EXPORT int vxMJPGOpenFileForReading(void* h, const char* path, int* nFrames)
     CHECK(h);
     int r = mjpg_open_read(MF(h), path);
     if (!r && nFrames) *nFrames = MF(h)->count;
-    return r;
-}
-EXPORT int vxMJPGOpenFileForReadingEx(void* h, const char* path, int* cap, int* play)
-{
-    CHECK(h);
-    int r = mjpg_open_read(MF(h), path);
-    if (!r && cap) *cap = MF(h)->capRate;
-    if (!r && play) *play = MF(h)->playRate;
     return r;
 }
 EXPORT int vxMJPGCloseFile(void* h) { CHECK(h); mjpg_close(MF(h)); return RC_OK; }

@@ -17,7 +17,7 @@ int jpg_encode(const uint8_t* src, int w, int pitch, int h, int ct, int qual, co
                uint8_t** out, int* nout);
 int jpg_info(const uint8_t* jpg, int n, int* w, int* h, int* comps, int* napp1);
 int jpg_decode(const uint8_t* jpg, int n, uint8_t* dst, int w, int pitch, int h, int ct, char* app1, int* napp1);
-typedef struct { FILE* f; int writing, count, cap, cur, capRate, playRate; long* off; int* len; } MJPGFILE;
+typedef struct { FILE* f; int writing, count, cap, cur; long* off; int* len; } MJPGFILE;
 int mjpg_open_write(MJPGFILE* m, const char* path, int capRate, int playRate);
 int mjpg_open_read(MJPGFILE* m, const char* path);
 int mjpg_write(MJPGFILE* m, const void* jpg, int n);
