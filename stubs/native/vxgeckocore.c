@@ -7,7 +7,7 @@
      -6 / -7 images   : one BMP / JPG file per frame, "<name less .bmp/.jpg>_000000.bmp" and on;
      -2 MPG2 / -3 H264: not available (SetCodecIndex returns INVALIDPARAM).
    AddBayerFrame takes GeckoRecorder.VXGK_DEBAYER_MODE (0 HALF, 1 FULL_OPENCV, 2 FULL_RAW, 3 AHD), an RG sensor.
-   Video streams and JPG buffers use the buffer quality, single files and JPG images the file quality.
+   Video streams and JPG buffers use the buffer quality, JPG images the file quality.
    Handles live in a table, so Destroy accepts NULL and a handle already destroyed. */
 #include <stdlib.h>
 #include <string.h>
@@ -28,7 +28,7 @@ static const char* CODECS[] = { "Motion JPEG (AVI)", "Uncompressed (AVI)" };
 typedef struct { int magic, w, h, planes, n; uint8_t* data; } JPGBUF;
 typedef struct {
     pthread_mutex_t lk;
-    int codec, container, qBuf, qFile, threads, started, fps, w, h, frames;
+    int codec, qBuf, qFile, started, fps, w, h, frames;
     time_t tStart;
     FILE* avi; long moviPos, posTotal, posLength; uint32_t* idx; int idxCap;
     MJPGFILE mj; MRAWFILE mr;
@@ -265,15 +265,13 @@ static int add_image(GK* g, const CVBIMAGE* im)
 }
 
 /* ---- exports ---- */
-EXPORT int vxGeckoGetVersion(void) { return 100; }
-
 EXPORT int vxGeckoCreate(void** ph)
 {
     if (!ph) return GK_INVALIDPARAM;
     GK* g = calloc(1, sizeof(GK));
     if (!g) return GK_BADALLOC;
     pthread_mutex_init(&g->lk, NULL);
-    g->codec = C_GMJPG; g->qBuf = g->qFile = 80; g->threads = 1; g->tStart = time(NULL);
+    g->codec = C_GMJPG; g->qBuf = g->qFile = 80; g->tStart = time(NULL);
     pthread_mutex_lock(&tlk);
     int i = 0;
     while (i < 1024 && tab[i]) i++;
@@ -309,13 +307,12 @@ EXPORT int vxGeckoGetCompressorName(void* h, int i, char* name)
     return GK_OK;
 }
 EXPORT int vxGeckoShowCompressorOptions(void* h, void* hWnd, int i) { GET(h); (void)hWnd; (void)i; return GK_OK; }
-EXPORT int vxGeckoGetCodecIndex(void* h, int* c) { GET(h); if (!c) return GK_INVALIDPARAM; *c = g->codec; return GK_OK; }
 EXPORT int vxGeckoSetCodecIndex(void* h, int codec, int container)
 {
     GET(h);
     if (codec >= NCODECS || (codec < 0 && codec != C_MJPG && codec > C_GMJPG) || codec < C_JPG) return GK_INVALIDPARAM;
     pthread_mutex_lock(&g->lk);
-    g->codec = codec; g->container = container;
+    g->codec = codec; (void)container;
     pthread_mutex_unlock(&g->lk);
     return GK_OK;
 }
@@ -326,7 +323,7 @@ EXPORT int vxGeckoSetJPGBufQual(void* h, int qb, int qf)
     g->qBuf = qb; g->qFile = qf;
     return GK_OK;
 }
-EXPORT int vxGeckoSetMJPGThreads(void* h, int n) { GET(h); if (n < 1) return GK_INVALIDPARAM; g->threads = n; return GK_OK; }
+EXPORT int vxGeckoSetMJPGThreads(void* h, int n) { GET(h); (void)g; if (n < 1) return GK_INVALIDPARAM; return GK_OK; }
 
 EXPORT int vxGeckoStart(void* h, const CVBIMAGE* img, const char* file, int fps)
 {
@@ -375,16 +372,6 @@ EXPORT int vxGeckoAddBayerFrame(void* h, const CVBIMAGE* img, int mode)
     if (!r) r = add_image(g, g->rgb);
     pthread_mutex_unlock(&g->lk);
     return r;
-}
-
-EXPORT int vxGeckoWriteFrame(void* h, const CVBIMAGE* img, const char* file)
-{
-    GET(h);
-    if (!CVB_OK(img)) return GK_INVALIDIMG;
-    if (!file) return GK_INVALIDPARAM;
-    const char* e = strrchr(file, '.');
-    if (is_jpg_name(file) || (g->codec == C_JPG && !(e && !strcasecmp(e, ".bmp")))) return write_jpg(file, img, g->qFile);
-    return write_bmp(file, img);
 }
 
 /* ---- JPG buffers ---- */
@@ -448,19 +435,6 @@ EXPORT int vxGeckoAddFrameJPGBuf(void* h, void* buf)
         if (im) { free(im->data); free(im); }
     }
     pthread_mutex_unlock(&g->lk);
-    return r;
-}
-
-EXPORT int vxGeckoWriteFrameJPGBuf(void* h, void* buf, const char* file)
-{
-    GET(h); (void)g;
-    JPGBUF* b = jbuf(buf);
-    if (!b || !file) return GK_INVALIDPARAM;
-    if (is_jpg_name(file)) return write_bytes(file, b->data, b->n);
-    CVBIMAGE* im = decode_new(b);
-    if (!im) return GK_ERR;
-    int r = write_bmp(file, im);
-    free(im->data); free(im);
     return r;
 }
 
