@@ -4,8 +4,7 @@
      records : i32 Width, Height, Pitch, CT (Gecko.RawImages.COLORTYPE), Channels, u32 bytes (= Pitch*Height),
                then `bytes` bytes of pixel rows, repeated.
    MONOCHROME and BAYER* are 1 byte/pixel, RGB is 3 bytes/pixel in R,G,B order, RGB16 is 3 x u16 (R,G,B).
-   The reader scans the records at open (a truncated last record is dropped) and hands RGB16 back as
-   8-bit B,G,R (3 bytes/pixel, the high bytes), which is how the player consumes it. */
+   The reader scans the records at open (a truncated last record is dropped). */
 #include <stdlib.h>
 #include <string.h>
 #include <sys/stat.h>
@@ -57,17 +56,6 @@ int mraw_read(MRAWFILE* m, RAWFRAME* fr)
     uint8_t* b = malloc(r[5]);
     if (!b) return RC_ERR;
     if (fread(b, 1, r[5], m->f) != (size_t)r[5]) { free(b); return RC_FILEERROR; }
-    if (r[3] == RGB16) {   /* u16 R,G,B -> 8-bit B,G,R */
-        uint8_t* o = malloc((size_t)r[0] * 3 * r[1]);
-        if (!o) { free(b); return RC_ERR; }
-        for (int y = 0; y < r[1]; y++)
-            for (int x = 0; x < r[0]; x++) {
-                const uint16_t* s = (const uint16_t*)(b + (size_t)y * r[2]) + x * 3;
-                uint8_t* d = o + ((size_t)y * r[0] + x) * 3;
-                d[0] = s[2] >> 8; d[1] = s[1] >> 8; d[2] = s[0] >> 8;
-            }
-        free(b); b = o; r[2] = r[0] * 3; r[4] = 3;
-    }
     fr->pData = b; fr->Width = r[0]; fr->Height = r[1]; fr->Pitch = r[2]; fr->CT = r[3]; fr->Channels = r[4];
     return RC_OK;
 }

@@ -22,7 +22,6 @@ EXPORT void vxMRAWDestroy(void* h)
     if (!h || ((MH*)h)->magic != MRAW_MAGIC) return;
     mraw_close(MF(h)); ((MH*)h)->magic = 0; free(h);
 }
-EXPORT void vxMRAWDestroyBuffer(void* buf) { free(buf); }
 EXPORT void vxMRAWDestroyFrame(RAWFRAME* f) { if (f) { free(f->pData); f->pData = NULL; } }
 EXPORT int vxMRAWOpenFileForWriting(void* h, const char* path) { CHECK(h); return mraw_open_write(MF(h), path); }
 EXPORT int vxMRAWWriteNextFrame(void* h, const RAWFRAME* f) { CHECK(h); return mraw_write(MF(h), f); }
