@@ -14,20 +14,20 @@ namespace Cvb
     {
         public static class IGrab2
         {
-            public enum TGrabInfoCMD { GRAB_INFO_TIMESTAMP, GRAB_INFO_NUMBER_IMAGES_ACQUIRED, GRAB_INFO_NUMBER_IMAGES_LOST }
+            public enum TGrabInfoCMD { GRAB_INFO_TIMESTAMP, GRAB_INFO_NUMBER_IMAGES_LOST }
             public static bool CanGrab2(IMG img) => Img.PortOf(img.h) != null;
             /// <summary>Starts the port's frame generator. 0 = ok, &lt;0 = error.</summary>
             public static int G2Grab(IMG img) => Img.PortOf(img.h)?.Grab() ?? -1;
             /// <summary>Blocks for the next frame and makes it the image's current buffer. &lt;0 = timeout/error.</summary>
             public static int G2Wait(IMG img) => Img.PortOf(img.h)?.Wait() ?? -1;
             public static int G2Freeze(IMG img, bool kill) { var p = Img.PortOf(img.h); if (p == null) return -1; p.Freeze(); return 0; }
-            /// <summary>Timestamp (ms) of the current frame, frames acquired, frames lost.</summary>
+            /// <summary>Timestamp (ms) of the current frame, frames lost.</summary>
             public static int G2GetGrabStatus(IMG img, TGrabInfoCMD cmd, out double info)
             {
                 info = 0;
                 var p = Img.PortOf(img.h);
                 if (p == null) return -1;
-                lock (Img.Sync) info = cmd == TGrabInfoCMD.GRAB_INFO_TIMESTAMP ? p.CurTime : cmd == TGrabInfoCMD.GRAB_INFO_NUMBER_IMAGES_LOST ? p.Lost : p.Produced;
+                lock (Img.Sync) info = cmd == TGrabInfoCMD.GRAB_INFO_TIMESTAMP ? p.CurTime : p.Lost;
                 return 0;
             }
         }

@@ -33,8 +33,6 @@ namespace Cvb
                 Add(p, "LineSelector", Kind.Integer, 0, 0, 31);
                 Add(p, "LineStatus", Kind.Boolean, ro: true);
                 Add(p, "SyncInLevels", Kind.Integer, 0, 0, uint.MaxValue, true);
-                Add(p, "Width", Kind.Integer, ro: true);
-                Add(p, "Height", Kind.Integer, ro: true);
                 Add(p, "TimestampReset", Kind.Command);
                 Add(p, "UserSetLoad", Kind.Command);
             }
@@ -45,8 +43,6 @@ namespace Cvb
                 {
                     case "LineStatus": return (Port.Lines >> (int)Port.Value("LineSelector")) & 1;
                     case "SyncInLevels": return Port.Lines;
-                    case "Width": return Port.W;
-                    case "Height": return Port.H;
                     default: return Value;
                 }
             }
@@ -98,21 +94,9 @@ namespace Cvb
 
         public static int NGetAsFloat(NODE node, out double value) => Get(node, out value);
         public static int NSetAsFloat(NODE node, double value) => Set(node, value, Kind.Float);
-        public static int NGetAsInteger(NODE node, out long value) { int r = Get(node, out double v); value = (long)Math.Round(v); return r; }
         public static int NSetAsInteger(NODE node, long value) => Set(node, value, Kind.Integer);
         public static int NGetAsBoolean(NODE node, out bool value) { int r = Get(node, out double v); value = v != 0; return r; }
         public static int NSetAsBoolean(NODE node, bool value) => Set(node, value ? 1 : 0, Kind.Boolean);
-
-        public static int NGetAsString(NODE node, out string value)
-        {
-            lock (Img.Sync)
-            {
-                value = null;
-                if (node.n != null && node.n.Kind == Kind.String) value = node.n.Text;
-                else if (Get(node, out double v) == 0) value = v.ToString(CultureInfo.InvariantCulture);
-                return value == null ? -1 : 0;
-            }
-        }
 
         /// <summary>Numbers and true/false set the value; other text makes (or keeps) a string node.</summary>
         public static int NSetAsString(NODE node, string value)
@@ -141,22 +125,5 @@ namespace Cvb
                 return 0;
             }
         }
-
-        static int Range(NODE node, bool max, out double v)
-        {
-            v = 0;
-            lock (Img.Sync)
-            {
-                var n = node.n;
-                if (n == null || (n.Kind != Kind.Float && n.Kind != Kind.Integer) || n.Min == double.MinValue) return -1;
-                v = max ? n.Max : n.Min;
-                return 0;
-            }
-        }
-
-        public static int NGetMin(NODE node, out double value) => Range(node, false, out value);
-        public static int NGetMax(NODE node, out double value) => Range(node, true, out value);
-        public static int NGetMin(NODE node, out long value) { int r = Range(node, false, out double v); value = (long)v; return r; }
-        public static int NGetMax(NODE node, out long value) { int r = Range(node, true, out double v); value = (long)v; return r; }
     }
 }
