@@ -2,7 +2,7 @@
 // It simulates board 0 with two 8-bit ports: FirstPortA is bits 0-7 and FirstPortB bits 8-15 when counted from
 // FirstPortA. Ports start as inputs; bits of an output port read back their output latch.
 // Test hooks: MccBoard.SimulateInput(bit, high) sets an input bit as a wire would; MccBoard.GetOutput(bit) reads an
-// output latch back (as does DBitIn on an output bit); MccBoard.Present = false makes every call fail as with no board.
+// output latch back (as does DBitIn on an output bit).
 namespace MccDaq
 {
     public enum DigitalPortType { FirstPortA, FirstPortB }
@@ -38,8 +38,6 @@ namespace MccDaq
 
         public MccBoard(int boardNum) { this.boardNum = boardNum; }
 
-        public static bool Present { get; set; } = true;
-
         public ErrorInfo DConfigPort(DigitalPortType portType, DigitalPortDirection direction)
         {
             ErrorInfo err = CheckBoard();
@@ -73,7 +71,7 @@ namespace MccDaq
         }
 
         ErrorInfo CheckBoard() =>
-            Present && boardNum == 0 ? null : new ErrorInfo(ErrorInfo.ErrorCode.BadBoard, "Invalid board number.");
+            boardNum == 0 ? null : new ErrorInfo(ErrorInfo.ErrorCode.BadBoard, "Invalid board number.");
 
         // Bit numbers count on from the given port through the following ports.
         static ErrorInfo CheckBit(DigitalPortType portType, ref int bitNum)

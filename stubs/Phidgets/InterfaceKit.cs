@@ -1,7 +1,7 @@
 // Stand-in for Phidgets' Phidget21.NET library (namespaces Phidgets and Phidgets.Events), written for this project.
 // It simulates one InterfaceKit board with 8 digital inputs and 8 digital outputs, plugged in by default.
 // Test hooks: InterfaceKit.SimulateInput(index, value) sets an input as a wire would (raising InputChange on every
-// open kit), InterfaceKit.GetOutput(index) reads an output back, InterfaceKit.Plugged attaches/detaches the board.
+// open kit), InterfaceKit.GetOutput(index) reads an output back.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -67,12 +67,6 @@ namespace Phidgets
         }
 
         // Test hooks: the wire side of the simulated board.
-        public static bool Plugged
-        {
-            get => plugged;
-            set { plugged = value; foreach (InterfaceKit k in OpenKits()) if (k.Attached != value) k.SetAttached(value); }
-        }
-
         public static void SimulateInput(int index, bool value)
         {
             CheckIndex(index);
