@@ -1,7 +1,7 @@
 // Stand-in for Phidgets' Phidget21.NET library (namespaces Phidgets and Phidgets.Events), written for this project.
 // It simulates one InterfaceKit board with 8 digital inputs and 8 digital outputs, plugged in by default.
-// Test hooks: InterfaceKit.SimulateInput(index, value) sets an input as a wire would (raising InputChange on every
-// open kit), InterfaceKit.GetOutput(index) reads an output back.
+// Test hook: InterfaceKit.SimulateInput(index, value) sets an input as a wire would (raising InputChange on every
+// open kit).
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -74,8 +74,6 @@ namespace Phidgets
             foreach (InterfaceKit k in OpenKits())
                 if (k.Attached) k.InputChange?.Invoke(k, new InputChangeEventArgs(index, value));
         }
-
-        public static bool GetOutput(int index) { CheckIndex(index); lock (sync) return latchOut[index]; }
 
         public class InputCollection
         {
