@@ -37,8 +37,6 @@ namespace Gecko
             }
         }
 
-        public event SplashScreenCustomizerEventHandler Customize;
-
         SplashWindow()
         {
             FormBorderStyle = FormBorderStyle.None;
@@ -64,8 +62,6 @@ namespace Gecko
                 e.Graphics.DrawString("Gecko", title, Brushes.DarkGreen, 24, 40);
             e.Graphics.DrawString("Recorder starting...", Font, Brushes.Black, 28, 110);
             e.Graphics.DrawRectangle(Pens.DarkGreen, 0, 0, Width - 1, Height - 1);
-            if (Customize != null)
-                Customize(new SplashScreenSurface(e.Graphics, ClientRectangle));
         }
     }
 
