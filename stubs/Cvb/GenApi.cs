@@ -1,5 +1,4 @@
 // Stand-in for the Common Vision Blox camera SDK (Cvb.GenApi node map of the simulated camera), written for this project.
-using System;
 using System.Globalization;
 using IMG = Cvb.Image.IMG;
 
@@ -16,7 +15,7 @@ namespace Cvb
         internal sealed class SimNode
         {
             internal Driver.SimPort Port;
-            internal string Name, Text;
+            internal string Name;
             internal Kind Kind;
             internal double Value, Default, Min = double.MinValue, Max = double.MaxValue;
             internal bool ReadOnly;
@@ -108,7 +107,6 @@ namespace Cvb
                 var n = node.n;
                 if (n == null || n.ReadOnly || (n.Kind != Kind.Unset && n.Kind != Kind.String)) return -1;
                 n.Kind = Kind.String;
-                n.Text = value;
                 return 0;
             }
         }

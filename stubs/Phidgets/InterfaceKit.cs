@@ -1,5 +1,5 @@
 // Stand-in for Phidgets' Phidget21.NET library (namespaces Phidgets and Phidgets.Events), written for this project.
-// It simulates one InterfaceKit board with 8 digital inputs and 8 digital outputs, plugged in by default.
+// It simulates one InterfaceKit board with 8 digital inputs and 8 digital outputs, always plugged in.
 // Test hook: InterfaceKit.SimulateInput(index, value) sets an input as a wire would (raising InputChange on every
 // open kit).
 using System;
@@ -21,7 +21,6 @@ namespace Phidgets
         static readonly object sync = new object();
         static readonly bool[] wireIn = new bool[Lines], latchOut = new bool[Lines];
         static readonly List<InterfaceKit> openKits = new List<InterfaceKit>();
-        static bool plugged = true;
 
         public event AttachEventHandler Attach;
         public event DetachEventHandler Detach;
@@ -37,7 +36,8 @@ namespace Phidgets
         public void open()
         {
             lock (sync) { if (openKits.Contains(this)) return; openKits.Add(this); }
-            if (plugged) SetAttached(true);
+            Attached = true;
+            Attach?.Invoke(this, new AttachEventArgs());
         }
 
         public void close()
@@ -50,13 +50,6 @@ namespace Phidgets
         {
             if (!Attached) Thread.Sleep(milliseconds);
             if (!Attached) throw new PhidgetException("Timed out waiting for attachment.");
-        }
-
-        void SetAttached(bool attached)
-        {
-            Attached = attached;
-            if (attached) Attach?.Invoke(this, new AttachEventArgs());
-            else Detach?.Invoke(this, new DetachEventArgs());
         }
 
         static InterfaceKit[] OpenKits() { lock (sync) return openKits.ToArray(); }
