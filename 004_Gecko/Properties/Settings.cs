@@ -36,7 +36,7 @@ namespace Gecko.Properties
 		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("100")] public int nCustomNodeMax { get { return (int)this["nCustomNodeMax"]; } set { this["nCustomNodeMax"] = value; } }
 		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("0")] public int nCustomNodeMin { get { return (int)this["nCustomNodeMin"]; } set { this["nCustomNodeMin"] = value; } }
 		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("0")] public int nDigIODeviceType { get { return (int)this["nDigIODeviceType"]; } set { this["nDigIODeviceType"] = value; } }
-		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("0")] public int nDigIOHealthLine { get { return (int)this["nDigIOHealthLine"]; } set { this["nDigIOHealthLine"] = value; } }
+		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("1")] public int nDigIOHealthLine { get { return (int)this["nDigIOHealthLine"]; } set { this["nDigIOHealthLine"] = value; } }
 		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("0")] public int nDigIOInputLine { get { return (int)this["nDigIOInputLine"]; } set { this["nDigIOInputLine"] = value; } }
 		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("0")] public int nDigIONameEndLine { get { return (int)this["nDigIONameEndLine"]; } set { this["nDigIONameEndLine"] = value; } }
 		[System.Configuration.UserScopedSetting, System.Configuration.DefaultSettingValue("False")] public bool nDigIONameFromIO { get { return (bool)this["nDigIONameFromIO"]; } set { this["nDigIONameFromIO"] = value; } }

@@ -104,7 +104,8 @@ namespace Gecko
             long nTotal = drive.TotalSize;
             lblFree.Text = (nFree / 1073741824.0).ToString("0.00") + " GB of " + (nTotal / 1073741824.0).ToString("0.00") + " GB";
             pbUsed.Value = nTotal > 0 ? (int)(100 - nFree * 100 / nTotal) : 0;
-            if (DATARATE <= 0)
+            // Form1's total starts at one byte per second, so a rate of 1 means nothing records.
+            if (DATARATE <= 1)
             {
                 lblTimeLeft.Text = "-";
                 return;

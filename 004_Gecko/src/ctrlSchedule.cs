@@ -166,8 +166,9 @@ namespace Gecko
 
         private void btnSet_Click(object sender, EventArgs e)
         {
-            DateTime start = dtpStart.Checked ? dtpStart.Value : DateTime.MinValue;
-            DateTime stop = dtpStop.Checked ? dtpStop.Value : DateTime.MinValue;
+            // The pickers show the minute: the seconds they hold are dropped.
+            DateTime start = dtpStart.Checked ? dtpStart.Value.AddTicks(-(dtpStart.Value.Ticks % TimeSpan.TicksPerMinute)) : DateTime.MinValue;
+            DateTime stop = dtpStop.Checked ? dtpStop.Value.AddTicks(-(dtpStop.Value.Ticks % TimeSpan.TicksPerMinute)) : DateTime.MinValue;
             if (start != DateTime.MinValue && stop != DateTime.MinValue && stop <= start)
             {
                 MessageBox.Show("The stop time must be after the start time.");

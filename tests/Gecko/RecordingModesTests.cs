@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Gecko.Properties;
@@ -125,15 +126,20 @@ namespace Gecko.Tests
                 pickers[1].Value = to; pickers[1].Checked = true;
                 sched.Controls[0].Controls.OfType<Button>().First(b => b.Text == "Set").PerformClick();
             });
-            DateTime start = DateTime.Now.AddSeconds(1), stop = start.AddSeconds(2);
-            set(start, stop);
+            // The pickers show the minute, so times set with 32 seconds fire on the minute; the panel's
+            // timer is given those clock times here rather than waiting for them.
+            DateTime now = DateTime.Now, start = now.Date.AddHours(now.Hour).AddMinutes(now.Minute + 2), stop = start.AddMinutes(1);
+            set(start.AddSeconds(32), stop.AddSeconds(32));
             _rec.Call("GroupAssignmentChange", 1, 0);                        // camera 2 joins group A and takes its schedule
+            Action<DateTime> clock = t => _rec.Ui(f => typeof(ctrlSchedule).GetMethod("CheckSchedule", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(sched, new object[] { t }));
             try
             {
+                clock(start.AddSeconds(-1));
+                Assert.False(Ch(0).IsRecording());
+                clock(start);
                 RecorderFixture.WaitFor(() => Ch(0).IsRecording() && Ch(1).IsRecording(), 5000);
-                Assert.True(DateTime.Now >= start);
+                clock(stop);
                 RecorderFixture.WaitFor(() => !Ch(0).IsRecording() && !Ch(1).IsRecording(), 5000);
-                Assert.True(DateTime.Now >= stop);
                 Assert.Equal(2, Directory.GetFiles(_dir, "*.mjpg").Length);
                 Assert.False(sched.IsAnythingScheduledToStart());
 

@@ -171,6 +171,22 @@ namespace Gecko.Tests
         }
 
         [Fact]
+        public void DiskSpaceShowsNoTimeLeftWhileNothingRecords()
+        {
+            _rec.Call("tsbDiskSpace_Click", null, EventArgs.Empty);
+            var disk = _rec.Field<FormDiskSpace>("m_formDiskSettings");
+            try
+            {
+                // Form1's one-second tick reports the rate and the window's own one-second update shows it;
+                // the first tick may still count frames that the last test's recording wrote.
+                _rec.Call("AcqTimer_Tick", null, EventArgs.Empty);
+                System.Threading.Thread.Sleep(1100);
+                RecorderFixture.WaitFor(() => _rec.Ui(f => disk.lblTimeLeft.Text) == "-", 5000);
+            }
+            finally { _rec.Call("tsbDiskSpace_Click", null, EventArgs.Empty); }
+        }
+
+        [Fact]
         public void UnlicensedRecordButtonShowsAboutAndRecordsNothing()
         {
             int dialogs = _rec.DialogsClosed;

@@ -202,10 +202,11 @@ namespace Gecko.Tests
         [Fact]
         public void HealthLineShowsWhetherAllCamerasAcquire()
         {
-            S.nDigIOHealthLine = 1;
+            // At the default settings the health line (1) is not the recording line (0).
             EnableDigitalIO(2);
             _rec.Call("timerHealthCheck_Tick", null, EventArgs.Empty);
             Assert.True(MccBoard.GetOutput(9));
+            Assert.False(MccBoard.GetOutput(8));
             S.nActiveCameras = 2;
             _rec.Call("timerHealthCheck_Tick", null, EventArgs.Empty);
             Assert.False(MccBoard.GetOutput(9));
