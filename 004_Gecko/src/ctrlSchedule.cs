@@ -100,6 +100,14 @@ namespace Gecko
                 dtp.Value = dt;
         }
 
+        /// <summary>
+        /// The picker's time to the minute it shows (the seconds it holds are dropped), or MinValue when unchecked.
+        /// </summary>
+        private static DateTime PickedTime(DateTimePicker dtp)
+        {
+            return dtp.Checked ? dtp.Value.AddTicks(-(dtp.Value.Ticks % TimeSpan.TicksPerMinute)) : DateTime.MinValue;
+        }
+
         public void SaveSettings()
         {
             StringBuilder sb = new StringBuilder();
@@ -166,9 +174,8 @@ namespace Gecko
 
         private void btnSet_Click(object sender, EventArgs e)
         {
-            // The pickers show the minute: the seconds they hold are dropped.
-            DateTime start = dtpStart.Checked ? dtpStart.Value.AddTicks(-(dtpStart.Value.Ticks % TimeSpan.TicksPerMinute)) : DateTime.MinValue;
-            DateTime stop = dtpStop.Checked ? dtpStop.Value.AddTicks(-(dtpStop.Value.Ticks % TimeSpan.TicksPerMinute)) : DateTime.MinValue;
+            DateTime start = PickedTime(dtpStart);
+            DateTime stop = PickedTime(dtpStop);
             if (start != DateTime.MinValue && stop != DateTime.MinValue && stop <= start)
             {
                 MessageBox.Show("The stop time must be after the start time.");
