@@ -284,18 +284,16 @@ namespace GeckoPlayer
             var files = Directory.GetFiles(folder);
             Array.Sort(files, StringComparer.Ordinal);
             foreach (var path in files)
-            {
-                // A name with an impossible date (31 February) is left out; the rest are listed.
-                try { AddRecordingFile(path); } catch (FormatException) { }
-            }
+                AddRecordingFile(path);
             Text = "Gecko Player - " + folder;
         }
 
         private void AddRecordingFile(string path)
         {
-            // The watcher reports a file again on every change.
+            // The watcher reports a file again on every change. A name with an impossible date
+            // (31 February) is left out, whether the folder was opened or the file came later.
             if (_factory.FileExtensionSupported(Path.GetExtension(path)) && _knownFiles.Add(path))
-                _groups.AddNewFile(path);
+                try { _groups.AddNewFile(path); } catch (FormatException) { }
         }
 
         private void AddGroupItem(FileGrouping.GroupedFiles group, int index)
