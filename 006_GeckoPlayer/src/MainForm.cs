@@ -291,9 +291,10 @@ namespace GeckoPlayer
         private void AddRecordingFile(string path)
         {
             // The watcher reports a file again on every change. A name with an impossible date
-            // (31 February) is left out, whether the folder was opened or the file came later.
+            // (31 February) is left out, whether the folder was opened or the file came later, and
+            // is not kept as known, so its deletion does not ask the groups to remove it.
             if (_factory.FileExtensionSupported(Path.GetExtension(path)) && _knownFiles.Add(path))
-                try { _groups.AddNewFile(path); } catch (FormatException) { }
+                try { _groups.AddNewFile(path); } catch (FormatException) { _knownFiles.Remove(path); }
         }
 
         private void AddGroupItem(FileGrouping.GroupedFiles group, int index)
