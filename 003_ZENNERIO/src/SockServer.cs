@@ -102,7 +102,7 @@ namespace ZENNERIO
                 RecieveBuffer theBuffer = new RecieveBuffer
                 {
                     m_ClientSocket = clienthandler,
-                    dataBuffer = new byte[32]
+                    dataBuffer = new byte[1024]
                 };
                 clienthandler.BeginReceive(theBuffer.dataBuffer, 0, theBuffer.dataBuffer.Length, SocketFlags.None, new AsyncCallback(OnDataReceived), theBuffer);
             }
@@ -151,6 +151,10 @@ namespace ZENNERIO
                             SendState("OK", theBuffer.m_ClientSocket);
                         }
                     }
+                    if (iRx > 0)
+                        WaitForData(theBuffer.m_ClientSocket);
+                    else
+                        theBuffer.m_ClientSocket.Close();
                 }
 
             }

@@ -62,6 +62,7 @@ namespace ZENNERIO
             }
             catch (SocketException )
             {
+                _Socket.Close();
                 return false;
             }
             return true;

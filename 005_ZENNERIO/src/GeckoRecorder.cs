@@ -382,9 +382,9 @@ namespace ZENNERIO
     {
       // Stop runs first so an open recording is finished before its handle is released.
       Stop();
-      // m_hGecko is not cleared here, so a later Create would be refused and the finalizer would
-      // pass the same handle to _Destroy again.
+      // m_hGecko is cleared, so a later Create is accepted and the finalizer does not destroy it again.
       _Destroy(m_hGecko);
+      m_hGecko = System.IntPtr.Zero;
       m_nNumAddedFrames = 0;
       RecordingState = RecordState.NotInit;
     }
@@ -608,9 +608,9 @@ namespace ZENNERIO
       {
         if (_HasStarted(m_hGecko, out bStarted) != VXGK_RETCODE.VXGK_OK)
         {
-          // When _HasStarted fails the state is forced to Started, yet bStarted keeps its value
-          // from the call, starting at 0.
-          RecordingState = RecordState.Started;
+          // When _HasStarted fails the state is set to Error and bStarted keeps its value from
+          // the call, starting at 0.
+          RecordingState = RecordState.Error;
         }
       }
 
@@ -896,8 +896,9 @@ namespace ZENNERIO
         // missing entry point throws at call time and is reported as false.
         try
         {
-          // The native return code is discarded, so a rejected thread count still returns true.
-          _SetMJPGThreads(m_hGecko, nThreads);
+          // A rejected thread count returns false.
+          if (_SetMJPGThreads(m_hGecko, nThreads) != VXGK_RETCODE.VXGK_OK)
+            return false;
         }
         catch
         {

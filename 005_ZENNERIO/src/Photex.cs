@@ -199,8 +199,9 @@ namespace ZENNERIO
             //
             // Create allocates and initializes internal buffer by defined Width and Height, and initializes position for update
             //
-            public void Create(int W, int H)
+            public bool Create(int W, int H)
             {
+                bool bResult = false;
                 if (HVTRIG != IntPtr.Zero)
                 {
                     // Destroy takes the lock itself, so it must be called before this method
@@ -211,9 +212,9 @@ namespace ZENNERIO
                 m_Lck.WaitOne();
                 try
                 {
-                    // The return code is ignored. Width, Height and the position are set even when
-                    // creation fails and the handle stays zero.
-                    VTrigCreate(ref HVTRIG, W, H);
+                    // Width, Height and the position are set even when creation fails; the result
+                    // tells the caller whether the handle was made.
+                    bResult = VTrigCreate(ref HVTRIG, W, H) == VXGK_RETCODE.VXGK_OK;
                     Width = W; Height = H;
                     PosX = 0; PosY = 0;
                 }
@@ -224,6 +225,7 @@ namespace ZENNERIO
                 {
                     m_Lck.Release();
                 }
+                return bResult;
             }
 
             //
@@ -298,12 +300,13 @@ namespace ZENNERIO
             //
             public bool Update(Cvb.Image.IMG Img)
             {
+                bool bResult = false;
                 m_Lck.WaitOne();
                 try
                 {
                     // The image is passed through the Cvb.Image.OBJ conversion to get its native
                     // handle. PosX and PosY choose the window origin inside the frame.
-                    VTrigUpdate(HVTRIG, (IntPtr)(Cvb.Image.OBJ)Img, PosX, PosY);
+                    bResult = VTrigUpdate(HVTRIG, (IntPtr)(Cvb.Image.OBJ)Img, PosX, PosY) == VXGK_RETCODE.VXGK_OK;
                 }
                 catch
                 {
@@ -313,8 +316,7 @@ namespace ZENNERIO
                 {
                     m_Lck.Release();
                 }
-                // This always returns true, whether or not the native update succeeded or threw.
-                return true;
+                return bResult;
             }
 
             //

@@ -392,19 +392,19 @@ namespace ZENNERIO
         public bool IsTimeOverlayEnabled()
         {
             int enabled = 0;
-            return vxGK_IsTimeOverlayEnabled(this.m_Rec, ref enabled) == 0;
+            return vxGK_IsTimeOverlayEnabled(this.m_Rec, ref enabled) == 0 && enabled != 0;
         }
 
         public bool IsRecord()
         {
             int recording = 0;
-            return vxGK_IsRecord(this.m_Rec, ref recording) == 0;
+            return vxGK_IsRecord(this.m_Rec, ref recording) == 0 && recording != 0;
         }
 
         public bool IsPreview()
         {
             int previewing = 0;
-            return vxGK_IsPreview(this.m_Rec, ref previewing) == 0;
+            return vxGK_IsPreview(this.m_Rec, ref previewing) == 0 && previewing != 0;
         }
 
         public bool EnableTimeOverlay(bool bEnable)
