@@ -70,6 +70,8 @@ namespace Gecko.Tests
                 Assert.True(client.SendCommand(SystemCommand.COMMAND_START + "\n"));
                 Assert.True(replies.TryTake(out _, 5000));
                 Assert.Equal(new[] { title, SystemCommand.COMMAND_START }, received.ToArray());
+                client.Close();
+                Assert.False(client.SendCommand(SystemCommand.COMMAND_STOP + "\n"));
             }
             finally
             {

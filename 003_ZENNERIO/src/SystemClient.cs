@@ -130,8 +130,7 @@ namespace ZENNERIO
                 {
                     // ASCII encoding turns any non-ASCII character into '?'.
                     byte[] bytes = System.Text.Encoding.ASCII.GetBytes(szCommand);
-                    // With no socket or no connection nothing is sent, yet the method still
-                    // returns true.
+                    // With no socket or no connection nothing is sent and false is returned.
                     if (_Socket.Connected)
                     {
                         _Socket.Send(bytes);
@@ -143,7 +142,7 @@ namespace ZENNERIO
                 System.Diagnostics.Debugger.Log(0, "1", "\nSendCommand:" + se.Message);
                 return false;
             }
-            return true;
+            return _Socket != null && _Socket.Connected;
         }
 
         public bool Close()
