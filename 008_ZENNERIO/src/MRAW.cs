@@ -209,6 +209,9 @@ namespace ZENNERIO
                 switch (Rawframe.CT)
                 {
                     case COLORTYPE.BAYERGB: // single channel data, shown as greyscale
+                    case COLORTYPE.BAYERBG:
+                    case COLORTYPE.BAYERRG:
+                    case COLORTYPE.BAYERGR:
 
                         byte* p, p1;
                         int y, x;
@@ -338,10 +341,12 @@ namespace ZENNERIO
                                 px16 = pOut + (y16 * nOutStride);
                                 px16mraw = pMRAW + (y16 * nInPitch);
                                 for (x16 = 0; x16 < Rawframe.Width; x16++)
-                                {
-                                    *px16++ = *px16mraw++;
-                                    *px16++ = *px16mraw++;
-                                    *px16++ = *px16mraw++;
+                                {   // 16 bit red green blue to 8 bit bgr, the high byte of each
+                                    *px16++ = px16mraw[5];  // blue
+                                    *px16++ = px16mraw[3];  // Green
+                                    *px16++ = px16mraw[1];  // Red
+
+                                    px16mraw += 6;
                                 }
                             }
                         }
