@@ -14,8 +14,8 @@ namespace GeckoPlayer
     public class FileGrouping
     {
         /// <summary>
-        /// One entry per recording session. pathList and Channels grow together, one entry per
-        /// added file, but removal only takes the path out of pathList.
+        /// One entry per recording session. pathList and Channels grow and shrink together, one
+        /// entry per added file.
         /// </summary>
         public struct GroupedFiles
         {
@@ -115,27 +115,27 @@ namespace GeckoPlayer
             try
             {
                 // Found by its path: FindMatchingGroup refuses a channel already in the group, which
-                // every listed file is. A file in no group gets -1 here, and the indexer below then
-                // throws ArgumentOutOfRangeException.
+                // every listed file is. A file that was left out of every group gets -1.
                 index = _fileGroupsList.FindIndex(g => g.pathList.Contains(pathToFile));
             }
             catch (Exception)
             {
                 return;
             }
+            if (index == -1)
+                return;
 
-            // The channel stays in Channels, so a file added again later is matched against a
-            // channel list that still holds it.
+            // The channel goes too, so the file can be added again later.
             _fileGroupsList[index].pathList.Remove(pathToFile);
+            _fileGroupsList[index].Channels.Remove(analyser.Channel);
 
             if (_fileGroupsList[index].pathList.Count == 0)
             {
                 _fileGroupsList.RemoveAt(index);
+                // Raised only when the group was emptied and removed. There is no null check, so
+                // a handler must be attached.
+                GroupRemoved(analyser.UserFriendlyName);
             }
-
-            // Raised whether or not the group was emptied and removed. There is no null check, so
-            // a handler must be attached.
-            GroupRemoved(analyser.UserFriendlyName);
         }
 
         /// <summary>
@@ -161,10 +161,9 @@ namespace GeckoPlayer
                 return groupIndex;
 
             //We cannot match on the channel Id
-            if (_fileGroupsList[groupIndex].Channels.FindIndex(c => c.Equals(channelId)) > 0)
+            if (_fileGroupsList[groupIndex].Channels.FindIndex(c => c.Equals(channelId)) >= 0)
             {
-                // FindIndex returns the position of the channel, so only a match after the first
-                // entry counts here. A repeat of the group's first channel gets through.
+                // FindIndex returns the position of the channel, or -1 when the group lacks it.
                 throw new InvalidDataException();
             }
 
