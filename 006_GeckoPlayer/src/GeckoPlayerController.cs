@@ -74,6 +74,10 @@ namespace GeckoPlayer
         {
             // A newly loaded clip starts at frame 0, so a scrub request left from the last clip goes.
             _scrubFrameRequest = 0;
+            // The state being replaced may be driving frames (each pane's load lands here), so its
+            // callback and the timer stop before the next state starts.
+            _playThread.Pause();
+            _playThread.ClearSubscriptions();
             if (Settings.Default.EnterQuickPreviewOnLoad)
                 _state = new QuickPreview();
             else
@@ -98,6 +102,7 @@ namespace GeckoPlayer
             }
             public virtual void ScrubToLast()
             {
+                _scrubFrameRequest = _frameStore.MaxFrameIndex;
                 _frameStore.InternalScrubTo(_frameStore.MaxFrameIndex);
             }
             public virtual void PlayNextFrameCallback() { }
@@ -368,7 +373,7 @@ namespace GeckoPlayer
 
             public override void CancelOffset()
             {
-                _offsetValue = 0;
+                _offsetValue = _baseOffset;
                 _frameStore.AdjustOffsetOf(_offsetIndex, _baseOffset);
                 UpdateOffsetPreview();
                 _state = new Paused();
@@ -385,7 +390,7 @@ namespace GeckoPlayer
                 if (_offsetValue + 1 > _offsetMax)
                     return;
                 // Also stops the offset from pushing the current frame past the clip end.
-                if (_frameStore.CurrentFrameIndex + _offsetValue + 1 < _frameStore.MaxFrameIndex)
+                if (_frameStore.CurrentFrameIndex + _offsetValue + 1 <= _frameStore.MaxFrameIndex)
                 {
                     _offsetValue++;
                     OnOffsetValueChanged(_offsetValue);

@@ -23,7 +23,7 @@ namespace GeckoPlayer
             // Frame period is one second divided by the frame rate, e.g. 25 fps gives 40 ms.
             m_SleepTimeMilliSec = (int)((1f/ Properties.Settings.Default.DefaultFrameRate)*1000f);
         }
-        public PlayThread(PlayThreadCB PlayCallback)
+        public PlayThread(PlayThreadCB PlayCallback) : this()
         {
             ShowNextFrameEvent += PlayCallback;
         }
@@ -90,10 +90,11 @@ namespace GeckoPlayer
                 // the first frame after Play.
                 if (!m_bPause)
                 {
-                     // Reading the event and invoking it are two steps, so a ClearSubscriptions
-                     // between them from another thread can leave it null at the call.
-                     if (ShowNextFrameEvent != null)
-                         ShowNextFrameEvent();
+                     // Read once, so a ClearSubscriptions from another thread cannot leave it
+                     // null between the check and the call.
+                     var showNextFrame = ShowNextFrameEvent;
+                     if (showNextFrame != null)
+                         showNextFrame();
                 }
                 else
                     Thread.Sleep(50);
