@@ -100,7 +100,7 @@ namespace GeckoPlayer
                     }
                     //We don't support viewing more than four files at a time, but if we are supporting encoding, our
                     //limitOutputListSize could be higher
-                    if (validFileList.Count > limitOutputListSize && limitOutputListSize > 0)
+                    if (validFileList.Count >= limitOutputListSize && limitOutputListSize > 0)
                         return;
                 }
                 catch (Exception)

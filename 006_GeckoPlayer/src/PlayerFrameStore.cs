@@ -134,9 +134,8 @@ namespace GeckoPlayer
 
         public void Add(IFormatPlayback newDecoder)
         {
-            // The new decoder takes the callback of the last existing slot, so the list must not
-            // be empty.
-            newDecoder.SetBitmapCallback(_imageCallbacks[_decoderList.Count - 1]);
+            // The new decoder takes the callback of the slot it is appended to.
+            newDecoder.SetBitmapCallback(_imageCallbacks[_decoderList.Count]);
             newDecoder.OpenFile(newDecoder.FileToLoad);
             if (newDecoder.TotalFrameCount <= 0)
             {
@@ -148,7 +147,8 @@ namespace GeckoPlayer
             {
                 _decoderList.Add(newDecoder);
             }
-            _decoderLoaded.Invoke();
+            if (_decoderLoaded != null)
+                _decoderLoaded.Invoke();
 
             // Always true after the Add above, so the length only grows here.
             if (_decoderList.Count > 0)
@@ -195,9 +195,8 @@ namespace GeckoPlayer
 
         public void Insert(IFormatPlayback newDecoder, int pane)
         {
-            // Pane index equal to the shown count is let through; the list is padded only up to
-            // that count, so the index would be out of range there.
-            if (pane > _maxViewsEnabled)
+            // The list is padded up to the shown count, so that count is the first hidden pane.
+            if (pane >= _maxViewsEnabled)
                 throw new IndexOutOfRangeException("Cannot add a file to a hidden viewing pane");
 
             // set the decoder to send data to the correct ImageCallBack
@@ -256,7 +255,8 @@ namespace GeckoPlayer
                 // Set through the fields so no length or position events fire during restore.
                 _maxFrameIndex = _saveMaxFrameCount;
                 _currentFrameIndex = _saveCurrentFrame;
-                _decoderList[_currentExportIndex].FetchFrame(0);
+                // Back to the saved position, as the other panes still show it.
+                _decoderList[_currentExportIndex].FetchFrame(_saveCurrentFrame);
             }
         }
 
