@@ -72,9 +72,9 @@ namespace GeckoPlayer
         private void txtBxFrameRate_KeyPress(object sender, KeyPressEventArgs e)
         {
             int res = 0;
-            // Only a keystroke that parses on its own as an integer, i.e. a single digit, gets
-            // through. Every other character is swallowed.
-            e.Handled = !Int32.TryParse(e.KeyChar.ToString(CultureInfo.InvariantCulture), out res);
+            // Only a keystroke that parses on its own as an integer, i.e. a single digit, or
+            // Backspace gets through. Every other character is swallowed.
+            e.Handled = e.KeyChar != '\b' && !Int32.TryParse(e.KeyChar.ToString(CultureInfo.InvariantCulture), out res);
         }
 
         /// <summary>

@@ -142,10 +142,11 @@ namespace GeckoPlayer
             if(Image1 == null || Image2 == null)
                 throw new NullReferenceException("Bitmap save not supported in this layout, Pane 1 and 2 need to be loaded");
 
+            Bitmap Blank3 = null, Blank4 = null;
             if(Image3 == null)
-                Image3 = CreateBlackImage(Image1.Width,Image1.Height);
+                Image3 = Blank3 = CreateBlackImage(Image1.Width,Image1.Height);
             if(Image4 == null)
-                Image4 = CreateBlackImage(Image2.Width, Image2.Height);
+                Image4 = Blank4 = CreateBlackImage(Image2.Width, Image2.Height);
 
             int Width, Height;
             Point XYImage2, XYImage3, XYImage4;
@@ -191,6 +192,8 @@ namespace GeckoPlayer
                 Canvas.DrawImage(Image3, XYImage3);
                 Canvas.DrawImage(Image4, XYImage4);
             }
+            Blank3?.Dispose();
+            Blank4?.Dispose();
             return ComposedImage;
         }
 

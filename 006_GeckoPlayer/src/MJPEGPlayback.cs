@@ -166,6 +166,9 @@ namespace GeckoPlayer
             else
             {
                 skip = MaxFrameIndex - CurrentFrameIndex;
+                // Already on the last frame: there is nothing left to step to.
+                if (skip <= 0)
+                    return false;
             }
 
             if (skip == 1)
@@ -214,6 +217,7 @@ namespace GeckoPlayer
 
             if (JPG.Decompress(_hJPGLibrary, ref nxtFrame, hRawData, rawDataSize, ref errString) != JPG.RETCODE.OK)
             {
+                JPG.DestroyBuffer(hRawData);
                 return false;
             }
 

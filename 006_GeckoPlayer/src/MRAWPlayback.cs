@@ -168,6 +168,9 @@ namespace GeckoPlayer
             else
             {
                 skip = MaxFrameIndex - CurrentFrameIndex;
+                // Already on the last frame: there is nothing left to step to.
+                if (skip <= 0)
+                    return false;
             }
 
             if (skip == 1)
