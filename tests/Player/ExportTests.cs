@@ -32,7 +32,10 @@ namespace Gecko.Tests.Player
         public void ExportToBmpWritesOneBitmapPerFrame()
         {
             Open(Mjpg("a_Ch0_16112020_103356", 4));
+            Form.Controller.ScrubTo(2);
             Assert.Equal(4, Form.ExportPane(0, Path.Combine(Dir, "clip.bmp")));
+            // The pane goes back to the frame it showed before the export.
+            Assert.Equal(2, ShownFrame(0));
             for (var i = 0; i < 4; i++)
                 using (var bmp = new Bitmap(Path.Combine(Dir, "clip_00000" + i + ".bmp")))
                     Assert.Equal(new Size(W, H), bmp.Size);

@@ -35,6 +35,37 @@ namespace Gecko.Tests.Player
         }
 
         [Fact]
+        public void ChannelCopyInAnotherFormatIsLeftOut()
+        {
+            Mjpg("cam_Ch0_16112020_103356", 3);
+            Mraw("cam_Ch0_16112020_103356", 3);
+            Mraw("cam_Ch1_16112020_103356", 3);
+            Open().OpenFolder(Dir);
+            Form.LoadGroup(0);
+            Assert.Equal(2, Form.Store.NumberOfPanes);
+        }
+
+        [Fact]
+        public void DeletingOneChannelKeepsTheRecordingSelectedAndTheChannelCanComeBack()
+        {
+            Mraw("late_Ch0_16112020_120000", 2);
+            var ch1 = Mjpg("late_Ch1_16112020_120000", 2);
+            Open().OpenFolder(Dir);
+            Form.GroupList.Items[0].Selected = true;
+            File.Delete(ch1);
+            // The watcher reports in order, so a new recording listed means the deletion was seen.
+            Mraw("next_Ch0_17112020_120000", 2);
+            WaitFor(() => Form.GroupList.Items.Count == 2);
+            Assert.True(Form.GroupList.Items[0].Selected);
+
+            Mjpg("late_Ch1_16112020_120000", 2);
+            Mraw("last_Ch0_18112020_120000", 2);
+            WaitFor(() => Form.GroupList.Items.Count == 3);
+            Form.LoadGroup(0);
+            Assert.Equal(2, Form.Store.NumberOfPanes);
+        }
+
+        [Fact]
         public void WatchedFolderListFollowsNewAndDeletedRecordings()
         {
             Open().OpenFolder(Dir);

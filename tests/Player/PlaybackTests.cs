@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Xunit;
 
 namespace Gecko.Tests.Player
@@ -42,6 +43,15 @@ namespace Gecko.Tests.Player
         }
 
         [Fact]
+        public void BayerAndRgb16RecordingsAreShown()
+        {
+            Open(Mraw("a_Ch0_16112020_103356", 3, Gecko.RawImages.COLORTYPE.RGB16), Mraw("a_Ch1_16112020_103356", 3, Gecko.RawImages.COLORTYPE.BAYERRG));
+            Form.Controller.ScrubTo(2);
+            Assert.Equal(new[] { 2, 2 }, new[] { ShownFrame(0), ShownFrame(1) });
+            Assert.Equal(System.Drawing.Color.FromArgb(Level(2), Level(2), Level(2)), ((System.Drawing.Bitmap)Form.Panes[0].Image).GetPixel(W / 2, H / 2));
+        }
+
+        [Fact]
         public void PlayRunsToTheLastFrameAndStops()
         {
             Open(Mraw("a_Ch0_16112020_103356", 5));
@@ -77,6 +87,38 @@ namespace Gecko.Tests.Player
         }
 
         [Fact]
+        public void SkipToTheEndWhilePlayingStaysAtTheEnd()
+        {
+            Open(Mjpg("a_Ch0_16112020_103356", 12));
+            var shown = new List<int>();
+            GeckoPlayer.FrameHandler record = f => { lock (shown) shown.Add(f); };
+            Form.Store.NewFramePosition += record;
+            Form.Controller.Play();
+            WaitFor(() => Form.Store.CurrentFrameIndex >= 2);
+            Form.Controller.ScrubToLast();
+            WaitFor(() => !Form.Controller.IsPlaying());
+            Form.Store.NewFramePosition -= record;
+            Assert.All(shown.SkipWhile(f => f != 11), f => Assert.Equal(11, f));
+            Assert.Equal(11, ShownFrame(0));
+        }
+
+        [Fact]
+        public void FasterSpeedStopsWhenTheShorterChannelEnds()
+        {
+            Open(Mjpg("a_Ch0_16112020_103356", 10), Mjpg("a_Ch1_16112020_103356", 5));
+            Form.Controller.SetPlaybackSpeed(3);
+            Form.Controller.Play();
+            WaitFor(() => !Form.Controller.IsPlaying());
+            Assert.Equal(new[] { 9, 4 }, new[] { ShownFrame(0), ShownFrame(1) });
+
+            Form.LoadFiles(new List<string> { Mraw("b_Ch0_16112020_103356", 10), Mraw("b_Ch1_16112020_103356", 5) });
+            Form.Controller.SetPlaybackSpeed(3);
+            Form.Controller.Play();
+            WaitFor(() => !Form.Controller.IsPlaying());
+            Assert.Equal(new[] { 9, 4 }, new[] { ShownFrame(0), ShownFrame(1) });
+        }
+
+        [Fact]
         public void FasterSpeedSkipsFrames()
         {
             Open(Mraw("a_Ch0_16112020_103356", 10));
@@ -100,6 +142,19 @@ namespace Gecko.Tests.Player
             Form.Store.NewFramePosition += record;
             WaitFor(() => { lock (shown) return string.Join(",", shown).Contains("4,0"); });
             Form.Store.NewFramePosition -= record;
+        }
+
+        [Fact]
+        public void QuickPreviewOfTwoChannelsJumpsOncePerStep()
+        {
+            GeckoPlayer.Properties.Settings.Default.EnterQuickPreviewOnLoad = true;
+            var shown = new List<int>();
+            GeckoPlayer.FrameHandler record = f => { lock (shown) shown.Add(f); };
+            Open(Mraw("a_Ch0_16112020_103356", 5), Mraw("a_Ch1_16112020_103356", 5));
+            Form.Store.NewFramePosition += record;
+            WaitFor(() => { lock (shown) return string.Join(",", shown).Contains("4,0"); });
+            Form.Store.NewFramePosition -= record;
+            Assert.DoesNotContain("4,4", string.Join(",", shown));
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
@@ -29,6 +30,25 @@ namespace Gecko.Tests.Player
             Form.LoadFiles(new System.Collections.Generic.List<string> { Mjpg("b_Ch0_16112020_103356", 2) });
             Assert.Equal(0, Form.ExportPane(0, Path.Combine(Dir, "out.png")));
             Assert.StartsWith("Export failed: ", Form.Status.Text);
+        }
+
+        [Fact]
+        public void FrameRateCanBeCorrectedWithBackspace()
+        {
+            GeckoPlayer.Properties.Settings.Default.DefaultFrameRate = 25;
+            using (var settings = new GeckoPlayer.FormSettings())
+            {
+                settings.Show();
+                var box = settings.Controls.OfType<TextBox>().Single();
+                box.SelectionStart = box.Text.Length;
+                // Typed as the window system hands the box its characters.
+                foreach (var key in "\b\b30")
+                {
+                    var message = Message.Create(box.Handle, 0x0102 /* WM_CHAR */, (System.IntPtr)key, System.IntPtr.Zero);
+                    box.WindowTarget.OnMessage(ref message);
+                }
+                Assert.Equal("30", box.Text);
+            }
         }
 
         [Fact]

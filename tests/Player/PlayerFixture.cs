@@ -15,8 +15,9 @@ namespace Gecko.Tests.Player
 {
     /// <summary>
     /// A temp folder of recordings written with the wrappers' own write calls (frame i is a
-    /// uniform grey of Level(i)), and the player window under test. The player keeps its
-    /// controller in static fields, so its tests run one at a time.
+    /// uniform grey of Level(i), in the high byte of each channel in an RGB16 .mraw), and the
+    /// player window under test. The player keeps its controller in static fields, so its tests
+    /// run one at a time.
     /// </summary>
     [Collection("Player")]
     public abstract class PlayerFixture : IDisposable
@@ -69,19 +70,20 @@ namespace Gecko.Tests.Player
             return path;
         }
 
-        protected string Mraw(string name, int frames)
+        protected string Mraw(string name, int frames, COLORTYPE ct = COLORTYPE.MONOCHROME)
         {
             var path = Path.Combine(Dir, name + ".mraw");
             var h = IntPtr.Zero;
             Assert.Equal(MRAW.RETCODE.OK, MRAW.Init(ref h));
             Assert.Equal(MRAW.RETCODE.OK, MRAW.OpenFileForWriting(h, path));
-            var pixels = new byte[W * H];
+            var bytes = ct == COLORTYPE.RGB16 ? 6 : 1;
+            var pixels = new byte[W * H * bytes];
             var pin = GCHandle.Alloc(pixels, GCHandleType.Pinned);
             for (var i = 0; i < frames; i++)
             {
                 for (var p = 0; p < pixels.Length; p++)
-                    pixels[p] = (byte)Level(i);
-                var raw = new RAWFRAME { pData = pin.AddrOfPinnedObject(), Width = W, Height = H, Pitch = W, Channels = 1, CT = COLORTYPE.MONOCHROME };
+                    pixels[p] = (byte)(bytes == 6 && p % 2 == 0 ? 0 : Level(i));
+                var raw = new RAWFRAME { pData = pin.AddrOfPinnedObject(), Width = W, Height = H, Pitch = W * bytes, Channels = bytes == 6 ? 3 : 1, CT = ct };
                 Assert.Equal(MRAW.RETCODE.OK, MRAW.WriteNextFrame(h, ref raw));
             }
             pin.Free();
