@@ -88,7 +88,8 @@ namespace Gecko
             for (int i = 0; i < m_nNumBufs; i++)
             {
                 // Each buffer is a single-plane image of the combined size. Calling this again
-                // replaces the handles without releasing the earlier images.
+                // releases the earlier images first.
+                Image.ReleaseObj(m_ImgComposite[i]);
                 Image.CreateGenericImage(1, m_nTotalW, m_nTotalH, false, out m_ImgComposite[i]);
             }
             return true;
@@ -107,17 +108,19 @@ namespace Gecko
             // Index must be 0 to 3. Any other value throws here, after the copy into the composite
             // has already been done.
             m_bCompleted[Index] = true; //to determine if all data is ready
-            // Three sub-images give a 2x2 grid, so slot 3 must also be marked before a composite
-            // is reported ready; with only indices 0 to 2 arriving, this never returns true.
-            for (int i = 0; i < m_nRows * m_nCols; i++)
+            // Only the slots of the sub-images count: three sub-images fill three of the 2x2 grid's
+            // four slots.
+            for (int i = 0; i < m_nComponents; i++)
             {
                 if (m_bCompleted[i] == false)
                     return false;
             }
             //if we've gotten here, we're done, reset and return
-            for (int i = 0; i < m_nRows * m_nCols; i++)
+            for (int i = 0; i < m_nComponents; i++)
                 m_bCompleted[i] = false;
 
+            // The finished composite is kept for readers; the next one goes into the next buffer.
+            AdvanceBuffers();
             return true;
         }
 
@@ -160,14 +163,14 @@ namespace Gecko
 
             Image.TArea SrcArea;
 
-            if (Index == 0)
+            if (Index % 2 == 0)
             {
                 SrcArea.X0 = 0;
                 SrcArea.Y0 = 0;
                 SrcArea.X1 = 0;
                 SrcArea.Y1 = nYH;
-                // Trims the overlap plus one extra column from the right edge of the first tile
-                // only; every other index instead trims the overlap from its left edge.
+                // Trims the overlap plus one extra column from the right edge of the left-column
+                // tiles (0 and 2); the right-column tiles instead trim the overlap from their left edge.
                 SrcArea.X2 = nXW - (m_nOverlapWidthPix+1); //don't copy overlapping region
                 SrcArea.Y2 = 0;
             }
@@ -220,9 +223,11 @@ namespace Gecko
         public Image.IMG CopyCurrentImg()
         {
             Image.IMG imgOut;
-            // The duplicate is made under the lock, so it cannot observe a tile copy half done.
+            // The duplicate is made under the lock, so it cannot observe a tile copy half done. It
+            // is the last finished composite, the buffer before the one the tiles now go into.
             // The caller owns the returned image.
-            Image.CreateDuplicateImage(LockCurrentImg(), out imgOut);
+            LockCurrentImg();
+            Image.CreateDuplicateImage(m_ImgComposite[(m_nCurrentBuffer + m_nNumBufs - 1) % m_nNumBufs], out imgOut);
             ReleaseCurrentImg();
             return imgOut;
         }

@@ -119,6 +119,28 @@ namespace Gecko.Tests
         }
 
         [Fact]
+        public void CompositeOfThreeCamerasIsFinishedAndBothLeftTilesKeepTheirLeftEdge()
+        {
+            Settings.Default.nCompositeMode = 1;
+            Settings.Default.nCompositeMargin = 8;
+            Func<byte[,,]> comp = () => { IMG c = _rec.Field<CompositeCvbImg>("m_ImgComposite").CopyCurrentImg(); var px = Pixels(c); Cvb.Image.ReleaseObj(c); return px; };
+            try
+            {
+                _rec.Connect(3);   // a 2x2 grid with its fourth slot empty
+                RecorderFixture.WaitFor(() => { var px = comp(); return px[300, 300, 0] != 0 || px[301, 300, 0] != 0; }, 5000);
+
+                // Each frame's counter sits on black from column 0 to 5; the bottom-left tile starts
+                // with it as the top-left does, not 8 columns in.
+                _rec.Connect(4);
+                var p4 = comp();
+                for (int y = 0; y < 42; y++)
+                    for (int x = 0; x < 6; x++)
+                        Assert.Equal(0, p4[x, 480 + y, 0]);
+            }
+            finally { Settings.Default.nCompositeMode = 0; Settings.Default.nCompositeMargin = 0; }
+        }
+
+        [Fact]
         public void BayerModeShowsColourInTheMainDisplay()
         {
             var colour = (CameraSetupCustomControls.ColourConversion)typeof(FormSystemSetup)
