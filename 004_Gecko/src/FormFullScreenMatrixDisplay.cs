@@ -102,11 +102,15 @@ namespace Gecko
                 this.ctrlMaxiDisplays[nDisplayChannel].SetImage(Img);
 
                 // Image size only grows: the largest frame seen on any channel drives the aspect
-                // ratio for all tiles, and a smaller frame never shrinks it.
-                int w = Math.Max(this.m_nImageWidth, Cvb.Image.ImageWidth(Img));
-                int h = Math.Max(this.m_nImageHeight, Cvb.Image.ImageHeight(Img));
-                this.m_nImageWidth = w;
-                this.m_nImageHeight = h;
+                // ratio for all tiles, and a smaller frame never shrinks it. The size is shared by
+                // all tiles, so it is updated under the array's lock.
+                lock (this.ctrlMaxiDisplays)
+                {
+                    int w = Math.Max(this.m_nImageWidth, Cvb.Image.ImageWidth(Img));
+                    int h = Math.Max(this.m_nImageHeight, Cvb.Image.ImageHeight(Img));
+                    this.m_nImageWidth = w;
+                    this.m_nImageHeight = h;
+                }
 
                 // The redraw flag is set under the same lock as the image, so UpdateDisplay never
                 // clears a flag for a frame it has not yet drawn.
@@ -161,11 +165,10 @@ namespace Gecko
 
         private void UpdateDisplayLayout()
         {
-            // The SINGLE mode makes no layout change, so switching to it leaves tiles where they
-            // are.
             switch (m_nDisplayMode)
             {
                 case DISPLAYMODE.SINGLE:
+                    UpdateDisplayLayoutSingle();
                     break;
                 case DISPLAYMODE.MATRIX:
                     UpdateDisplayLayoutMatrix();
@@ -185,9 +188,11 @@ namespace Gecko
             size.Width = this.Size.Width - margins.Width;
             size.Height = this.Size.Height - margins.Height - 10;
 
+            // The focused tile covers the window, in front of the other tiles.
             Point offset = new Point(0, 0);
-            this.ctrlMaxiDisplays[0].Location = offset;
-            this.ctrlMaxiDisplays[0].Size = size;
+            this.ctrlMaxiDisplays[m_nFocusChannel].Location = offset;
+            this.ctrlMaxiDisplays[m_nFocusChannel].Size = size;
+            this.ctrlMaxiDisplays[m_nFocusChannel].BringToFront();
         }
 
         private void UpdateDisplayLayoutMatrix()
@@ -205,11 +210,10 @@ namespace Gecko
 
             Size size = new Size();
 
-            // Tile height budget is the form height less the 40-pixel vertical margin; the width
-            // is widened by the margin rather than narrowed, so tiles are sized from more than the
-            // form width.
+            // Tile budget is the form size less the 16-pixel horizontal and 40-pixel vertical
+            // margins.
             size.Height = this.Size.Height - margins.Height;
-            size.Width = this.Size.Width - (-margins.Width);
+            size.Width = this.Size.Width - margins.Width;
 
 
             Point center = new Point(this.Size.Width / 2, this.Size.Height / 2 - 20);
@@ -255,8 +259,7 @@ namespace Gecko
         {
             if (this.ctrlMaxiDisplays == null) { return; }
 
-            // A channel equal to the array length passes this check.
-            if (nChannel > this.ctrlMaxiDisplays.Length) { return; }
+            if (nChannel >= this.ctrlMaxiDisplays.Length) { return; }
             this.m_nDisplayMode = DISPLAYMODE.SINGLE;
             this.m_nFocusChannel = nChannel;
 
@@ -287,7 +290,8 @@ namespace Gecko
         public override void SetRecordingState(int Channel, bool IsRecording)
         {
             if (this.ctrlMaxiDisplays == null) { return; }
-            // Channel is not range-checked here; an out-of-range value throws.
+            // Channels outside the tiles are ignored.
+            if ((Channel < 0) || (Channel >= this.ctrlMaxiDisplays.Length)) { return; }
             if (this.ctrlMaxiDisplays[Channel] == null) { return; }
 
             this.ctrlMaxiDisplays[Channel].SetRecordingButton(IsRecording);

@@ -97,9 +97,13 @@ namespace Gecko
             {
                 ctrlMaxiDisplays[nDisplayChannel].SetImage(Img);
                 // Image size only ever grows, so the grid is sized for the largest frame any
-                // channel has delivered so far.
-                m_nImageWidth = Math.Max(m_nImageWidth, Cvb.Image.ImageWidth(Img));
-                m_nImageHeight = Math.Max(m_nImageHeight, Cvb.Image.ImageHeight(Img));
+                // channel has delivered so far. The size is shared by all tiles, so it is updated
+                // under the array's lock.
+                lock (ctrlMaxiDisplays)
+                {
+                    m_nImageWidth = Math.Max(m_nImageWidth, Cvb.Image.ImageWidth(Img));
+                    m_nImageHeight = Math.Max(m_nImageHeight, Cvb.Image.ImageHeight(Img));
+                }
 
                 // Set inside the lock so UpdateDisplay sees the new image and the flag together;
                 // the flag is cleared only after a redraw.
@@ -157,8 +161,8 @@ namespace Gecko
         {
             switch (m_nDisplayMode)
             {
-                // SINGLE leaves the layout as it is.
                 case DISPLAYMODE.SINGLE:
+                    UpdateDisplayLayoutSingle();
                     break;
 
                 case DISPLAYMODE.OCTA:
@@ -184,9 +188,11 @@ namespace Gecko
             clientArea.Width = this.Size.Width - WindowPaddingOffset.Width;
             clientArea.Height = this.Size.Height - WindowPaddingOffset.Height - 10;
 
+            // The focused tile covers the window, in front of the other tiles.
             System.Drawing.Point InsertionPt = new System.Drawing.Point(0, 0);
-            ctrlMaxiDisplays[0].Location = InsertionPt;
-            ctrlMaxiDisplays[0].Size = clientArea;
+            ctrlMaxiDisplays[m_nFocusChannel].Location = InsertionPt;
+            ctrlMaxiDisplays[m_nFocusChannel].Size = clientArea;
+            ctrlMaxiDisplays[m_nFocusChannel].BringToFront();
         }
 
         private void UpdateDisplayLayoutOcta()
@@ -213,13 +219,13 @@ namespace Gecko
             System.Drawing.Size clientArea = new System.Drawing.Size();
           
             clientArea.Height = this.Size.Height - WindowPaddingOffset.Height - 10;
-            clientArea.Width = (this.Size.Width - -WindowPaddingOffset.Width);
+            clientArea.Width = (this.Size.Width - WindowPaddingOffset.Width);
             System.Drawing.Point Center = new System.Drawing.Point(this.Size.Width/2, this.Size.Height/2);
         
             System.Drawing.Size quadDisplaySize = new System.Drawing.Size();
-            // Four tiles per row, each with padding on both sides. With a client width of 1616:
-            // 1616 / 4 - 12 = 392 wide; at 640x480 (ratio 1.333) the height is 392 / 1.333 = 294,
-            // plus 24 for the title, giving 318.
+            // Four tiles per row, each with padding on both sides. With a client width of 1584:
+            // 1584 / 4 - 12 = 384 wide; at 640x480 (ratio 1.333) the height is 384 / 1.333 = 288,
+            // plus 24 for the title, giving 312.
             quadDisplaySize.Width = clientArea.Width / 4 - (2 * Padding) ;
             quadDisplaySize.Height  = (int)(quadDisplaySize.Width / fImageAspectRatio) + DisplayTextHeight;
         
@@ -259,7 +265,7 @@ namespace Gecko
             if (ctrlMaxiDisplays == null)
                 return;
 
-            if (nChannel > ctrlMaxiDisplays.Length)
+            if (nChannel >= ctrlMaxiDisplays.Length)
                 return;
 
             m_nDisplayMode = DISPLAYMODE.SINGLE;
@@ -291,11 +297,14 @@ namespace Gecko
         }
 
         /// <summary>
-        /// Channel is used directly as an array index.
+        /// Channels outside 0..DisplayCount-1 are ignored.
         /// </summary>
         public override void SetRecordingState(int Channel, bool IsRecording)
         {
             if (ctrlMaxiDisplays == null)
+                return;
+
+            if (Channel < 0 || Channel >= ctrlMaxiDisplays.Length)
                 return;
 
             if (ctrlMaxiDisplays[Channel] == null)

@@ -178,8 +178,11 @@ namespace Gecko
                     {
                         lock (ctrlMaxiDisplayTL)
                         {
-                            ctrlMaxiDisplayTL.RefreshDisplay();
-                            _bRedrawSignal[0] = false;
+                            if (_DisplayRefreshActive)
+                            {
+                                ctrlMaxiDisplayTL.RefreshDisplay();
+                                _bRedrawSignal[0] = false;
+                            }
                         }
                     }
                     break;
@@ -534,10 +537,12 @@ namespace Gecko
                 // unlocked the form goes straight to setup.
                 if (FormPassword.IsLocked())
                 {
-                    FormPassword pass = new FormPassword(Properties.Settings.Default.szAdminPassword);
-                    if (pass.ShowDialog() == DialogResult.Cancel)
+                    using (FormPassword pass = new FormPassword(Properties.Settings.Default.szAdminPassword))
                     {
-                        return;
+                        if (pass.ShowDialog() == DialogResult.Cancel)
+                        {
+                            return;
+                        }
                     }
                     // Checked again after the dialog, because closing it with something other than
                     // Cancel does not by itself mean the lock was lifted.

@@ -190,9 +190,9 @@ namespace Gecko
 
         private void FormFullScreenDualDisplay_SizeChanged(object sender, EventArgs e)
         {
-            // Layout keeps both views the same size and centres them vertically. Example: Width
-            // 1920 and Height 1080 give nAvailWidth 1881, nRectHeight 705, each view 940 wide, nY
-            // 181, and the right view at x 953.
+            // Layout keeps both views the same size and centres them vertically, with a margin
+            // left, between and right. Example: Width 1920 and Height 1080 give nAvailWidth 1881,
+            // nRectHeight 705, each view 940 wide, nY 181, and the right view at x 966.
             int margin = 13;
             int nAvailWidth = Width - 3 * margin;
             // The long cast keeps the multiply by 3 from overflowing int before the divide. The
@@ -205,7 +205,7 @@ namespace Gecko
             // The Max keeps the top margin at 13 or more when the computed height nearly fills the
             // form.
             int nY = Math.Max(margin, (Height - margin - nRectHeight) / 2);
-            Point pt1 = new Point(nAvailWidth / 2 + margin, nY);
+            Point pt1 = new Point(nAvailWidth / 2 + 2 * margin, nY);
             Point pt0 = new Point(margin, nY);
             m_CVdisplayLeft.Location = pt0;
             m_CVdisplayRight.Location = pt1;

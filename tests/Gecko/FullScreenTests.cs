@@ -81,6 +81,24 @@ namespace Gecko.Tests
             }
         }
 
+        [Theory]
+        [InlineData("tsmiOctaFullScreen")]
+        [InlineData("tsmiMatrixFullScreen")]
+        public void SingleChannelCoversTheWindowAndStatesPastTheTilesAreIgnored(string item)
+        {
+            FormFullScreenDisplayBase fs = Open(item);
+            try
+            {
+                _rec.Ui(f => fs.SetRecordingState(fs.DisplayCount, true));
+                var tile = Tile(fs, 2).Parent;
+                _rec.Ui(f => fs.GetType().GetMethod("SelectSingleChannelFullscreen").Invoke(fs, new object[] { 2 }));
+                Assert.Equal(Point.Empty, tile.Location);
+                Assert.True(tile.Width > fs.Width * 3 / 4, "tile " + tile.Width + " wide in " + fs.Width);
+                Assert.Equal(0, _rec.Ui(f => fs.Controls.GetChildIndex(tile)));
+            }
+            finally { _rec.Ui(f => fs.Close()); }
+        }
+
         [Fact]
         public void QuadTilesShowEachCamerasRecordingState()
         {
