@@ -42,6 +42,7 @@ namespace Gecko
                     MessageBox.Show("An error occured whilst attempting to save the image." + ex.Message, "Error", MessageBoxButtons.OK);   
                 }
             }
+            tempShImg.Dispose();
         }
 
         private void m_btnProperties_Click(object sender, EventArgs e)

@@ -866,9 +866,9 @@ namespace Gecko
         {
             if (FormPassword.IsLocked())
             {
-                FormPassword formPassword = new FormPassword(Properties.Settings.Default.szAdminPassword);
-                if (formPassword.ShowDialog() == DialogResult.Cancel)
-                    return false;
+                using (FormPassword formPassword = new FormPassword(Properties.Settings.Default.szAdminPassword))
+                    if (formPassword.ShowDialog() == DialogResult.Cancel)
+                        return false;
                 if (FormPassword.IsLocked())
                     return false;
             }
@@ -897,6 +897,7 @@ namespace Gecko
                 AutoExposureOptions currentOptions = _AutoExposureSupervisor.GetOptions(m_nMainWindowCamera);
                 FormAutoExposure formAutoExposure = new FormAutoExposure(currentOptions);
                 formAutoExposure.ShowDialog();
+                formAutoExposure.Dispose();   // its result and options stay readable
                 if (formAutoExposure.DialogResult == DialogResult.Cancel)
                     return;
 

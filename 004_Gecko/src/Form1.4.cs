@@ -561,6 +561,10 @@ namespace Gecko
             if (IsRecordingAny())
             {
                 MessageBox.Show("Cannot change recording compression type whilst any channels are recording.");
+                // The box goes back to the type in use, without coming here again.
+                comboCompression.SelectedIndexChanged -= comboCompression_SelectedIndexChanged;
+                comboCompression.SetSelectedCompressionMode(Properties.Settings.Default.nRecordingFileType);
+                comboCompression.SelectedIndexChanged += comboCompression_SelectedIndexChanged;
                 return;
             }
 
@@ -586,6 +590,10 @@ namespace Gecko
             if (IsRecordingAny())
             {
                 MessageBox.Show("Cannot change recording mode whilst any channels are recording.");
+                // The box goes back to the mode in use, without coming here again.
+                comboBoxRecordingType.SelectedIndexChanged -= comboBoxRecordingType_SelectedIndexChanged;
+                comboBoxRecordingType.SelectedIndex = Properties.Settings.Default.nRecordingType;
+                comboBoxRecordingType.SelectedIndexChanged += comboBoxRecordingType_SelectedIndexChanged;
                 return;
             }
 

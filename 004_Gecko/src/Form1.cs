@@ -794,6 +794,7 @@ namespace Gecko
 					if (numPorts <= lp)
 					{
 						MessageBox.Show("CVB reports only " + numPorts.ToString() + " cameras connected & configured.");
+						Cvb.Image.ReleaseObj(cvbSourceImage);
 						break;
 					}
 
