@@ -46,7 +46,7 @@ namespace Gecko
             Hysteresis = 0.010f;     // exposure proportional output has deadband around zero of total 
             // With this gain, a full-scale error of 255 gray levels maps to 1.0 before the 0.05
             // clamp.
-            ControlAcceleration = 0.0009803922f; // 1/255.0f
+            ControlAcceleration = 0.003921569f; // 1/255.0f
             TargetAverage = 128;
             TargetWhitePercent = 3;
             TargetBlackPercent = 3;

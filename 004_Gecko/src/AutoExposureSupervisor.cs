@@ -178,14 +178,13 @@ namespace Gecko
                     {
                         if (_ExposureChangeHandler != null)
                         {
-                            // Results is written by the frame thread in Update without locking; a
-                            // value written between this read and the reset below is lost.
-                            if (_AEControls[c].Results.Adjustment != 0 )
+                            // Results is written by the frame thread in Update without locking, so
+                            // the correction is read and zeroed in one step; zeroing makes each
+                            // measurement deliver at most one correction.
+                            float Adjustment = System.Threading.Interlocked.Exchange(ref _AEControls[c].Results.Adjustment, 0); // One shot adjustment
+                            if (Adjustment != 0 )
                             {
-                                _ExposureChangeHandler.Invoke(_AEControls[c].Results.Adjustment , c );
-                                // Zeroing makes each measurement deliver at most one correction;
-                                // nothing is sent again until the next measurement.
-                                _AEControls[c].Results.Adjustment = 0; // One shot adjustment
+                                _ExposureChangeHandler.Invoke(Adjustment , c );
                             }
                         }
                     }
@@ -211,16 +210,18 @@ namespace Gecko
                     return false;
                 }
 
-                System.IO.StreamReader str = new System.IO.StreamReader(path + @"\AutoExposureSettings.xml");
-                opts = (AutoExposureOptions[])xmlstr.Deserialize(System.Xml.XmlReader.Create(str, new System.Xml.XmlReaderSettings { DtdProcessing = System.Xml.DtdProcessing.Prohibit, XmlResolver = null }));
-                for (int c = 0; c < _AEControls.Length; c++ )
+                using (System.IO.StreamReader str = new System.IO.StreamReader(path + @"\AutoExposureSettings.xml"))
                 {
-                    // Assumes the file holds at least 16 entries; a shorter array throws
-                    // IndexOutOfRangeException, which is caught below, leaving the earlier
-                    // channels already replaced.
-                    _AEControls[c].Options = opts[c];
+                    opts = (AutoExposureOptions[])xmlstr.Deserialize(System.Xml.XmlReader.Create(str, new System.Xml.XmlReaderSettings { DtdProcessing = System.Xml.DtdProcessing.Prohibit, XmlResolver = null }));
+                    for (int c = 0; c < _AEControls.Length; c++ )
+                    {
+                        // Assumes the file holds at least 16 entries; a shorter array throws
+                        // IndexOutOfRangeException, which is caught below, leaving the earlier
+                        // channels already replaced.
+                        _AEControls[c].Options = opts[c];
+                    }
+                    str.Close();
                 }
-                str.Close();
                 EventLogger.LogMsg("SaveSettings() Loaded AutoExposure settings:" + path + @"\AutoExposureSettings.xml", EventLogger.EVENTTYPE.INFO);
             }
             catch (Exception ex)
@@ -248,15 +249,17 @@ namespace Gecko
 
                 // Opening the writer truncates the file before serialization, so a failure partway
                 // leaves a partial file.
-                System.IO.StreamWriter str = new System.IO.StreamWriter(path + @"\AutoExposureSettings.xml");
-                for (int c = 0; c < _AEControls.Length; c++)
+                using (System.IO.StreamWriter str = new System.IO.StreamWriter(path + @"\AutoExposureSettings.xml"))
                 {
-                    // Stores references, not copies; the file reflects the options at
-                    // serialization time.
-                    opts[c] = _AEControls[c].Options;
+                    for (int c = 0; c < _AEControls.Length; c++)
+                    {
+                        // Stores references, not copies; the file reflects the options at
+                        // serialization time.
+                        opts[c] = _AEControls[c].Options;
+                    }
+                    xmlstr.Serialize(str, opts );
+                    str.Close();
                 }
-                xmlstr.Serialize(str, opts );
-                str.Close();
                 EventLogger.LogMsg("SaveSettings() Saved AutoExposure settings:" + path + @"\AutoExposureSettings.xml", EventLogger.EVENTTYPE.INFO);
             }
             catch (Exception ex)

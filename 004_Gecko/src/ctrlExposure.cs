@@ -130,15 +130,16 @@ namespace Gecko
 
                 try
                 {
-                    // A value the slider cannot hold throws here, before the box is touched.
-                    tbExposure.Value = (int)nNewValue;
+                    // The box goes first: its ValueChanged widens the slider where needed, and a
+                    // value below the slider's minimum of 50 then throws only after the box shows it.
                     _suppresscallback = true;
                     nudExposure.Value = (int)nNewValue;
-                    _suppresscallback = false;
+                    tbExposure.Value = (int)nNewValue;
                 }
                 catch
                 {
                 }
+                _suppresscallback = false;
             }
         }
 

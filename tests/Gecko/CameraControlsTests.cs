@@ -184,6 +184,7 @@ namespace Gecko.Tests
             _rec.Answer = f =>
             {
                 if (!(f is FormAutoExposure)) return false;
+                Find<Button>(f, "btnDefaults").PerformClick();
                 Find<ComboBox>(f, "comboControlMode").SelectedIndex = (int)AutoExposureOptions.AEControlMode.SOFTWACTRL;
                 Find<Button>(f, "btnOK").PerformClick();
                 return true;
@@ -193,6 +194,8 @@ namespace Gecko.Tests
                 _rec.Call("_autoexposureConfigHandler", null, new ctrlBase.ControlDataEventArgs(0));
                 RecorderFixture.WaitFor(() => Math.Abs(Mean(0) - 128) < 12, 30000);
                 Assert.True(Ch(0).CamCtrl.GetExposure() > 7000);
+                // The default gain of 1/255 leaves a deadband of about 2.5 grey levels.
+                RecorderFixture.WaitFor(() => Math.Abs(Mean(0) - 128) < 4, 10000);
             }
             finally
             {
@@ -200,6 +203,18 @@ namespace Gecko.Tests
                 _rec.Field<AutoExposureSupervisor>("_AutoExposureSupervisor").SetOptions(0, new AutoExposureOptions());
                 if (saved == null) File.Delete(file); else File.WriteAllBytes(file, saved);
             }
+        }
+
+        [Fact]
+        public void ExposureBelowTheSliderRangeIsShownInTheBox()
+        {
+            Ch(1).CamCtrl.SetExposure(20);
+            try
+            {
+                _rec.Call("AssignMiniImageToMainDisplay", 1);
+                Assert.Equal(20m, _rec.Ui(f => Find<NumericUpDown>(_rec.Field<Control>("ExposureControl"), "nudExposure").Value));
+            }
+            finally { _rec.Call("AssignMiniImageToMainDisplay", 0); }
         }
 
         [Fact]
