@@ -262,8 +262,9 @@ namespace Gecko
         #endregion accessors
 
         /// <summary>
-        /// Idempotent while the thread runs; a finished thread cannot be restarted, so a new Thread
-        /// object is made in that case.
+        /// Idempotent while the thread runs, and a thread still finishing after RequestStop is kept
+        /// polling; a finished thread cannot be restarted, so a new Thread object is made in that
+        /// case.
         /// </summary>
         public bool StartPolling()
         {
@@ -278,6 +279,7 @@ namespace Gecko
                 if (m_ChkThread.IsAlive)
                 {
                     EventLogger.LogMsg("Existing thread is alive", EventLogger.EVENTTYPE.INFO);
+                    _shouldStop = false;
                     return true;
                 }
 

@@ -101,8 +101,8 @@ namespace Gecko
                 // send event (behaves like a digital input)
                  ifKit.InputChange += new InputChangeEventHandler(ifKit_InputChange);
                  ifKit.open();
-                 // A missing device is reported as a status message, not a failure; Init still
-                 // succeeds, and the Attach handler updates the status later.
+                 // A device not attached within 250 ms throws, and Init fails with the kit closed
+                 // again, so a later Init opens it anew.
                  ifKit.waitForAttachment(250); // Wait 250mS for Attach event, then assume timeout and Throw PhidgetException
                 
                  if (ifKit.Attached == false)
@@ -117,6 +117,8 @@ namespace Gecko
             catch (PhidgetException phidgetExept)
             {
                 m_szStatusMessage = "Error:" + phidgetExept.Description;
+                ifKit.close();
+                ifKit = null;
 
                 return false;
             }
@@ -127,9 +129,8 @@ namespace Gecko
 
             try
             {
-                // Unlike the base constructors, this stores the Hz setting directly as
-                // milliseconds.
-                m_SleepTimeMilliSec = Properties.Settings.Default.nNodeCheckPollRate;
+                // The setting is a rate in Hz, converted as in the base constructors.
+                m_SleepTimeMilliSec = Math.Max(1, 1000 / Properties.Settings.Default.nNodeCheckPollRate); // convert Hz to ms, at least 1 ms.
                 m_bInvertInput = Properties.Settings.Default.bDigIOInvertTrigger;
                 m_nRecOutputChannel = Properties.Settings.Default.nDigtIOOutLine;
 
@@ -215,9 +216,10 @@ namespace Gecko
                     }
                 }
             }
-            catch
+            catch (Exception ex)
             {
                 // Uh oh no access.
+                EventLogger.LogMsg("Gecko IO SetDO exception:" + ex.Message, EventLogger.EVENTTYPE.ERROR);
             }
         }
 

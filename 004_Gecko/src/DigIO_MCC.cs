@@ -29,11 +29,13 @@ namespace Gecko
         }
 
         /// <summary>
-        /// Count and type are not set here, so the 8-line limits and MCC_IO type apply only to the
-        /// parameterless constructor.
+        /// Sets the same 8-line limits and MCC_IO type as the parameterless constructor.
         /// </summary>
         public DigIO_MCC(DigIOTrigDelegate callback) : base(callback)
         {
+            m_nInputs = 8;
+            m_nOutputs = 8;
+            m_IOType = DigIOType.MCC_IO;
         }
 
         #endregion Constructors
@@ -86,9 +88,8 @@ namespace Gecko
 
             try
             {
-                // The setting is stored directly as milliseconds, like the GeckoTrigger Init and
-                // unlike the base conversion.
-                m_SleepTimeMilliSec = Properties.Settings.Default.nNodeCheckPollRate;
+                // The setting is a rate in Hz, converted as in the base constructors.
+                m_SleepTimeMilliSec = Math.Max(1, 1000 / Properties.Settings.Default.nNodeCheckPollRate); // convert Hz to ms, at least 1 ms.
                 m_bInvertInput      = Properties.Settings.Default.bDigIOInvertTrigger;
                 m_nRecOutputChannel = Properties.Settings.Default.nDigtIOOutLine;
                 m_nHealthOutputChannel = Properties.Settings.Default.nDigIOHealthLine;
@@ -142,8 +143,15 @@ namespace Gecko
 
             MccDaq.DigitalLogicState lState;
 
-            // The DBitIn return code is ignored; on an error lState may not reflect the line.
-            DaqBoard.DBitIn(DigitalPortType.FirstPortA, m_nTriggerInputChannel, out lState);
+            // A failed read disables the device, as a failed write does, instead of reading as low.
+            ErrorInfo DaqError = DaqBoard.DBitIn(DigitalPortType.FirstPortA, m_nTriggerInputChannel, out lState);
+            if (DaqError.Value != ErrorInfo.ErrorCode.NoErrors)
+            {
+                EventLogger.LogMsg("DigIO MCC UpdateDI error:" + DaqError.Message, EventLogger.EVENTTYPE.ERROR);
+                m_szStatusMessage = DaqError.Message;
+                m_bActive = false;
+                return;
+            }
             if (lState == MccDaq.DigitalLogicState.High)
             {
               UpdateTriggerState(true);

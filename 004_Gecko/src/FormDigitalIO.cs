@@ -75,6 +75,8 @@ namespace Gecko
                 comboDigIOOutputRec.Enabled = false;
                 comboDigIOOutputHealth.Enabled = false;
                 cbNameFromDigIO.Enabled = false;
+                // Cleared here as well, so the user can still pick a device type that works.
+                m_InitialUpdate = false;
                 return;
             }
 
@@ -222,9 +224,13 @@ namespace Gecko
             }
             catch
             {
-                comboDigCtrl0.SelectedIndex = 0;
-                comboDigIOOutputRec.SelectedIndex = 0;
-                comboDigIOOutputHealth.SelectedIndex = 0;
+                // Only combos that hold lines can fall back to the first one.
+                if ( comboDigCtrl0.Enabled )
+                    comboDigCtrl0.SelectedIndex = 0;
+                if ( comboDigIOOutputRec.Enabled )
+                    comboDigIOOutputRec.SelectedIndex = 0;
+                if ( comboDigIOOutputHealth.Enabled )
+                    comboDigIOOutputHealth.SelectedIndex = 0;
             }
 
            
@@ -381,6 +387,7 @@ namespace Gecko
             if ( DigIO_Base.CreateDigIO( out newIO, m_CamCtrl ) )
             {
                 m_IO = newIO;
+                cbEnableDigIO.Enabled = true;
                 PopulateLineSelectCombos();
             }
         }

@@ -108,7 +108,8 @@ namespace Gecko.Tests
                 {
                     var dlg = Application.OpenForms.OfType<FormDigitalIO>().Single();
                     Get<ComboBox>(dlg, "comboDigitalIODeviceType").SelectedIndex = deviceType;
-                    Get<CheckBox>(dlg, "cbEnableDigIO").Checked = true;
+                    var enable = Get<CheckBox>(dlg, "cbEnableDigIO");
+                    if (enable.Enabled) enable.Checked = true;
                     dlg.Close();
                 }));
                 typeof(Form1).GetMethod("tsbDigitalIO_Click", Any).Invoke(f, new object[] { null, EventArgs.Empty });
@@ -171,6 +172,42 @@ namespace Gecko.Tests
             RecorderFixture.WaitFor(() => Recording, 5000);
             line(false);
             RecorderFixture.WaitFor(() => !Recording, 5000);
+        }
+
+        [Fact]
+        public void AnUnknownSavedDeviceTypeCanStillBeChangedInTheDialog()
+        {
+            S.nDigIODeviceType = 4;   // no such device in this build
+            EnableDigitalIO(2);
+            Assert.Equal(DigIOType.MCC_IO, _rec.Field<DigIO_Base>("m_DigitalIODevice").Type());
+        }
+
+        [Fact]
+        public void ADeviceWithFewerLinesFallsBackToItsFirstLine()
+        {
+            S.nDigIOInputLine = 3;   // chosen on the 8-line board; camera IO has one input and no outputs
+            EnableDigitalIO(1);
+            Assert.Equal(0, S.nDigIOInputLine);
+        }
+
+        [Fact]
+        public void PollingRestartedWhileTheOldThreadFinishesKeepsPolling()
+        {
+            S.nNodeCheckPollRate = 1000;
+            S.nDigIONameFromIO = true;
+            S.nDigIONameStartLine = 1;
+            S.nDigIONameEndLine = 4;
+            EnableDigitalIO(2);
+            var io = _rec.Field<DigIO_Base>("m_DigitalIODevice");
+            MccBoard.SimulateInput(1, true);
+            // A name change holds the polling thread 100 ms, longer than RequestStop waits at 1000 Hz;
+            // stop and start again then, as leaving and re-entering event mode do.
+            Assert.True(SpinWait.SpinUntil(() => io.m_nNumericName == 1, 5000));
+            io.RequestStop();
+            Assert.True(io.StartPolling());
+            Thread.Sleep(300);
+            MccBoard.SimulateInput(0, true);
+            RecorderFixture.WaitFor(() => Recording, 5000);
         }
 
         [Fact]
