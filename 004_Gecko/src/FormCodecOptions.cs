@@ -23,8 +23,9 @@ namespace Gecko
             m_OwnerForm1 = owner;
             InitializeComponent();
             // The combo box exists only after InitializeComponent. Setting the index here also
-            // raises comboContainer_SelectedIndexChanged, which writes 0 to nCodecContainer.
-            comboContainer.SelectedIndex = 0;
+            // raises comboContainer_SelectedIndexChanged, which writes the saved choice back
+            // unchanged.
+            comboContainer.SelectedIndex = Gecko.Properties.Settings.Default.nCodecContainer;
         }
 
         private void FormCodec_FormClosing(object sender, FormClosingEventArgs e)

@@ -55,6 +55,19 @@ namespace Gecko.Tests
         }
 
         [Fact]
+        public void SavedContainerIsKeptWhenTheCodecDialogIsMade()
+        {
+            Settings.Default.nCodecContainer = 1;
+            try
+            {
+                // As Form1's constructor makes the dialog and then loads its settings.
+                Assert.Equal(1, _rec.Ui(f => { using (var codecs = new FormCodec(f)) { codecs.LoadMySettings(); return codecs.GetVidContainer(); } }));
+                Assert.Equal(1, Settings.Default.nCodecContainer);
+            }
+            finally { Settings.Default.nCodecContainer = 0; }
+        }
+
+        [Fact]
         public void LockedToolAsksForThePasswordAndStaysShutWithoutIt()
         {
             Settings.Default.szAdminPassword = "s3cret";
