@@ -162,9 +162,11 @@ namespace Gecko
                     Directory.CreateDirectory(directoryName);
                 }
 
-                StreamWriter write = new StreamWriter(Path.Combine(directoryName, fileName));
-                x.Serialize(write, this);
-                write.Close();
+                using (StreamWriter write = new StreamWriter(Path.Combine(directoryName, fileName)))
+                {
+                    x.Serialize(write, this);
+                    write.Close();
+                }
 
                 return true;
             }
@@ -195,18 +197,20 @@ namespace Gecko
                     return null;
                 }
 
-                StreamReader read = new StreamReader(Path.Combine(directoryName, fileName));
-                XmlReaderSettings settings = new XmlReaderSettings();
-                // DTDs are refused and no resolver is set, so the file cannot pull in external
-                // entities or other documents.
-                settings.DtdProcessing = DtdProcessing.Prohibit;
-                settings.XmlResolver = null;
-                XmlReader reader = XmlReader.Create(read, settings);
-                GraticuleOverlay G = (GraticuleOverlay)x.Deserialize(reader);
-                reader.Close();
-                read.Close();
+                using (StreamReader read = new StreamReader(Path.Combine(directoryName, fileName)))
+                {
+                    XmlReaderSettings settings = new XmlReaderSettings();
+                    // DTDs are refused and no resolver is set, so the file cannot pull in external
+                    // entities or other documents.
+                    settings.DtdProcessing = DtdProcessing.Prohibit;
+                    settings.XmlResolver = null;
+                    XmlReader reader = XmlReader.Create(read, settings);
+                    GraticuleOverlay G = (GraticuleOverlay)x.Deserialize(reader);
+                    reader.Close();
+                    read.Close();
 
-                return G;
+                    return G;
+                }
             }
             catch (Exception e)
             {

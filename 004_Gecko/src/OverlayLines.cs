@@ -15,6 +15,9 @@ namespace Gecko
     {
         protected int LT;
         protected int RB;
+        // The extent as constructed; Limit clips LT and RB from these for each image drawn.
+        protected int From;
+        protected int To;
         protected int Pos;
         protected int Len;
         protected int SpaceLen = 1;
@@ -40,8 +43,8 @@ namespace Gecko
         public OverlayHorizontalLine(int Left, int Right, int YPos, Color C)
         {
             O = Orientation.Horizontal;
-            LT = Left;
-            RB = Right;
+            LT = From = Left;
+            RB = To = Right;
             Pos = YPos;
             Len = RB - LT;
             Color = C;
@@ -59,8 +62,8 @@ namespace Gecko
             if (Color.A < 16) //Probably a catch-all test for transparent
                 return;
 
-            // Limit overwrites LT, RB and Len, so a line drawn once on a narrower image stays
-            // clipped to that width afterwards.
+            // Limit clips LT, RB and Len from the line's own extent, so a line drawn once on a
+            // narrower image is drawn whole again on a wider one.
             Limit(Width, Height);
             if (Len <= 0)
                 return;
@@ -92,15 +95,15 @@ namespace Gecko
                                     i += SpaceLen; //Skip over space
                             }
                             break;
-                        // The three bytes are written R, G, B at increasing addresses from the
-                        // base chosen in OverlayRenderer.Render. Any Bpp other than 1 or 3 draws
-                        // nothing.
+                        // The three bytes are written B, G, R at increasing addresses from the
+                        // base chosen in OverlayRenderer.Render, the interleaved order of a
+                        // three-plane image. Any Bpp other than 1 or 3 draws nothing.
                         case 3:
                             for (int i = LT; i < RB; i++)
                             {
-                                *(pImgData + 3 * i + 0) = Color.R;
+                                *(pImgData + 3 * i + 0) = Color.B;
                                 *(pImgData + 3 * i + 1) = Color.G;
-                                *(pImgData + 3 * i + 2) = Color.B;
+                                *(pImgData + 3 * i + 2) = Color.R;
                                 if (i % DashLen == 0)
                                     i += SpaceLen;
                             }
@@ -118,9 +121,9 @@ namespace Gecko
                         case 3:
                             for (int i = LT; i < RB; i++)
                             {
-                                *(pImgData + 3 * i + 0) = Color.R;
+                                *(pImgData + 3 * i + 0) = Color.B;
                                 *(pImgData + 3 * i + 1) = Color.G;
-                                *(pImgData + 3 * i + 2) = Color.B;
+                                *(pImgData + 3 * i + 2) = Color.R;
                             }
                             break;
                     }
@@ -141,9 +144,9 @@ namespace Gecko
                         case 3:
                             for (int i = LT; i < RB; i++)
                             {
-                                *(pImgData + i * 3 + 0) = (byte)((opaqueAlpha * (Color.R) + transparentAlpha * (*(pImgData + i * 3 + 0))) / 255);
+                                *(pImgData + i * 3 + 0) = (byte)((opaqueAlpha * (Color.B) + transparentAlpha * (*(pImgData + i * 3 + 0))) / 255);
                                 *(pImgData + i * 3 + 1) = (byte)((opaqueAlpha * (Color.G) + transparentAlpha * (*(pImgData + i * 3 + 1))) / 255);
-                                *(pImgData + i * 3 + 2) = (byte)((opaqueAlpha * (Color.B) + transparentAlpha * (*(pImgData + i * 3 + 2))) / 255);
+                                *(pImgData + i * 3 + 2) = (byte)((opaqueAlpha * (Color.R) + transparentAlpha * (*(pImgData + i * 3 + 2))) / 255);
                                 if (i % DashLen == 0)
                                     i += SpaceLen;
                             }
@@ -161,9 +164,9 @@ namespace Gecko
                         case 3:
                             for (int i = LT; i < RB; i++)
                             {
-                                *(pImgData + i * 3 + 0) = (byte)((opaqueAlpha * (Color.R) + transparentAlpha * (*(pImgData + i * 3 + 0))) / 255);
+                                *(pImgData + i * 3 + 0) = (byte)((opaqueAlpha * (Color.B) + transparentAlpha * (*(pImgData + i * 3 + 0))) / 255);
                                 *(pImgData + i * 3 + 1) = (byte)((opaqueAlpha * (Color.G) + transparentAlpha * (*(pImgData + i * 3 + 1))) / 255);
-                                *(pImgData + i * 3 + 2) = (byte)((opaqueAlpha * (Color.B) + transparentAlpha * (*(pImgData + i * 3 + 2))) / 255);
+                                *(pImgData + i * 3 + 2) = (byte)((opaqueAlpha * (Color.R) + transparentAlpha * (*(pImgData + i * 3 + 2))) / 255);
                             }
                             break;
                     }
@@ -176,9 +179,9 @@ namespace Gecko
         /// </summary>
         protected void Limit(int Width, int Height)
         {
-            LT = Math.Max(0, LT);
+            LT = Math.Max(0, From);
             LT = Math.Min(Width, LT);
-            RB = Math.Max(0, RB);
+            RB = Math.Max(0, To);
             RB = Math.Min(Width, RB);
             Len = RB - LT;
         }
@@ -192,8 +195,8 @@ namespace Gecko
         public OverlayVerticalLine(int Top, int Bottom, int XPos, Color C)
         {
             O = Orientation.Vertical;
-            LT = Top;
-            RB = Bottom;
+            LT = From = Top;
+            RB = To = Bottom;
             Pos = XPos;
             Len = RB - LT;
             Color = C;
@@ -230,9 +233,9 @@ namespace Gecko
                     case 3:
                         for (int i = LT; i < RB; i++)
                         {
-                            *(pImgData + i * Pitch + 0) = Color.R;
+                            *(pImgData + i * Pitch + 0) = Color.B;
                             *(pImgData + i * Pitch + 1) = Color.G;
-                            *(pImgData + i * Pitch + 2) = Color.B;
+                            *(pImgData + i * Pitch + 2) = Color.R;
                         }
                         break;
                 }
@@ -250,9 +253,9 @@ namespace Gecko
                     case 3:
                         for (int i = LT; i < RB; i++)
                         {
-                            *(pImgData + i * Pitch + 0) = (byte)((opaqueAlpha * (Color.R) + transparentAlpha * (*(pImgData + i * Pitch + 0))) / 255);
+                            *(pImgData + i * Pitch + 0) = (byte)((opaqueAlpha * (Color.B) + transparentAlpha * (*(pImgData + i * Pitch + 0))) / 255);
                             *(pImgData + i * Pitch + 1) = (byte)((opaqueAlpha * (Color.G) + transparentAlpha * (*(pImgData + i * Pitch + 1))) / 255);
-                            *(pImgData + i * Pitch + 2) = (byte)((opaqueAlpha * (Color.B) + transparentAlpha * (*(pImgData + i * Pitch + 2))) / 255);
+                            *(pImgData + i * Pitch + 2) = (byte)((opaqueAlpha * (Color.R) + transparentAlpha * (*(pImgData + i * Pitch + 2))) / 255);
                         }
                         break;
                 }
@@ -265,9 +268,9 @@ namespace Gecko
         /// </summary>
         protected void Limit(int Width, int Height)
         {
-            LT = Math.Max(0, LT);
+            LT = Math.Max(0, From);
             LT = Math.Min(Height, LT);
-            RB = Math.Max(0, RB);
+            RB = Math.Max(0, To);
             RB = Math.Min(Height, RB);
             Len = RB - LT;
         }
@@ -311,8 +314,8 @@ namespace Gecko
                     if (Bpp > 1)
                     {
                         // For colour images the base pointer is the lower address of plane 0 and
-                        // plane 2. Draw then indexes bytes at +0, +1 and +2 from that base,
-                        // whatever order the planes have in memory.
+                        // plane 2, the blue byte of a blue-green-red interleaved pixel. Draw then
+                        // writes blue, green and red at +0, +1 and +2 from that base.
                         if (!Cvb.Utilities.GetLinearAccess(Img, 2, out pImgAlphaFrame, out XIncFrame, out PitchFrame))
                             return false;
                         if (pImgAlphaFrame.ToInt64() < pImgFrame.ToInt64()) //Work out which is the leftmost pixel

@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Xunit;
 
@@ -27,6 +30,25 @@ namespace Gecko.Tests
                 f.StartMonitoring();
                 Assert.Equal("-", f.lblTimeLeft.Text);
             }
+        }
+
+        [Fact]
+        public void OverlayLinesKeepTheirColoursOnAColourImage()
+        {
+            Cvb.Image.CreateGenericImage(3, 16, 8, true, out Cvb.Image.IMG img);
+            try
+            {
+                var lines = new List<OverlayLine> { new OverlayHorizontalLine(0, 16, 2, Color.Red), new OverlayVerticalLine(0, 8, 9, Color.Blue) };
+                Assert.True(new OverlayRenderer().Render(img, lines));
+                Func<int, int, int, byte> pixel = (plane, x, y) =>
+                {
+                    Cvb.Utilities.GetLinearAccess(img, plane, out IntPtr p, out int xInc, out int yInc);
+                    return Marshal.ReadByte(p, y * yInc + x * xInc);
+                };
+                Assert.Equal(new byte[] { 255, 0 }, new[] { pixel(0, 3, 2), pixel(2, 3, 2) });   // red, blue planes
+                Assert.Equal(new byte[] { 0, 255 }, new[] { pixel(0, 9, 6), pixel(2, 9, 6) });
+            }
+            finally { Cvb.Image.ReleaseObj(img); }
         }
 
         [Fact]
