@@ -49,8 +49,9 @@ namespace Gecko
             }
             set
             {
-                // Waits up to 2 seconds, since the worker holds the lock through each callback and
-                // its sleep. On timeout the mode is still written, without the lock.
+                // Waits up to 2 seconds, since the worker holds the lock through each callback; it
+                // sleeps out of the lock, so a setter gets it between passes. On timeout the mode
+                // is still written, without the lock.
                 if (_ModeLock.WaitOne(2000))   // Somewhat arbitrary, rather than sleeping for snap period of 200 milliseconds
                 {
                     // Resetting here means any mode change starts the next pass from camera 0.
@@ -122,8 +123,8 @@ namespace Gecko
         {
             while (_shouldStop == false)
             {
-                // The lock is held for the whole pass, including the pause, so a Mode change can
-                // only land between passes.
+                // The lock is held for the whole pass, and released for the pause, so a Mode
+                // change lands between passes.
                 _ModeLock.WaitOne();
                 switch (_Mode)
                 {
@@ -157,10 +158,10 @@ namespace Gecko
                         Thread.Sleep(100);
                         break;
                 }
-                // The pause runs inside the lock, so a longer pause also delays Mode setters by
-                // that much.
-                Thread.Sleep(_SnapPauseMilliSec);
+                // The pause runs outside the lock; released and taken again at once, the lock
+                // could starve a waiting Mode setter.
                 _ModeLock.Release();
+                Thread.Sleep(_SnapPauseMilliSec);
             }
         }
 

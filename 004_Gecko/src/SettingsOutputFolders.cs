@@ -112,13 +112,15 @@ namespace Gecko
                 }
 
                 // The file is read from the same folder and file name that SaveSettings writes.
-                StreamReader sr = new StreamReader(szPath + "\\OutputPathSettings.xml");
-                FolderSettingData LoadedSettings;
-                LoadedSettings = (FolderSettingData)writer.Deserialize(sr);
-                // Replaces the whole path array with the loaded one, whose length comes from the
-                // file and may differ from MAXIMUM_CAMERAS.
-                this.FolderSettings = LoadedSettings;                              
-                sr.Close();               
+                using (StreamReader sr = new StreamReader(szPath + "\\OutputPathSettings.xml"))
+                {
+                    FolderSettingData LoadedSettings;
+                    LoadedSettings = (FolderSettingData)writer.Deserialize(sr);
+                    // Replaces the whole path array with the loaded one, whose length comes from the
+                    // file and may differ from MAXIMUM_CAMERAS.
+                    this.FolderSettings = LoadedSettings;
+                    sr.Close();
+                }
             }
             catch (Exception e)
             {
@@ -143,9 +145,11 @@ namespace Gecko
                     Directory.CreateDirectory(szPath);
                 }
 
-                StreamWriter myWriter = new StreamWriter(szPath + "\\OutputPathSettings.xml");
-                mySerializer.Serialize(myWriter, FolderSettings);
-                myWriter.Close();
+                using (StreamWriter myWriter = new StreamWriter(szPath + "\\OutputPathSettings.xml"))
+                {
+                    mySerializer.Serialize(myWriter, FolderSettings);
+                    myWriter.Close();
+                }
              
             }
             catch (System.Exception e)

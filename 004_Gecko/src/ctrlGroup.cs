@@ -63,8 +63,9 @@ namespace Gecko
 
         private void rbNoGroup_CheckedChanged(object sender, EventArgs e)
         {
-            // Skips changes made by SetGroup, and the same check guards every button below.
-            if (_UpdateUI)
+            // Skips changes made by SetGroup and the button being unchecked, so only the group
+            // chosen is reported; the same check guards every button below.
+            if (_UpdateUI || !rbNoGroup.Checked)
                 return;
 
             if (SelectedGroupChanged != null)
@@ -75,7 +76,7 @@ namespace Gecko
 
         private void rbGroupA_CheckedChanged(object sender, EventArgs e)
         {
-            if (_UpdateUI)
+            if (_UpdateUI || !rbGroupA.Checked)
                 return;
 
             if (SelectedGroupChanged != null)
@@ -86,7 +87,7 @@ namespace Gecko
 
         private void rbGroupB_CheckedChanged(object sender, EventArgs e)
         {
-            if (_UpdateUI)
+            if (_UpdateUI || !rbGroupB.Checked)
                 return;
 
             if (SelectedGroupChanged != null)
@@ -97,7 +98,7 @@ namespace Gecko
 
         private void rbGroupC_CheckedChanged(object sender, EventArgs e)
         {
-            if (_UpdateUI)
+            if (_UpdateUI || !rbGroupC.Checked)
                 return;
 
             if (SelectedGroupChanged != null)
