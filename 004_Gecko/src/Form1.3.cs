@@ -895,15 +895,16 @@ namespace Gecko
             try
             {
                 AutoExposureOptions currentOptions = _AutoExposureSupervisor.GetOptions(m_nMainWindowCamera);
-                FormAutoExposure formAutoExposure = new FormAutoExposure(currentOptions);
-                formAutoExposure.ShowDialog();
-                formAutoExposure.Dispose();   // its result and options stay readable
-                if (formAutoExposure.DialogResult == DialogResult.Cancel)
-                    return;
+                using (FormAutoExposure formAutoExposure = new FormAutoExposure(currentOptions))
+                {
+                    formAutoExposure.ShowDialog();
+                    if (formAutoExposure.DialogResult == DialogResult.Cancel)
+                        return;
 
-                AutoExposureOptions newOptions = new AutoExposureOptions(formAutoExposure.Options());
-                _AutoExposureSupervisor.SetOptions(m_nMainWindowCamera, newOptions);
-                _AutoExposureSupervisor.SaveSettings();
+                    AutoExposureOptions newOptions = new AutoExposureOptions(formAutoExposure.Options());
+                    _AutoExposureSupervisor.SetOptions(m_nMainWindowCamera, newOptions);
+                    _AutoExposureSupervisor.SaveSettings();
+                }
             }
             catch (Exception ex)
             {
