@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Xunit;
@@ -6,6 +7,23 @@ namespace Gecko.Tests.Player
 {
     public class PlaybackTests : PlayerFixture
     {
+        /// <summary>The frame positions the store announces while <paramref name="during"/> runs.</summary>
+        private List<int> FramesShownWhile(Action<List<int>> during)
+        {
+            var shown = new List<int>();
+            GeckoPlayer.FrameHandler record = f => { lock (shown) shown.Add(f); };
+            Form.Store.NewFramePosition += record;
+            during(shown);
+            Form.Store.NewFramePosition -= record;
+            return shown;
+        }
+
+        // Quick preview shows the last frame, then the first.
+        private static void WaitForLastThenFirst(List<int> shown)
+        {
+            WaitFor(() => { lock (shown) return string.Join(",", shown).Contains("4,0"); });
+        }
+
         [Fact]
         public void LoadingARecordingFillsOnePanePerChannel()
         {
@@ -90,14 +108,13 @@ namespace Gecko.Tests.Player
         public void SkipToTheEndWhilePlayingStaysAtTheEnd()
         {
             Open(Mjpg("a_Ch0_16112020_103356", 12));
-            var shown = new List<int>();
-            GeckoPlayer.FrameHandler record = f => { lock (shown) shown.Add(f); };
-            Form.Store.NewFramePosition += record;
-            Form.Controller.Play();
-            WaitFor(() => Form.Store.CurrentFrameIndex >= 2);
-            Form.Controller.ScrubToLast();
-            WaitFor(() => !Form.Controller.IsPlaying());
-            Form.Store.NewFramePosition -= record;
+            var shown = FramesShownWhile(_ =>
+            {
+                Form.Controller.Play();
+                WaitFor(() => Form.Store.CurrentFrameIndex >= 2);
+                Form.Controller.ScrubToLast();
+                WaitFor(() => !Form.Controller.IsPlaying());
+            });
             Assert.All(shown.SkipWhile(f => f != 11), f => Assert.Equal(11, f));
             Assert.Equal(11, ShownFrame(0));
         }
@@ -122,13 +139,12 @@ namespace Gecko.Tests.Player
         public void FasterSpeedSkipsFrames()
         {
             Open(Mraw("a_Ch0_16112020_103356", 10));
-            var shown = new List<int>();
-            GeckoPlayer.FrameHandler record = f => { lock (shown) shown.Add(f); };
-            Form.Store.NewFramePosition += record;
-            Form.Controller.SetPlaybackSpeed(3);
-            Form.Controller.Play();
-            WaitFor(() => !Form.Controller.IsPlaying());
-            Form.Store.NewFramePosition -= record;
+            var shown = FramesShownWhile(_ =>
+            {
+                Form.Controller.SetPlaybackSpeed(3);
+                Form.Controller.Play();
+                WaitFor(() => !Form.Controller.IsPlaying());
+            });
             Assert.Equal(new[] { 3, 6, 9 }, shown);
         }
 
@@ -136,24 +152,16 @@ namespace Gecko.Tests.Player
         public void QuickPreviewOnLoadShowsLastThenFirstFrame()
         {
             GeckoPlayer.Properties.Settings.Default.EnterQuickPreviewOnLoad = true;
-            var shown = new List<int>();
-            GeckoPlayer.FrameHandler record = f => { lock (shown) shown.Add(f); };
             Open(Mraw("a_Ch0_16112020_103356", 5));
-            Form.Store.NewFramePosition += record;
-            WaitFor(() => { lock (shown) return string.Join(",", shown).Contains("4,0"); });
-            Form.Store.NewFramePosition -= record;
+            FramesShownWhile(WaitForLastThenFirst);
         }
 
         [Fact]
         public void QuickPreviewOfTwoChannelsJumpsOncePerStep()
         {
             GeckoPlayer.Properties.Settings.Default.EnterQuickPreviewOnLoad = true;
-            var shown = new List<int>();
-            GeckoPlayer.FrameHandler record = f => { lock (shown) shown.Add(f); };
             Open(Mraw("a_Ch0_16112020_103356", 5), Mraw("a_Ch1_16112020_103356", 5));
-            Form.Store.NewFramePosition += record;
-            WaitFor(() => { lock (shown) return string.Join(",", shown).Contains("4,0"); });
-            Form.Store.NewFramePosition -= record;
+            var shown = FramesShownWhile(WaitForLastThenFirst);
             Assert.DoesNotContain("4,4", string.Join(",", shown));
         }
 
